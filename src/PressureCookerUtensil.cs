@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members. A concrete subclass must implement every abstract member of Utensil.
+/// </summary>
+public abstract class PressureCookerUtensil : Utensil {
+}
