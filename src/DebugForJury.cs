@@ -100,7 +100,7 @@ public class DebugForJury : MonoBehaviour
 
 		if (Input.GetKeyDown(KeyCode.Keypad6))
 		{
-			PlayerPlanet2DBLoader.SINGLETON.UnlockSolarSystem();
+			PlayerPlanetDBLoader.SINGLETON.UnlockNewSolarSystem();
 			SceneManager.LoadScene(1);
 		}
 	}

@@ -1,0 +1,121 @@
+using UnityEngine;
+using UnityEngine.UI;
+using HexasphereGrid;
+
+/// <summary>
+/// The prefab templates the scripts load or instantiate, registered by path: built in code,
+/// outside every scene, never awake. Art is a blank placeholder.
+/// </summary>
+public static partial class Prefabs
+{
+    public static void Register()
+    {
+        Resources.Register("Fonts/NormalFont", new Font { name = "NormalFont" });
+        Resources.Register("Fonts/AlternativeFont", new Font { name = "AlternativeFont" });
+        Ingredients();
+        Menu();
+        Planet();
+        Game();
+    }
+
+    public static GameObject Load(string path) { return (GameObject)Resources.Load(path); }
+
+    /// <summary>An ingredient button: the reagent script, Image, Button, CanvasGroup and a Text child.</summary>
+    static GameObject Reagent<T>(string path) where T : Component
+    {
+        var go = Make.UI(path.Substring(path.LastIndexOf('/') + 1));
+        go.Add<Image>();
+        go.Add<Button>();
+        go.Add<CanvasGroup>();
+        Make.Text("Text", go.transform);
+        go.Add<T>();
+        Resources.Register(path, go);
+        return go;
+    }
+
+    static void Ingredients()
+    {
+        Reagent<CookingIngredient>("Prefabs/Ingredients/CookingIngredientPrefab");
+        Reagent<CookingResult>("Prefabs/Ingredients/CookingResultPrefab");
+        Reagent<PerfectCookingResult>("Prefabs/Ingredients/PerfectCookingResultPrefab");
+        Reagent<BadReaction>("Prefabs/Ingredients/BadReactionPrefab");
+        var baking = Reagent<BakingReagent>("Prefabs/Ingredients/BakingImageReagentPrefab").GetComponent<BakingReagent>();
+        baking.NumberOfItemsText = Make.Text("NumberOfItemsText", baking.transform);
+        Make.Button("PlusButton", baking.transform, baking, "OnPlusButtonClick");
+        Make.Button("MinusButton", baking.transform, baking, "OnMinusButtonClick");
+
+        var recipe = Make.UI("RecipeReagentPrefab").Add<RecipeReagent>();
+        recipe.gameObject.Add<Image>();
+        recipe.NameText = Make.Text("NameText", recipe.transform);
+        recipe.ChildImage = Make.Image("ChildImage", recipe.transform);
+        Resources.Register("Prefabs/Ingredients/RecipeReagentPrefab", recipe.gameObject);
+    }
+
+    static void Menu()
+    {
+        // A recipe line of the recipe book: each part a holder with its button, text and image.
+        var recipe = Make.UI("RecipeGO").Add<RecipeGO>();
+        foreach (var part in new[] { "Reagent1", "Reagent2", "Result", "Utensil", "PerfectResult" })
+        {
+            var holder = Make.UI(part, recipe.transform);
+            var button = Make.Button(part + "Button", holder.transform);
+            typeof(RecipeGO).GetField(part).SetValue(recipe, holder);
+            typeof(RecipeGO).GetField(part + "Button").SetValue(recipe, button);
+            typeof(RecipeGO).GetField(part + "Text").SetValue(recipe, button.GetComponentInChildren<Text>());
+            typeof(RecipeGO).GetField(part + "Image").SetValue(recipe, button.GetComponent<Image>());
+        }
+        Make.Wire(recipe);
+        Resources.Register("Prefabs/Menu/RecipeGO", recipe.gameObject);
+
+        // A planet's name in the menu: an OrbitingName whose end of edit stores the new name.
+        var holder2 = Make.UI("PlanetName");
+        var name = Make.UI("NameField", holder2.transform).Add<OrbitingName>();
+        Make.Text("Text", name.transform);
+        name.Image = Make.Image("Background", name.transform);
+        name.Image.gameObject.SetActive(false);
+        Make.On(name, name, "OnEndIt");
+        Resources.Register("Prefabs/Menu/PlanetName", holder2);
+    }
+
+    /// <summary>
+    /// A planet: Hexasphere and collider on the root; child 0 the atmosphere, child 1 the base,
+    /// child 2 the part scaled by the reagent count, then the asteroid belt.
+    /// </summary>
+    public static GameObject PlanetObject(string name)
+    {
+        var planet = Make.Obj(name);
+        planet.Add<Hexasphere>();
+        planet.Add<SphereCollider>();
+        Make.Obj("Atmosphere", planet.transform).Add<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+        Make.Obj("Base", planet.transform).Add<MeshRenderer>();
+        Make.Obj("Scaled", planet.transform);
+        var belt = Make.Obj("AsteroidBelt", planet.transform).Add<AsteroidBelt>();
+        belt.LineRenderer = belt.gameObject.Add<LineRenderer>();
+        belt.LineRenderer.enabled = false;
+        belt.Radius = 0.8f;
+        belt.Segments = 36;
+        return planet;
+    }
+
+    static void Planet()
+    {
+        Resources.Register("Prefabs/Planet/Planet", PlanetObject("Planet"));
+        foreach (var weather in new[] { "Rain", "Snow", "AshStorm" })
+        {
+            var go = Make.Obj(weather);
+            go.Add<Weather>();
+            Make.Obj("Visual", go.transform).Add<MeshRenderer>();
+            Resources.Register("Prefabs/Planet/Weathers/" + weather, go);
+        }
+        foreach (var deco in new[] { "Grass", "Cactus", "WaterLily", "Moss", "Rabbit", "Fish", "Lizard", "Hut", "Boat" })
+        {
+            var go = Make.Obj(deco);
+            Make.Obj("Visual", go.transform).Add<MeshRenderer>();
+            if (deco == "Grass" || deco == "Moss") go.Add<Decoration>();
+            Resources.Register("Prefabs/Planet/Decorations/" + deco, go);
+        }
+    }
+
+    /// <summary>The game scene's prefabs, filled in by its builder.</summary>
+    static partial void Game();
+}
