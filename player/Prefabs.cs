@@ -68,13 +68,12 @@ public static partial class Prefabs
         Resources.Register("Prefabs/Menu/RecipeGO", recipe.gameObject);
 
         // A planet's name in the menu: an OrbitingName whose end of edit stores the new name.
-        var holder2 = Make.UI("PlanetName");
-        var name = Make.UI("NameField", holder2.transform).Add<OrbitingName>();
+        var name = Make.UI("PlanetName").Add<OrbitingName>();
         Make.Text("Text", name.transform);
         name.Image = Make.Image("Background", name.transform);
         name.Image.gameObject.SetActive(false);
         Make.On(name, name, "OnEndIt");
-        Resources.Register("Prefabs/Menu/PlanetName", holder2);
+        Resources.Register("Prefabs/Menu/PlanetName", name.gameObject);
     }
 
     /// <summary>

@@ -146,7 +146,7 @@ public static partial class Scenes
         Make.Obj("Sun").transform.localScale = Vector3.one * 10;
         var manager = Make.Obj("SolarSystem").Add<OrbitPlanetManager>();
         manager.MinDistance = 30; manager.MaxDistance = 70;
-        manager.MinSpeed = 5; manager.MaxSpeed = 20;
+        manager.MinSpeed = 2; manager.MaxSpeed = 6;
         manager.MinRotationSpeed = 10; manager.MaxRotationSpeed = 30;
         manager.ShouldYVary = false;
         manager.PlanetTextPrefab = Prefabs.Load("Prefabs/Menu/PlanetName");
@@ -179,7 +179,7 @@ public static partial class Scenes
         var spawner = Make.Obj("OrbitingPlanetSpawner").Add<OrbitingPlanetSpawner>();
         spawner.PlanetParent = Make.Obj("Planets").transform;
         spawner.PlanetPrefab = Prefabs.Load("Prefabs/Planet/Planet");
-        spawner.SizeOfPlanet = 2;
+        spawner.SizeOfPlanet = 4;
 
         // Orbit tracks for the three temperatures, under a scaled parent, sharing one toggle.
         var orbitsToggle = Make.Toggle("OrbitsToggle", canvas);

@@ -43,5 +43,8 @@ public sealed class Game : IDisposable
 
     public string DataFile(string database) { return File.ReadAllText(Path.Combine(dir, "Resources/XMLData", database + "Database", database + "Database.xml")); }
 
+    /// <summary>Replaces a data file, e.g. before the scene that loads it.</summary>
+    public void WriteData(string database, string xml) { File.WriteAllText(Path.Combine(dir, "Resources/XMLData", database + "Database", database + "Database.xml"), xml); }
+
     public void Dispose() { Directory.Delete(dir, true); }
 }
