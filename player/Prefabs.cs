@@ -69,6 +69,7 @@ public static partial class Prefabs
 
         // A planet's name in the menu: an OrbitingName whose end of edit stores the new name.
         var name = Make.UI("PlanetName").Add<OrbitingName>();
+        name.tag = "NamePlanet";
         Make.Text("Text", name.transform);
         name.Image = Make.Image("Background", name.transform);
         name.Image.gameObject.SetActive(false);

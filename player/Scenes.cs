@@ -85,6 +85,8 @@ public static partial class Scenes
         MainCamera(0, 90, -110, 40);
         var canvas = Canvas();
 
+        tooltip = Make.Image("MainMenuToolTip", canvas, true);
+        tooltip.gameObject.SetActive(false);
         var manager = Make.Obj("MainMenuManager").Add<MainMenuManager>();
         manager.Menu = Make.UI("Menu", canvas);
         manager.PlayButton = Make.Button("PlayButton", manager.Menu.transform, manager, "OnPlayClick");
@@ -93,8 +95,17 @@ public static partial class Scenes
         manager.QuitButton = Make.Button("QuitButton", manager.Menu.transform, manager, "OnQuitClick");
         manager.RecipeBook = Make.UI("RecipeBook", canvas);
         manager.OptionsMenu = Make.UI("OptionsMenu", canvas);
-        Make.Button("BackButton", manager.RecipeBook.transform, manager, "OnMenuButton");
-        Make.Button("BackButton", manager.OptionsMenu.transform, manager, "OnMenuButton");
+        Feedback(manager.PlayButton, "PLAY: COOK INGREDIENTS AND BAKE PLANETS");
+        Feedback(manager.RecipeBookButton, "THE RECIPES YOU FOUND");
+        Feedback(manager.OptionButton, "OPTIONS");
+        Feedback(manager.QuitButton, "QUIT THE GAME");
+        foreach (var page in new[] { manager.RecipeBook, manager.OptionsMenu })
+        {
+            var back = Make.Button("BackButton", page.transform, manager, "OnMenuButton").gameObject.Add<UITextButton>();
+            back.ButtonText = back.GetComponentInChildren<Text>();
+            back.NormalColor = Color.white;
+            back.HilightedColor = Color.yellow;
+        }
         Settings(manager.OptionsMenu.transform, manager, out manager.TutorialToggle, out manager.StarsToggle, out manager.AlternativeFontToggle,
             out manager.ColorBlindnessButton, out manager.ColorBlindnessButtonText, out manager.NormalFont, out manager.AlternativeFont,
             out manager.PostProcessingProfileMenu, manager.PostProcessProfiles);
@@ -104,6 +115,32 @@ public static partial class Scenes
 
         Make.Obj("Stars").Add<Stars>();
         SolarSystem(canvas);
+        Cursor();
+    }
+
+    static Image tooltip;
+
+    /// <summary>Hover feedback of a menu button: its icon's highlight colour and its tooltip.</summary>
+    static MenuButtonFeedback Feedback(Component button, string text)
+    {
+        var feedback = button.gameObject.Add<MenuButtonFeedback>();
+        feedback.IconReference = Make.Image("Icon", button.transform);
+        feedback.IconNormalColor = Color.white;
+        feedback.IconHilightedColor = Color.yellow;
+        feedback.MainMenuToolTip = tooltip;
+        feedback.StringToShow = text;
+        feedback.OffSetY = 60;
+        return feedback;
+    }
+
+    /// <summary>The cursor script with its four cursors.</summary>
+    static void Cursor()
+    {
+        var cursor = Make.Obj("MouseCursor").Add<MouseCursor>();
+        cursor.BaseSprite = new Texture2D { name = "BaseCursor" };
+        cursor.HoldDownCursor = new Texture2D { name = "HoldDownCursor" };
+        cursor.CanClicCursor = new Texture2D { name = "ClickableCursor" };
+        cursor.WritingCursor = new Texture2D { name = "WritingCursor" };
     }
 
     /// <summary>The database loaders, created before the scripts that read them.</summary>
@@ -162,13 +199,13 @@ public static partial class Scenes
         pause.PauseImage = Resources.Load<Sprite>("Sprites/UI/Pause");
         pause.TargetImage.sprite = pause.PauseImage;
         manager.PauseButton = pause;
+        Feedback(pause, "PAUSE OR RESUME THE ORBITS");
 
         var vortex = Make.UI("VortexButton", canvas, 1800, 100);
         vortex.Add<Image>();
         vortex.Add<Animator>();
         manager.VortexButton = vortex.Add<DestroyPlanetButton>();
-        manager.VortexButton.MainMenuToolTip = Make.Image("MainMenuToolTip", canvas, true);
-        manager.VortexButton.MainMenuToolTip.gameObject.SetActive(false);
+        manager.VortexButton.MainMenuToolTip = tooltip;
         manager.PlanetTooltip = Make.Image("PlanetTooltip", canvas, true).transform;
         manager.PlanetTooltip.gameObject.SetActive(false);
         manager.ConfirmationPanel = Make.UI("ConfirmationPanel", canvas);
@@ -183,6 +220,7 @@ public static partial class Scenes
 
         // Orbit tracks for the three temperatures, under a scaled parent, sharing one toggle.
         var orbitsToggle = Make.Toggle("OrbitsToggle", canvas);
+        Feedback(orbitsToggle, "SHOW OR HIDE THE ORBITS");
         var orbits = Make.Obj("Orbits");
         orbits.transform.localScale = Vector3.one * 10;
         foreach (var radius in new[] { manager.MinDistance, (manager.MinDistance + manager.MaxDistance) / 2, manager.MaxDistance })
@@ -196,6 +234,7 @@ public static partial class Scenes
         }
 
         var names = Make.Toggle("NamesToggle", canvas);
+        Feedback(names, "SHOW OR HIDE THE NAMES");
         var nameScript = names.gameObject.Add<NameToggleScript>();
         nameScript.Toggle = names;
         Make.On(names, nameScript, "OnToggleClick");
@@ -205,5 +244,12 @@ public static partial class Scenes
         systems.SunName = Make.UI("SunName", canvas).Add<OrbitingName>();
         systems.PreviousSolarSystemButton = Make.Button("PreviousSystemButton", canvas, systems, "PreviousSystemClick");
         systems.NextSolarSystemButton = Make.Button("NextSystemButton", canvas, systems, "NextSystemClick");
+        foreach (var b in new[] { systems.PreviousSolarSystemButton, systems.NextSolarSystemButton })
+        {
+            b.tag = "SystemButton";
+            b.gameObject.Add<Animator>();
+            b.gameObject.Add<UINextPreviousSystemButton>();
+            Feedback(b, b == systems.NextSolarSystemButton ? "NEXT SOLAR SYSTEM" : "PREVIOUS SOLAR SYSTEM");
+        }
     }
 }
