@@ -128,34 +128,22 @@ public class XMLWeather : XMLFaunaFlora
 }
 
 /// <summary>
-/// Grows on tiles of SpawnReagent (a solid by name, or any liquid tile). WeatherNeeded is a weather
-/// name, or "None" for any weather or none.
+/// As a weather, growing on tiles of SpawnReagent (a solid by name, or any liquid tile). WeatherNeeded
+/// is a weather name, or "None" for any weather or none.
 /// </summary>
-public class XMLPlant : XMLFaunaFlora
+public class XMLPlant : XMLWeather
 {
-    [XmlElement("TemperatureNeeded")]   public  string          TemperatureNeeded;
     [XmlElement("WeatherNeeded")]       public  string          WeatherNeeded = "None";
-    [XmlArray("LiquidsNeeded"), XmlArrayItem("Liquid")]
-                                        public  string[]        LiquidsNeeded = new string[0];
-    [XmlArray("AtmospheresNeeded"), XmlArrayItem("Atmosphere")]
-                                        public  string[]        AtmospheresNeeded = new string[0];
     [XmlElement("SpawnReagent")]        public  SpawnReagent    SpawnReagent;
 }
 
 /// <summary>
 /// As a plant, and each listed plant must have spawned on the planet.
 /// </summary>
-public class XMLAnimal : XMLFaunaFlora
+public class XMLAnimal : XMLPlant
 {
-    [XmlElement("TemperatureNeeded")]   public  string          TemperatureNeeded;
-    [XmlElement("WeatherNeeded")]       public  string          WeatherNeeded = "None";
-    [XmlArray("LiquidsNeeded"), XmlArrayItem("Liquid")]
-                                        public  string[]        LiquidsNeeded = new string[0];
-    [XmlArray("AtmospheresNeeded"), XmlArrayItem("Atmosphere")]
-                                        public  string[]        AtmospheresNeeded = new string[0];
     [XmlArray("PlantsNeeded"), XmlArrayItem("Plant")]
                                         public  string[]        PlantsNeeded = new string[0];
-    [XmlElement("SpawnReagent")]        public  SpawnReagent    SpawnReagent;
 }
 
 /// <summary>
