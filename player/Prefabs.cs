@@ -64,6 +64,8 @@ public static partial class Prefabs
             typeof(RecipeGO).GetField(part + "Text").SetValue(recipe, button.GetComponentInChildren<Text>());
             typeof(RecipeGO).GetField(part + "Image").SetValue(recipe, button.GetComponent<Image>());
         }
+        recipe.SelfGO = recipe.gameObject;
+        recipe.Self = recipe.transform;
         Make.Wire(recipe);
         Resources.Register("Prefabs/Menu/RecipeGO", recipe.gameObject);
 

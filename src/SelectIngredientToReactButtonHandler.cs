@@ -37,9 +37,8 @@ public class SelectIngredientToReactButtonHandler : MonoBehaviour
 
 	public void SelectIngredient(Reagent Ingredient)
 	{
-		// The check compares against the utensil's own instances, so it only stops a repeat of an
-		// item already in the bowl, not a fresh pick from the same button.
-		if (Utensil.SELECTEDUTENSIL.SelectedReagents.Contains(Ingredient)) { return; } // Don't want to add a reagent twice
+		// The bowl holds copies, so a reagent already there is recognised by its name.
+		if (Utensil.SELECTEDUTENSIL.SelectedReagents.Exists(r => r.Name == Ingredient.Name)) { return; } // Don't want to add a reagent twice
 
         // When the utensil is full the oldest ingredient is dropped to make room, so the newest
         // pick always goes in.

@@ -138,9 +138,9 @@ public abstract class Utensil : MonoBehaviour {
 			}
 
 			Self.localScale = Vector3.Lerp(baseScale, baseScale * MaxScale, timeSpent);
-			// The visual element at DatabaseID is scaled from this utensil's baseScale, not its
-			// own.
-			UtensilTransition.SINGLETON.UtensilVisualElements[DatabaseID].transform.localScale = Vector3.Lerp(baseScale, baseScale * MaxScale, timeSpent);
+			// The visual element at this utensil's place in the carousel (the visuals are added in
+			// the same order) is scaled from this utensil's baseScale, not its own.
+			UtensilTransition.SINGLETON.UtensilVisualElements[UtensilManager.SINGLETON.Utensils.IndexOf(this)].transform.localScale = Vector3.Lerp(baseScale, baseScale * MaxScale, timeSpent);
 		}
 	}
 
@@ -152,7 +152,7 @@ public abstract class Utensil : MonoBehaviour {
 				timeSpent = 0;
 			}
 			Self.localScale = Vector3.Lerp(baseScale, baseScale * MaxScale, timeSpent);
-			UtensilTransition.SINGLETON.UtensilVisualElements[DatabaseID].transform.localScale = Vector3.Lerp(baseScale, baseScale * MaxScale, timeSpent);
+			UtensilTransition.SINGLETON.UtensilVisualElements[UtensilManager.SINGLETON.Utensils.IndexOf(this)].transform.localScale = Vector3.Lerp(baseScale, baseScale * MaxScale, timeSpent);
 		}
 	}
 

@@ -607,10 +607,10 @@ public class UtensilDBLoader : MonoBehaviour
     /// </returns>
     public CookingResult GetFailedMysticCubeReaction()
     {
-        // Unlike the other failed reactions, this one neither sets IsUnlocked nor saves, so the
-        // cube's failed mix is left out of GetUnlockedFailedReaction until it is unlocked some
-        // other way.
         CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)3);
+
+        utensilDBContainer.MysticCube.FailedResult.IsUnlocked = true;
+        utensilDBContainer.Save(Application.dataPath + "//Resources/XMLData/UtensilDatabase/UtensilDatabase.xml");
 
         return utensilDBContainer.MysticCube.FailedResult.Create();
     }
