@@ -16,6 +16,8 @@ public static partial class Prefabs
         Menu();
         Planet();
         Game();
+        Baking();
+        PlanetPhase();
     }
 
     public static GameObject Load(string path) { return (GameObject)Resources.Load(path); }
@@ -118,6 +120,8 @@ public static partial class Prefabs
         }
     }
 
-    /// <summary>The game scene's prefabs, filled in by its builder.</summary>
+    /// <summary>The game scene's prefabs: phase 1 and shared (Prefabs.Game.cs), phases 2 and 3, phase 4.</summary>
     static partial void Game();
+    static partial void Baking();
+    static partial void PlanetPhase();
 }
