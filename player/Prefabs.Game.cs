@@ -97,9 +97,17 @@ public static partial class Prefabs
         return go;
     }
 
-    static ParticleSystem Particles(string name)
+    /// <summary>A particle effect; a short one plays when made and then destroys itself.</summary>
+    static ParticleSystem Particles(string name, float life = 0)
     {
         var ps = Make.Obj(name).Add<ParticleSystem>();
+        if (life > 0)
+        {
+            var main = ps.main;
+            main.duration = life;
+            main.stopAction = ParticleSystemStopAction.Destroy;
+            ps.playOnAwake = true;
+        }
         Resources.Register("Prefabs/Particles/" + name, ps.gameObject);
         return ps;
     }
@@ -121,16 +129,16 @@ public static partial class Prefabs
         Resources.Register("Prefabs/Challenges/MortarChallenge", mortar.gameObject);
 
         var tajine = Make.UI("TajineChallenge").Add<TajineChallenge>();
-        tajine.GoodParticles = Particles("Cooking");
-        tajine.HeatingUpParticles = Particles("HeatingUp");
-        tajine.BurntParticles = Particles("Burning");
-        tajine.CoolingDownParticles = Particles("CoolingDown");
+        tajine.GoodParticles = Particles("Cooking", 0.25f);
+        tajine.HeatingUpParticles = Particles("HeatingUp", 0.25f);
+        tajine.BurntParticles = Particles("Burning", 0.25f);
+        tajine.CoolingDownParticles = Particles("CoolingDown", 0.25f);
         Resources.Register("Prefabs/Challenges/TajineChallenge", tajine.gameObject);
 
         var pot = Make.UI("PotChallenge").Add<PotChallenge>();
-        pot.SuccessParticles = Particles("GoodStir");
-        pot.SlowParticles = Particles("SlowStir");
-        pot.FastParticles = Particles("FastStir");
+        pot.SuccessParticles = Particles("GoodStir", 0.25f);
+        pot.SlowParticles = Particles("SlowStir", 0.25f);
+        pot.FastParticles = Particles("FastStir", 0.25f);
         Resources.Register("Prefabs/Challenges/PotChallenge", pot.gameObject);
 
         Resources.Register("Prefabs/Challenges/MysticCubeChallenge", Make.UI("MysticCubeChallenge").Add<MysticCubeChallenge>().gameObject);

@@ -113,7 +113,8 @@ namespace UnityEngine
         {
             if (!Live(go)) return;
             foreach (var c in go.components.ToArray())
-                if (c is Behaviour b && !b.destroyed && go.activeInHierarchy)
+                if (c is ParticleSystem ps && ps.playOnAwake) ps.Play(false);
+                else if (c is Behaviour b && !b.destroyed && go.activeInHierarchy)
                 {
                     if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
                     if (b.m_enabled && !b.enableCalled && !b.destroyed && go.activeInHierarchy) { b.enableCalled = true; Call(b, "OnEnable"); }

@@ -5,6 +5,8 @@
 
 namespace UnityEngine
 {
+    public enum ParticleSystemStopAction { None, Disable, Destroy, Callback }
+
     public sealed class ParticleSystem : Component
     {
         internal MinMaxGradient m_StartColor = Color.white;
@@ -16,6 +18,9 @@ namespace UnityEngine
         internal MinMaxGradient m_ColorOverLifetime = Color.white;
         internal bool m_ColorOverLifetimeEnabled;
         internal bool m_RotationOverLifetimeEnabled;
+        internal ParticleSystemStopAction m_StopAction;
+        /// <summary>Plays when its object becomes active (Unity's default is true; here false unless set).</summary>
+        public bool playOnAwake;
         bool m_Playing;
         float m_PlayTime;
 
@@ -30,7 +35,12 @@ namespace UnityEngine
         public void Play() { Play(true); }
         public void Play(bool withChildren)
         {
-            foreach (var ps in Systems(withChildren)) { ps.m_Playing = true; ps.m_PlayTime = Time.time; }
+            foreach (var ps in Systems(withChildren))
+            {
+                ps.m_Playing = true;
+                ps.m_PlayTime = Time.time;
+                if (ps.m_StopAction == ParticleSystemStopAction.Destroy && !ps.m_Loop) Object.Destroy(ps.gameObject, ps.m_Duration);
+            }
         }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren)
@@ -53,6 +63,7 @@ namespace UnityEngine
             public MinMaxCurve startRotation { get { return m_ParticleSystem.m_StartRotation; } set { m_ParticleSystem.m_StartRotation = value; } }
             public float duration { get { return m_ParticleSystem.m_Duration; } set { m_ParticleSystem.m_Duration = value; } }
             public bool loop { get { return m_ParticleSystem.m_Loop; } set { m_ParticleSystem.m_Loop = value; } }
+            public ParticleSystemStopAction stopAction { get { return m_ParticleSystem.m_StopAction; } set { m_ParticleSystem.m_StopAction = value; } }
         }
 
         public struct ShapeModule
