@@ -69,6 +69,10 @@ public static partial class Prefabs
         recipe.SelfGO = recipe.gameObject;
         recipe.Self = recipe.transform;
         Make.Wire(recipe);
+        recipe.PlusButton.GetComponentInChildren<Text>().text = "+";
+        recipe.Plus2Button.GetComponentInChildren<Text>().text = "+";
+        recipe.EqualsButton.GetComponentInChildren<Text>().text = "=";
+        recipe.OrButton.GetComponentInChildren<Text>().text = "OR";
         Resources.Register("Prefabs/Menu/RecipeGO", recipe.gameObject);
 
         // A planet's name in the menu: an OrbitingName whose end of edit stores the new name.

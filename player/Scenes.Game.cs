@@ -203,7 +203,7 @@ public static partial class Scenes
         return objectives;
     }
 
-    /// <summary>The three objective slots of <paramref name="owner"/> (button, text, toggle); those of the handler open the pause menu.</summary>
+    /// <summary>The three objective slots of <paramref name="owner"/> (button, blank text, toggle); those of the handler open the pause menu.</summary>
     static void ObjectiveSlots(MonoBehaviour owner, Transform parent)
     {
         var handler = owner as ObjectiveButtonHandler;
@@ -211,6 +211,8 @@ public static partial class Scenes
         {
             string name = "Objective" + i;
             var button = Make.Button(name, parent, handler, handler == null ? null : "OnObjectiveClick");
+            // Blank until ObjectiveButtonHandler fills it (the reward panel's empty slots stay blank).
+            button.GetComponentInChildren<Text>().text = "";
             owner.GetType().GetField(name + "Button").SetValue(owner, button.gameObject.Add<ObjectiveButton>());
             owner.GetType().GetField(name + "ButtonText").SetValue(owner, button.GetComponentInChildren<Text>());
             owner.GetType().GetField(name + "Toggle").SetValue(owner, Make.Toggle(name + "Toggle", button.transform));
