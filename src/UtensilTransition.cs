@@ -102,11 +102,9 @@ public class UtensilTransition : MonoBehaviour
 
     public void UtensilTransi()
     {
-        UtensilManager.SINGLETON.canDo = false;
-        // The utensil manager is locked before the check, so it stays locked even when the
-        // transition is refused.
         if (canDo && !UtensilManager.SINGLETON.Moving && MortarChallenge.SINGLETON == null && PotChallenge.SINGLETON == null && TajineChallenge.SINGLETON == null && MysticCubeChallenge.SINGLETON == null)
         {
+            UtensilManager.SINGLETON.canDo = false;
             // Cloud lists grow on each accepted call; cloudScale shares indices with CloudList, so
             // clouds must be found in the same order each time.
             for (int i = 0; i < GameObject.FindGameObjectsWithTag("CloudVisual").Length; i++)
