@@ -101,9 +101,9 @@ namespace HexasphereGrid {
             }
         }
 
-        /// <summary>Extrusion height of a tile, clamped to 0..1 (used when extruded is set).</summary>
+        /// <summary>Extrusion height of a tile, kept as given (used when extruded is set): solids take their reagent's range, liquid tiles 2.</summary>
         public void SetTileExtrudeAmount(int tileIndex, float extrudeAmount) {
-            tiles[tileIndex].extrudeAmount = Mathf.Clamp01(extrudeAmount);
+            tiles[tileIndex].extrudeAmount = extrudeAmount;
         }
 
         /// <summary>
