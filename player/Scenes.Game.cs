@@ -101,6 +101,8 @@ public static partial class Scenes
         utensilTransition.endPoint = Make.Obj("UtensilEndPoint", null, 0, -1, 2);
         utensilTransition.PlacementPhase4 = Make.Obj("UtensilPlacementPhase4").transform;
         utensilTransition.SpeedPhase4 = 1;
+        // The utensils move back at speedLerp / 5 and grow back at speedLerp / 20: 4 brings them back in about 5 s.
+        utensilTransition.speedLerp = 4;
         Make.Obj("StopAnimWhileInGame").Add<StopAnimWhileInGame>();
 
         // The sun is dragged from PointOne (left) to PointTwo (above the selected utensil) to cook.
