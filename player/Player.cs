@@ -295,6 +295,8 @@ NAME is an object's name, Parent/Child to tell same-named objects apart, NAME#2 
         if (selectable != null && !selectable.interactable) s.Append(" (not interactable)");
         var ps = go.GetComponent<ParticleSystem>();
         if (ps != null) s.Append(" particles " + ps.main.startColor.color + (ps.isPlaying ? " playing" : ""));
+        var sounds = go.GetComponents<AudioSource>().Where(a => a.isPlaying).Select(a => string.Format(CultureInfo.InvariantCulture, "{0} {1:0.##}", a.clip.name, a.volume));
+        if (sounds.Any()) s.Append(" playing: " + string.Join(", ", sounds));
         var p = go.transform.localPosition;
         s.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z));
         return s.ToString();

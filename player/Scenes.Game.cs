@@ -44,6 +44,7 @@ public static partial class Scenes
         Phase4(change, canvas, transitions);
         Make.Obj("DebugForJury").Add<DebugForJury>();
         Make.Obj("CheckWhenNewScene").Add<CheckWhenNewScene>();
+        Make.Obj("TestSounds").Add<test>();
     }
 
     /// <summary>Phase 2 (mixer and baking board); it also wires the mixer's click (transitions.Mixer) to UtensilTransition.UtensilTransi.</summary>

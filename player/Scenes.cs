@@ -71,6 +71,9 @@ public static partial class Scenes
         stars = Make.Toggle("StarsToggle", page, manager, "OnStarsToggleClick");
         font = Make.Toggle("AlternativeFontToggle", page, manager, "OnAlternativeFontToggleClick");
         colorBlind = Make.Button("ColorBlindnessButton", page, manager, "OnSwitchVisualAid");
+        var music = Make.Toggle("MusicToggle", page);
+        music.isOn = true;
+        Make.On(music, music.gameObject.Add<ToggleMusic>(), "ToggleMusicFunction");
         colorBlindText = colorBlind.GetComponentInChildren<Text>();
         normal = Resources.Load<Font>("Fonts/NormalFont");
         alternative = Resources.Load<Font>("Fonts/AlternativeFont");
@@ -116,6 +119,7 @@ public static partial class Scenes
         Make.Obj("Stars").Add<Stars>();
         SolarSystem(canvas);
         Cursor();
+        Make.Obj("CheckWhenNewScene").Add<CheckWhenNewScene>();
     }
 
     static Image tooltip;

@@ -24,7 +24,7 @@ public class CookingTests
     }
 
     /// <summary>Answers each set as shown, the first <paramref name="mistakes"/> sets with a wrong zone.</summary>
-    static void PlayMortar(Game game, int mistakes)
+    internal static void PlayMortar(Game game, int mistakes)
     {
         while (MortarChallenge.SINGLETON != null)
         {
