@@ -289,6 +289,8 @@ NAME is an object's name, Parent/Child to tell same-named objects apart, NAME#2 
         var text = go.GetComponent<Text>();
         if (field != null) s.Append(" input=\"" + field.text + "\"");
         else if (text != null) s.Append(" \"" + text.text + "\"");
+        var graphic = go.GetComponent<Graphic>();
+        if (graphic != null && graphic.color != Color.white) s.Append(" colour " + graphic.color);
         var toggle = go.GetComponent<Toggle>();
         if (toggle != null) s.Append(toggle.isOn ? " on" : " off");
         var selectable = go.GetComponent<Selectable>();

@@ -50,6 +50,7 @@ public static partial class Prefabs
         utensil.RewardFX = reward;
         utensil.PerfectRewardFX = perfect;
         var body = Make.Obj(name + "Body", go.transform);
+        body.tag = "UtensilVisual";
         body.Add<SphereCollider>();
         Make.Obj(name + "Model", body.transform);
         if (tool != null) Make.Obj(tool, go.transform, 0, 1.5f, 0).tag = toolTag;

@@ -29,6 +29,7 @@ public static partial class Prefabs
         go.Add<Image>();
         go.Add<Button>();
         go.Add<CanvasGroup>();
+        go.tag = "CursorFinger";
         Make.Text("Text", go.transform);
         go.Add<T>();
         Resources.Register(path, go);

@@ -42,6 +42,7 @@ public static partial class Scenes
         Phase2(change, canvas, transitions);
         Phase3(change, canvas, transitions);
         Phase4(change, canvas, transitions);
+        FeedbackGameScene(canvas, transitions);
         Make.Obj("DebugForJury").Add<DebugForJury>();
         Make.Obj("CheckWhenNewScene").Add<CheckWhenNewScene>();
         Make.Obj("TestSounds").Add<test>();

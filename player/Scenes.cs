@@ -119,6 +119,7 @@ public static partial class Scenes
         Make.Obj("Stars").Add<Stars>();
         SolarSystem(canvas);
         Cursor();
+        CursorFingers(canvas);
         Make.Obj("CheckWhenNewScene").Add<CheckWhenNewScene>();
     }
 

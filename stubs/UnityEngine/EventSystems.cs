@@ -58,11 +58,11 @@ namespace UnityEngine.EventSystems
             return m_PointerOverObject != null && m_PointerOverObject.activeInHierarchy;
         }
 
-        /// <summary>The pointed object, then its ancestors that hold a raycast-target Graphic, topmost first.</summary>
+        /// <summary>The pointed UI object, then its ancestors that hold a raycast-target Graphic, topmost first (3D objects are no UI hits).</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            if (!IsPointerOverGameObject()) return;
+            if (!IsPointerOverGameObject() || !(m_PointerOverObject.transform is RectTransform)) return;
             raycastResults.Add(new RaycastResult { gameObject = m_PointerOverObject });
             for (var t = m_PointerOverObject.transform.parent; t != null; t = t.parent)
             {

@@ -1,0 +1,150 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The game scene's tooltips and feedback: each phase's UI group holds its hints (hidden with it
+/// when the camera leaves the phase), the buttons get their highlight and tooltip scripts, the
+/// hide-interface toggle and the cursor. The tooltip images are hidden until a script shows them.
+/// </summary>
+public static partial class Scenes
+{
+    static void FeedbackGameScene(Transform canvas, TransitionManager transitions)
+    {
+        var phase1 = canvas.Find("Phase1UI");
+        var phase2 = canvas.Find("Phase2UI");
+        var phase4 = canvas.Find("Phase4UI");
+        // Phase 1: the hints over the utensils, over the mixer (drawn over the former), the sun's
+        // arrow and frame (along the sun's way to the selected utensil), and the frame of a new result.
+        var utensilTip = phase1.gameObject.Add<UIToolTipPhase1>();
+        utensilTip.Phase1ToolTip = Tip("ToolTipPhase1", phase1);
+        utensilTip.OffSet = 20;
+        var mixerTip = phase1.gameObject.Add<UITooltipsMixer>();
+        mixerTip.Phase1ToolTip = Tip("ToolTipMixer", phase1);
+        mixerTip.OffSet = 20;
+        var sun = Object.FindObjectOfType<MovingSun>();
+        Vector2 from = Camera.main.WorldToScreenPoint(sun.PointOne.position), to = Camera.main.WorldToScreenPoint(sun.PointTwo.position);
+        var arrow = phase1.gameObject.Add<UIArrowSun>();
+        arrow.Arrow = Tip("SunArrow", phase1, false);
+        arrow.Arrow.transform.position = (from + to) / 2;
+        var frame = phase1.gameObject.Add<UITooltipSun>();
+        frame.FrameHundler = Tip("SunFrame", phase1, false);
+        frame.FrameHundler.transform.position = to;
+        var created = Make.Image("NewIngredientFrame", phase1, true);
+        created.transform.position = new Vector3(1100, 250, 0);
+        var newIngredient = created.gameObject.Add<UITooltipNewIngredient>();
+        newIngredient.FrameHundler = created;
+        newIngredient.RewardText = created.GetComponentInChildren<Text>();
+
+        // Phase 2: the create-dough button's hint and the back button's.
+        var blend = phase2.gameObject.Add<UIToolTipBlendIngredient>();
+        blend.BlendToolTip = Tip("ToolTipBlendIngredient", phase2);
+        blend.OffSet = 20;
+        var back = phase2.Find("BackToPhase1").gameObject;
+        var backTip = back.Add<UIToolTipPhase2>();
+        backTip.Phase2ToolTip = Tip("ToolTipPhase2", phase2);
+        backTip.OffSetX = 120;
+        Make.On(back.GetComponent<Button>(), backTip, "OnPointerClick");
+
+        // Phase 3: the dough's hint, placed in the world above the dough, with the phase-3 items
+        // (shown in phase 3 only). Phase 4: the planet's frame, the buttons' hints (the destroy
+        // button's icon animates while pointed at).
+        var phase3 = GameObject.Find("Phase3Items");
+        var doughTip = phase3.Add<UIToolTipPhase3>();
+        doughTip.Phase3ToolTip = Tip("ToolTipPhase3", phase3.transform);
+        doughTip.OffSet = 3;
+        phase4.gameObject.Add<UITooltipPlanetP4>().FrameHandler = Tip("PlanetFrame", phase4, false);
+        var destroy = Object.FindObjectOfType<DestroyPlanetPhase4>();
+        PlanetTip(transitions.ButtonToDisable, destroy.MainMenuToolTip, "BACK TO THE KITCHEN: COOK A NEW PLANET");
+        PlanetTip(destroy.DestroyButton, destroy.MainMenuToolTip, "DESTROY THIS PLANET");
+        destroy.DestroyButton.Add<UIDestroyButtonP4Feedback>();
+        Make.Obj("DestroyIcon", destroy.DestroyButton.transform).Add<Animator>().enabled = false;
+
+        // Shared: the game tooltip, the buttons' highlights, the text buttons and recipe book tabs.
+        var tooltip = Tip("GameToolTip", canvas);
+        var objectives = Object.FindObjectOfType<ObjectiveButtonHandler>();
+        foreach (var o in new[] { objectives.Objective1Button, objectives.Objective2Button, objectives.Objective3Button })
+            GameButton(o, tooltip, "YOUR OBJECTIVES: CLICK TO PAUSE");
+        GameButton(phase1.Find("Use"), tooltip, "USE THE SELECTED UTENSIL");
+        GameButton(back.transform, tooltip, null);
+        foreach (var page in new[] { objectives.PauseMenu, objectives.SettingsPanel, objectives.RecipeBook })
+            foreach (Transform child in page.transform)
+                if (child.GetComponent<Button>() != null && child.GetComponent<ObjectiveButton>() == null)
+                {
+                    var text = child.gameObject.Add<UITextButton>();
+                    text.ButtonText = child.GetComponentInChildren<Text>(true);
+                    text.NormalColor = Color.white;
+                    text.HilightedColor = Color.yellow;
+                }
+        var book = objectives.RecipeBook.GetComponentInChildren<RecipeBookMenu>(true);
+        string[] pages = { "Recipe", "Planet", "Objective", "Reward", "Decoration" };
+        foreach (var tab in pages)
+        {
+            var button = ((Image)typeof(RecipeBookMenu).GetField(tab + "PageButton").GetValue(book)).gameObject.Add<RecipeBookUIButton>();
+            button.IconReference = Make.Image("Icon", button.transform);
+            button.IconNormalColor = Color.white;
+            button.IconHilightedColor = Color.yellow;
+            button.MainMenuToolTip = tooltip;
+            button.StringToShow = "YOUR " + tab.ToUpper() + "S";
+            button.OffSetY = 60;
+        }
+
+        // Turning the tutorial off hides the hints shown until then: their scripts stop updating them.
+        var tutorial = Object.FindObjectOfType<PauseMenuManager>().TutorialToggle;
+        foreach (var tip in new[] { utensilTip.Phase1ToolTip, blend.BlendToolTip, backTip.Phase2ToolTip, doughTip.Phase3ToolTip, destroy.MainMenuToolTip, tooltip })
+            Make.On(tutorial, tip.gameObject, "SetActive", false);
+
+        // The hide-interface toggle: on (as saved in the scene) before its change is wired.
+        var hide = Make.Toggle("HideInterfaceToggle", canvas);
+        hide.transform.position = new Vector3(1850, 60, 0);
+        hide.isOn = true;
+        var hider = hide.gameObject.Add<HideEveryUIElementToggle>();
+        Make.On(hide, hider, "OnToggle");
+        GameButton(hide, tooltip, "HIDE OR SHOW THE INTERFACE");
+        foreach (var name in new[] { "Objectives", "RecipePanel", "CookingBoardPanel", "Phase1UI/UtensilBowls", "Phase1UI/Use", "Phase4UI/PlanetPanel" })
+            hider.GameobjectsToHide.Add(canvas.Find(name).gameObject);
+
+        // The cursor: the recipe panel shows the base one (ResetCursor); the tooltips go over
+        // everything else.
+        CursorFingers(canvas);
+        canvas.Find("RecipePanel").tag = "ResetCursor";
+        tooltip.transform.SetAsLastSibling();
+        Cursor();
+    }
+
+    /// <summary>The buttons and toggles without a feedback script show the clickable cursor (tag CursorFinger).</summary>
+    static void CursorFingers(Transform canvas)
+    {
+        foreach (var s in canvas.GetComponentsInChildren<Selectable>(true))
+            if ((s is Button || s is Toggle) && s.tag == "Untagged" && s.GetComponent<MenuButtonFeedback>() == null
+                && s.GetComponent<MainGameButtonFeedback>() == null && s.GetComponent<UIToolTipPhase4>() == null)
+                s.tag = "CursorFinger";
+    }
+
+    /// <summary>A hidden tooltip image (with its text) under <paramref name="parent"/>.</summary>
+    static Image Tip(string name, Transform parent, bool withText = true)
+    {
+        var image = Make.Image(name, parent, withText);
+        image.gameObject.SetActive(false);
+        return image;
+    }
+
+    static void GameButton(Component button, Image tooltip, string text)
+    {
+        var feedback = button.gameObject.Add<MainGameButtonFeedback>();
+        feedback.IconReference = Make.Image("Icon", button.transform);
+        feedback.IconNormalColor = Color.white;
+        feedback.IconHilightedColor = Color.yellow;
+        feedback.OfficialGameSceneToolTip = tooltip;
+        feedback.StringToShow = text;
+        feedback.ButtonHasTooltip = text != null;
+        feedback.OffSetY = 60;
+    }
+
+    static void PlanetTip(GameObject button, Image tooltip, string text)
+    {
+        var tip = button.Add<UIToolTipPhase4>();
+        tip.Phase4ToolTip = tooltip;
+        tip.StringToShow = text;
+        tip.OffSetY = 60;
+    }
+}
