@@ -125,8 +125,8 @@ public static partial class Prefabs
         mortar.LeftZoneButtonImage = buttons[0].GetComponent<Image>();
         mortar.MiddleZoneButtonImage = buttons[1].GetComponent<Image>();
         mortar.RightZoneButtonImage = buttons[2].GetComponent<Image>();
-        mortar.ParticlesToHit = Particles("Sparkle");
-        mortar.SuccessFailureParticles = Particles("Feedback");
+        mortar.ParticlesToHit = Particles("Sparkle", 5);
+        mortar.SuccessFailureParticles = Particles("Feedback", 5);
         Resources.Register("Prefabs/Challenges/MortarChallenge", mortar.gameObject);
 
         var tajine = Make.UI("TajineChallenge").Add<TajineChallenge>();
