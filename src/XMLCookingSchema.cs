@@ -35,11 +35,18 @@ public abstract class XMLReagent
         retval.MinExtrude = MinExtrude;
         retval.MaxExtrude = MaxExtrude;
 
-        Image image = reagentGO.GetComponent<Image>();
-        image.sprite = Resources.Load<Sprite>("Sprites/Ingredients/" + SpriteName);
-        image.color = new Color(Colour.r, Colour.g, Colour.b, 1);
+        paint(reagentGO.GetComponent<Image>());
 
         return retval;
+    }
+
+    /// <summary>
+    /// The reagent's sprite from Sprites/Ingredients and its colour, made opaque.
+    /// </summary>
+    void paint(Image image)
+    {
+        image.sprite = Resources.Load<Sprite>("Sprites/Ingredients/" + SpriteName);
+        image.color = new Color(Colour.r, Colour.g, Colour.b, 1);
     }
 
     /// <summary>
@@ -57,9 +64,7 @@ public abstract class XMLReagent
         retval.Unlocked = unlocked;
         retval.NameText.text = Name.ToUpper();
 
-        Image image = reagentGO.GetComponent<Image>();
-        image.sprite = Resources.Load<Sprite>("Sprites/Ingredients/" + SpriteName);
-        image.color = new Color(Colour.r, Colour.g, Colour.b, 1);
+        paint(reagentGO.GetComponent<Image>());
 
         return retval;
     }
