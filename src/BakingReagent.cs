@@ -94,6 +94,7 @@ public class BakingReagent : Reagent {
 			FluidManager.SINGLETON.SelectedReagents.Remove(this);
 			FluidManager.SINGLETON.RemoveFluidControl(this.Name);
 			Destroy(gameObject);
+			if (FluidManager.SINGLETON.SelectedReagents.Count == 0) { SelectIngredientToBakeButtonHandler.SINGLETON.CreateDoughButton.SetActive(false); }
 		}
         UpdateText();
     }

@@ -37,10 +37,9 @@ public class Dough : MonoBehaviour
 	public bool CanSetP4Placement = false;
 	public List<BakingReagent> Reagents = new List<BakingReagent>();
 	/// <summary>
-	/// 0 means at the hot track, 1 at the clamp point; starts at 1 so a release before any drag
-	/// reads as Cold.
+	/// 0 means at the hot track, 1 at the clamp point; starts at 0.5, the warm value.
 	/// </summary>
-	public TemperatureRange Temperature = TemperatureRange.Warm;private float displacement = 1f;
+	public TemperatureRange Temperature = TemperatureRange.Warm;private float displacement = 0.5f;
 
 	private void Awake()
 	{

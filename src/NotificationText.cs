@@ -61,8 +61,6 @@ public class NotificationText : Text
     private void Update()
     {
         Self.position += Vector3.up * 100f * Time.deltaTime;
-        // The alpha is recomputed from the asset each frame, so it only drops by one frame's
-        // deltaTime and never fades out over time.
-        color = new Color(ScriptableObject.NotificationColor.r, ScriptableObject.NotificationColor.g, ScriptableObject.NotificationColor.b, ScriptableObject.NotificationColor.a - Time.deltaTime);
+        color = new Color(ScriptableObject.NotificationColor.r, ScriptableObject.NotificationColor.g, ScriptableObject.NotificationColor.b, color.a - Time.deltaTime);
     }
 }

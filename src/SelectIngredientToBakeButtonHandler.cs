@@ -93,12 +93,10 @@ public class SelectIngredientToBakeButtonHandler : MonoBehaviour
 					FluidManager.SINGLETON.OnProportionChange();
 					Destroy(existingBakingReagent.gameObject);
 				}
-				return;
+				break;
 			}
 		}
 
-		// Reached only when the ingredient was not in the list, so removing the last entry above
-		// leaves the dough button shown.
 		if (FluidManager.SINGLETON.SelectedReagents.Count == 0)
 		{
 			CreateDoughButton.SetActive(false);

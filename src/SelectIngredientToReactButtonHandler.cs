@@ -84,13 +84,12 @@ public class SelectIngredientToReactButtonHandler : MonoBehaviour
         List<Utensil> utensils = UtensilManager.SINGLETON.Utensils;
         foreach (Utensil utensil in utensils)
         {
-            // Iterates over a copy because RemoveIngredient edits the list being walked.
+            // Iterates over a copy because the removal edits the list being walked.
             List<Reagent> selectedRs = new List<Reagent>(utensil.SelectedReagents);
             foreach (Reagent r in selectedRs)
             {
-                // RemoveIngredient only acts on the selected utensil, so reagents held by other
-                // utensils stay in place.
-                RemoveIngredient(r);
+                utensil.SelectedReagents.Remove(r);
+                Destroy(r.gameObject);
             }
         }
     }

@@ -79,10 +79,23 @@ public class BakingTests
     }
 
     [Fact]
+    public void DoughButtonHidesWhenTheLastReagentIsDraggedOutOrTakenByMinus()
+    {
+        using var game = new Game("load 2");
+        game.Run(ToMixer);
+        game.Run("click Water", "drag MixerIngredients/Water BakingBoard");
+        Assert.Empty(Names("MixerIngredients"));
+        Assert.False(SelectIngredientToBakeButtonHandler.SINGLETON.CreateDoughButton.activeSelf);
+        game.Run("click Earth", "click Earth/MinusButton");
+        Assert.Empty(Names("MixerIngredients"));
+        Assert.False(SelectIngredientToBakeButtonHandler.SINGLETON.CreateDoughButton.activeSelf);
+    }
+
+    [Fact]
     public void BackButtonReturnsCameraMixerUtensilsAndReagentsWithEmptyBowls()
     {
-        using var game = new Game("load 2", "click Stone");
-        Assert.Equal(new[] { "Stone" }, Names("MortarBowl"));
+        using var game = new Game("load 2", "key Alpha1", "click Stone", "point Tajine", "press", "release", "wait 2", "click Water");
+        Assert.Equal(new[] { "Stone" }, MortarUtensil.SINGLETON.SelectedReagents.Select(r => r.Name));
         game.Run(ToMixer);
         game.Run("click Water", "click BackToPhase1", "wait 22");
         Assert.Equal(0, ChangeScene.SINGLETON.CurrentScene);
@@ -90,8 +103,8 @@ public class BakingTests
         Assert.Equal(MixerMovement.SINGLETON.Phase1Placement.transform.position, MixerMovement.SINGLETON.transform.position);
         Assert.Equal(1, UtensilTransition.SINGLETON.transform.localScale.x);
         Assert.Equal(new[] { "Air", "Earth", "Fire", "Stone", "Water" }, Names("IngredientBoard"));
-        Assert.Empty(Names("MortarBowl"));
         Assert.Empty(Names("BakingBoard"));
+        Assert.All(UtensilManager.SINGLETON.Utensils, u => Assert.Empty(u.SelectedReagents));
         Assert.False(SelectIngredientToBakeButtonHandler.SINGLETON.CreateDoughButton.activeInHierarchy);
     }
 
@@ -178,6 +191,8 @@ public class BakingTests
         game.Run(ToMixer);
         game.Run("click Air");
         game.Run(MakeDough);
+        game.Run("point ConfirmButton", "press", "release");
+        Assert.Equal(TemperatureRange.Warm, Dough.SINGLETON.Temperature);
         foreach (var (f, t) in new[] { (0.3f, TemperatureRange.Hot), (0.36f, TemperatureRange.Warm), (0.64f, TemperatureRange.Warm), (0.7f, TemperatureRange.Cold) })
         {
             game.Run(Drag(f));

@@ -58,6 +58,9 @@ public class ObjectiveTests
         Assert.False(reward.Objective3Reward.activeSelf);
         Assert.Equal(Color.green, reward.Objective1ButtonText.color);
         Assert.Equal(new[] { "NEW UTENSIL: THE TAJINE", "ONE MORE MIXER SLOT" }, Notes());
+        var alpha = Game.Find("Canvas").GetComponentInChildren<NotificationText>().color.a;
+        game.Run("wait 0.5");
+        Assert.Equal(alpha - 0.5f, Game.Find("Canvas").GetComponentInChildren<NotificationText>().color.a, 1);
         Assert.Equal(3, PlayerPrefs.GetInt("MixerSlots", 2));
         // The met objectives keep their slots until the scene is loaded again.
         Assert.Equal("USE THE MORTAR", Buttons.Objective1ButtonText.text);

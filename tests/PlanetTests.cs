@@ -61,6 +61,17 @@ public class PlanetTests
     }
 
     [Fact]
+    public void AtmosphereTintIsTheGasesAloneInPhaseFourAsInTheMenu()
+    {
+        using var game = Bake(TemperatureRange.Warm, "Water", "Air");
+        static Color Tint(Transform planet) { return planet.GetChild(0).GetComponent<MeshRenderer>().material.GetColor("_TintColor"); }
+        var baked = Tint(Planet().transform);
+        Assert.Equal(new Color(0.8f, 0.9f, 1f, 1f / 255f), baked);
+        game.Run("load 1");
+        Assert.Equal(baked, Tint(Game.Find("Planets/" + SavedPlanet(game).Attribute("Name").Value).transform));
+    }
+
+    [Fact]
     public void DraggingTurnsThePlanetWhichKeepsTurningSlowlyAndTheWheelZoomsWithinLimits()
     {
         using var game = Bake(TemperatureRange.Warm, "Stone");

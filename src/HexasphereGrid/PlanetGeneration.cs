@@ -87,8 +87,7 @@ namespace HexasphereGrid {
             List<AtmosphereComponentStat> gases = new List<AtmosphereComponentStat>();
             Color gasColor = new Color();
             
-            // These sums are shared by liquids and gases and are not reset in between, so the gas
-            // colour also takes in the liquid totals.
+            // These sums are shared by liquids and gases and are reset before the gases.
             float r = 0, g = 0, b = 0, a = 0;
             foreach (StructBakingReagent reagent in PlanetStats.SINGLETON.Liquids) { /// Liquids
                 // A fully transparent colour counts as "no colour" and gets a random tint,
@@ -132,6 +131,7 @@ namespace HexasphereGrid {
             }
 
             gasColor = new Color();
+            r = 0; g = 0; b = 0;
             foreach (StructBakingReagent reagent in PlanetStats.SINGLETON.Gases) { /// Gases
                 AtmosphereComponentStat component = new AtmosphereComponentStat();
                 component.Name = reagent.Name;
