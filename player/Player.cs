@@ -19,10 +19,11 @@ public class Player
     GameObject hovered;
     int loads;
 
-    public Player(string dataPath, TextWriter output)
+    public Player(string dataPath, TextWriter output, string prefsFile = null)
     {
         this.output = output;
         Engine.Reset();
+        if (prefsFile != null) PlayerPrefs.KeepIn(prefsFile);
         Engine.OnException = e => output.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + Where(e));
         Application.dataPath = dataPath;
         Engine.Build(Prefabs.Register);
@@ -39,7 +40,7 @@ public class Player
 
     public static void Main()
     {
-        var player = new Player(AppContext.BaseDirectory, Console.Out);
+        var player = new Player(AppContext.BaseDirectory, Console.Out, Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt"));
         Console.Out.WriteLine("Player started: scene 0 " + SceneManager.GetActiveScene().name + ". Type 'help' for the commands.");
         string line;
         while (!Engine.QuitRequested && (line = Console.In.ReadLine()) != null)
@@ -90,11 +91,17 @@ public class Player
             case "rclick": Click(Find(rest), PointerEventData.InputButton.Right); break;
             case "hover": Hover(Find(rest)); break;
             case "leave": Hover(null); break;
-            case "drag": Drag(Find(Arg(args, 0)), Find(Arg(args, 1))); break;
+            case "drag":
+                {
+                    var item = Name(rest, out var target);
+                    if (target.Length == 0) throw new PlayerError("missing argument; type 'help'");
+                    Drag(Find(item), Find(target));
+                    break;
+                }
             case "type":
                 {
-                    var words = rest.Split(new[] { ' ' }, 2);
-                    Type(Find(words[0]), words.Length > 1 ? words[1] : "");
+                    var name = Name(rest, out var text);
+                    Type(Find(name), text);
                     break;
                 }
             case "key": Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
@@ -136,12 +143,21 @@ press [1] / release [1]    mouse button 0 (or 1) down / up; held in between
 scroll D                   mouse wheel D for one frame
 wait SECONDS               run frames
 repeat N CMD; CMD; ...     run the commands N times
-NAME is an object's name, Parent/Child to tell same-named objects apart, NAME#2 for the second match.";
+NAME is an object's name, Parent/Child to tell same-named objects apart, NAME#2 for the second match;
+in double quotes (""PanResultList/Godly Steam"") when it holds spaces.";
 
     static string Arg(string[] args, int i)
     {
         if (i >= args.Length) throw new PlayerError("missing argument; type 'help'");
         return args[i];
+    }
+    /// <summary>The first name of <paramref name="s"/>, in double quotes or up to a space, and what follows it.</summary>
+    static string Name(string s, out string rest)
+    {
+        int end = s.StartsWith("\"") ? s.IndexOf('"', 1) : s.IndexOf(' ');
+        if (end < 0) end = s.Length;
+        rest = s.Substring(Math.Min(s.Length, end + 1)).Trim();
+        return s.Substring(0, end).Trim('"');
     }
     static int Int(string s) { return int.Parse(s, CultureInfo.InvariantCulture); }
     static float Float(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -165,6 +181,7 @@ NAME is an object's name, Parent/Child to tell same-named objects apart, NAME#2 
     /// <summary>The active object called NAME, Parent/Child, or NAME#k for the k-th match.</summary>
     public static GameObject Find(string name)
     {
+        name = name.Trim('"');
         int index = 1, hash = name.LastIndexOf('#');
         if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index)) name = name.Substring(0, hash);
         else index = 1;
@@ -257,7 +274,6 @@ NAME is an object's name, Parent/Child to tell same-named objects apart, NAME#2 
         field.ActivateInputField();
         field.text = text;
         field.DeactivateInputField();
-        field.onEndEdit.Invoke(field.text);
     }
 
     // ---- show ----
@@ -289,6 +305,9 @@ NAME is an object's name, Parent/Child to tell same-named objects apart, NAME#2 
         var text = go.GetComponent<Text>();
         if (field != null) s.Append(" input=\"" + field.text + "\"");
         else if (text != null) s.Append(" \"" + text.text + "\"");
+        if (text != null && text.font != null && text.font.name != "NormalFont") s.Append(" font " + text.font.name);
+        var post = go.GetComponent<UnityEngine.PostProcessing.PostProcessingBehaviour>();
+        if (post != null && post.profile != null && post.profile.name != "MenuProfile") s.Append(" profile " + post.profile.name);
         var graphic = go.GetComponent<Graphic>();
         if (graphic != null && graphic.color != Color.white) s.Append(" colour " + graphic.color);
         var toggle = go.GetComponent<Toggle>();
@@ -301,6 +320,10 @@ NAME is an object's name, Parent/Child to tell same-named objects apart, NAME#2 
         if (sounds.Any()) s.Append(" playing: " + string.Join(", ", sounds));
         var p = go.transform.localPosition;
         s.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z));
+        var r = go.transform.localEulerAngles;
+        if (r != Vector3.zero) s.Append(string.Format(CultureInfo.InvariantCulture, " rotation ({0:0.##}, {1:0.##}, {2:0.##})", r.x, r.y, r.z));
+        var k = go.transform.localScale;
+        if (k != Vector3.one) s.Append(string.Format(CultureInfo.InvariantCulture, " scale ({0:0.###}, {1:0.###}, {2:0.###})", k.x, k.y, k.z));
         return s.ToString();
     }
 }

@@ -12,7 +12,7 @@ public sealed class Game : IDisposable
 {
     readonly StringWriter output = new StringWriter();
     readonly string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-    public readonly Player Player;
+    public Player Player;
 
     public Game(params string[] commands)
     {
@@ -37,6 +37,9 @@ public sealed class Game : IDisposable
         Assert.Empty(Engine.Exceptions);
         return output.ToString().Substring(start);
     }
+
+    /// <summary>Starts the player again on the same data, keeping its PlayerPrefs in a file there as the console player does.</summary>
+    public void Restart() { Player = new Player(dir, output, Path.Combine(dir, "PlayerPrefs.txt")); }
 
     public static GameObject Find(string name) { return Player.Find(name); }
     public static T Find<T>(string name) { return Player.Find(name).GetComponent<T>(); }

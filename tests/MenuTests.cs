@@ -48,6 +48,22 @@ public class MenuTests
     }
 
     [Fact]
+    public void SettingsAndRewardsSurviveARestartOfThePlayer()
+    {
+        using var game = new Game();
+        game.Restart();
+        game.Run("click Start", "click OptionButton", "click TutorialToggle", "click ColorBlindnessButton", "click BackButton", "click OrbitsToggle",
+            "click PlayButton", "key KeypadPlus", "load 1", "click QuitButton");
+        game.Restart();
+        game.Run("click Start", "click OptionButton");
+        Assert.False(Game.Find<Toggle>("TutorialToggle").isOn);
+        Assert.Equal("PROTANOPIA", MainMenuManager.SINGLETON.ColorBlindnessButtonText.text);
+        Assert.False(Game.Find<Toggle>("OrbitsToggle").isOn);
+        game.Run("click BackButton", "click PlayButton", "click Mixer", "wait 9", "click Water", "click Earth", "click Stone");
+        Assert.Equal(3, FluidManager.SINGLETON.SelectedReagents.Count);
+    }
+
+    [Fact]
     public void AlternativeFontReachesEveryTextInactiveOnesIncluded()
     {
         using var game = new Game("click Start", "click OptionButton", "click AlternativeFontToggle");

@@ -3,6 +3,7 @@
 // console player sets the input and registers the scenes and prefab templates.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -57,14 +58,29 @@ namespace UnityEngine
         public static int height { get { return 1080; } }
     }
 
+    /// <summary>Kept in memory, and in a file once the player names one: read then, written on each change.</summary>
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-        public static void SetInt(string key, int value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteAll() { values.Clear(); }
-        internal static void Clear() { values.Clear(); }
+        static readonly Dictionary<string, int> values = new Dictionary<string, int>();
+        static string file;
+        public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out var v) ? v : defaultValue; }
+        public static void SetInt(string key, int value)
+        {
+            values[key] = value;
+            if (file != null) System.IO.File.WriteAllLines(file, values.Select(p => p.Key + " " + p.Value));
+        }
+        internal static void Clear() { values.Clear(); file = null; }
+
+        public static void KeepIn(string path)
+        {
+            file = path;
+            if (!System.IO.File.Exists(path)) return;
+            foreach (var line in System.IO.File.ReadAllLines(path))
+            {
+                var pair = line.Split(' ');
+                values[pair[0]] = int.Parse(pair[1]);
+            }
+        }
     }
 
     public static class Application
