@@ -22,8 +22,6 @@ namespace HexasphereGrid {
         public Vector3 center;
         public Vector3[] vertices;
         public Color color = Color.white;
-        public Color temporaryColor;
-        public bool hasTemporaryColor;
         public float extrudeAmount;
     }
 
@@ -31,12 +29,12 @@ namespace HexasphereGrid {
         const float Radius = 0.5f;
 
         /// <summary>Icosahedron subdivision: 10 * n * n + 2 tiles (5 gives 252).</summary>
-        public int numDivisions = 5;
+        const int NumDivisions = 5;
         public bool extruded;
         public bool transparent;
         public float transparencyTiles = 1f;
         /// <summary>Local height added per unit of a tile's extrude amount (0..1).</summary>
-        public float extrudeMultiplier = 0.05f;
+        const float ExtrudeMultiplier = 0.05f;
 
         [System.NonSerialized] Tile[] _tiles;
 
@@ -79,26 +77,18 @@ namespace HexasphereGrid {
             return GetTileColor(tileIndex, false);
         }
 
-        /// <summary>The tile's colour; a temporary colour wins unless ignoreTemporaryColor.</summary>
+        /// <summary>The tile's colour (ignoreTemporaryColor has no effect: no temporary colour is kept).</summary>
         public Color GetTileColor(int tileIndex, bool ignoreTemporaryColor) {
-            Tile tile = tiles[tileIndex];
-            return tile.hasTemporaryColor && !ignoreTemporaryColor ? tile.temporaryColor : tile.color;
+            return tiles[tileIndex].color;
         }
 
         public void SetTileColor(int tileIndex, Color color) {
             SetTileColor(tileIndex, color, false);
         }
 
-        /// <summary>A temporary colour overlays the tile's own colour; a permanent one replaces it and clears the overlay.</summary>
+        /// <summary>Sets the tile's colour (temporary has no effect: every caller passes false).</summary>
         public void SetTileColor(int tileIndex, Color color, bool temporary) {
-            Tile tile = tiles[tileIndex];
-            if (temporary) {
-                tile.temporaryColor = color;
-                tile.hasTemporaryColor = true;
-            } else {
-                tile.color = color;
-                tile.hasTemporaryColor = false;
-            }
+            tiles[tileIndex].color = color;
         }
 
         /// <summary>Extrusion height of a tile, kept as given (used when extruded is set): solids take their reagent's range, liquid tiles 2.</summary>
@@ -116,7 +106,7 @@ namespace HexasphereGrid {
             Vector3 normal = tile.center.normalized;
             Transform t = obj.transform;
             t.SetParent(transform, false);
-            t.localPosition = ToSpace(tile, tile.center, false, includeExtrusion) + normal * (surfaceOffset * extrudeMultiplier);
+            t.localPosition = ToSpace(tile, tile.center, false, includeExtrusion) + normal * (surfaceOffset * ExtrudeMultiplier);
             t.localRotation = Quaternion.LookRotation(normal) * Quaternion.AngleAxis(rotation, Vector3.forward);
             if (fitToTile) {
                 float width = Vector3.Distance(tile.vertices[0], tile.vertices[tile.vertices.Length / 2]);
@@ -126,7 +116,7 @@ namespace HexasphereGrid {
 
         Vector3 ToSpace(Tile tile, Vector3 local, bool worldSpace, bool includeExtrusion) {
             if (includeExtrusion && extruded) {
-                local *= 1f + tile.extrudeAmount * extrudeMultiplier / Radius;
+                local *= 1f + tile.extrudeAmount * ExtrudeMultiplier / Radius;
             }
             return worldSpace ? transform.TransformPoint(local) : local;
         }
@@ -136,7 +126,7 @@ namespace HexasphereGrid {
         /// sphere. Each point becomes a tile whose corners are the centres of the triangles round it.
         /// </summary>
         void Build() {
-            int n = Mathf.Max(1, numDivisions);
+            const int n = NumDivisions;
             float p = (1f + Mathf.Sqrt(5f)) / 2f;
             Vector3[] ico = {
                 new Vector3(-1, p, 0), new Vector3(1, p, 0), new Vector3(-1, -p, 0), new Vector3(1, -p, 0),

@@ -31,8 +31,6 @@ namespace UnityEngine
             m_Playing = true;
             m_PlayTime = Time.time;
         }
-
-        public void Stop() { m_Playing = false; }
     }
 
     public class Animator : Behaviour
@@ -80,17 +78,10 @@ namespace UnityEngine
                     m_PendingMessages.Add(e.message);
                 }
         }
-        public float GetFloat(string name) { return Get(name); }
         public void SetFloat(string name, float value) { Set(name, value); }
-        public int GetInteger(string name) { return (int)Get(name); }
-        public void SetInteger(string name, int value) { Set(name, value); }
 
         public void Play(string stateName) { m_State = stateName; }
 
-        public float GetLayerWeight(int layerIndex)
-        {
-            return layerIndex < m_LayerWeights.Count ? m_LayerWeights[layerIndex] : 0f;
-        }
         public void SetLayerWeight(int layerIndex, float weight)
         {
             while (m_LayerWeights.Count <= layerIndex) m_LayerWeights.Add(0f);

@@ -351,7 +351,7 @@ namespace UnityEngine
             if (source.m_transform is RectTransform sr)
             {
                 var r = (RectTransform)go.m_transform;
-                r.pivot = sr.pivot; r.sizeDelta = sr.sizeDelta; r.anchorMin = sr.anchorMin; r.anchorMax = sr.anchorMax;
+                r.pivot = sr.pivot; r.sizeDelta = sr.sizeDelta;
             }
             foreach (var c in source.components)
             {

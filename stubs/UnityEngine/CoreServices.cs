@@ -12,15 +12,14 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get { return 1f / 60f; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
-        public static int frameCount { get { return Engine.frame; } }
     }
 
     public enum KeyCode
     {
-        None, Space, Escape, Return, Backspace, Tab,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        Keypad0, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
+        None, Space, Escape,
+        A, G, I, O, R,
+        Alpha0, Alpha1, Alpha2, Alpha3,
+        Keypad1, Keypad2, Keypad3, Keypad6,
         KeypadPlus, KeypadMinus
     }
 
@@ -93,11 +92,9 @@ namespace UnityEngine
     {
         /// <summary>Log lines go to standard error, apart from what the player prints.</summary>
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine(message); }
-        public static void LogError(object message) { Console.Error.WriteLine(message); }
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {

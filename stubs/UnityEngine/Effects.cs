@@ -5,7 +5,7 @@
 
 namespace UnityEngine
 {
-    public enum ParticleSystemStopAction { None, Disable, Destroy, Callback }
+    public enum ParticleSystemStopAction { None, Destroy }
 
     public sealed class ParticleSystem : Component
     {
@@ -16,7 +16,6 @@ namespace UnityEngine
         internal bool m_Loop;
         internal float m_ShapeRadius = 1f;
         internal MinMaxGradient m_ColorOverLifetime = Color.white;
-        internal bool m_ColorOverLifetimeEnabled;
         internal bool m_RotationOverLifetimeEnabled;
         internal ParticleSystemStopAction m_StopAction;
         /// <summary>Plays when its object becomes active (Unity's default is true; here false unless set).</summary>
@@ -62,7 +61,6 @@ namespace UnityEngine
             public MinMaxCurve startSize { get { return m_ParticleSystem.m_StartSize; } set { m_ParticleSystem.m_StartSize = value; } }
             public MinMaxCurve startRotation { get { return m_ParticleSystem.m_StartRotation; } set { m_ParticleSystem.m_StartRotation = value; } }
             public float duration { get { return m_ParticleSystem.m_Duration; } set { m_ParticleSystem.m_Duration = value; } }
-            public bool loop { get { return m_ParticleSystem.m_Loop; } set { m_ParticleSystem.m_Loop = value; } }
             public ParticleSystemStopAction stopAction { get { return m_ParticleSystem.m_StopAction; } set { m_ParticleSystem.m_StopAction = value; } }
         }
 
@@ -79,7 +77,6 @@ namespace UnityEngine
             readonly ParticleSystem m_ParticleSystem;
             internal ColorOverLifetimeModule(ParticleSystem ps) { m_ParticleSystem = ps; }
 
-            public bool enabled { get { return m_ParticleSystem.m_ColorOverLifetimeEnabled; } set { m_ParticleSystem.m_ColorOverLifetimeEnabled = value; } }
             public MinMaxGradient color { get { return m_ParticleSystem.m_ColorOverLifetime; } set { m_ParticleSystem.m_ColorOverLifetime = value; } }
         }
 
@@ -99,8 +96,7 @@ namespace UnityEngine
             public MinMaxGradient(Color color) { m_Color = color; m_Gradient = null; }
             public MinMaxGradient(Gradient gradient) { m_Color = Color.white; m_Gradient = gradient; }
 
-            public Color color { get { return m_Color; } set { m_Color = value; } }
-            public Gradient gradient { get { return m_Gradient; } set { m_Gradient = value; } }
+            public Color color { get { return m_Color; } }
 
             public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
             public static implicit operator MinMaxGradient(Gradient gradient) { return new MinMaxGradient(gradient); }
@@ -111,8 +107,6 @@ namespace UnityEngine
             float m_Constant;
 
             public MinMaxCurve(float constant) { m_Constant = constant; }
-
-            public float constant { get { return m_Constant; } set { m_Constant = value; } }
 
             public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
         }

@@ -24,18 +24,13 @@ namespace UnityEngine
     public class SphereCollider : Collider
     {
         public float radius = 0.5f;
-        public Vector3 center;
 
-        internal override Vector3 LocalCenter { get { return center; } }
         internal override float LocalRadius { get { return radius; } }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
@@ -71,8 +66,7 @@ namespace UnityEngine
                 if (t > best || (found && t == best)) continue;
                 found = true;
                 best = t;
-                Vector3 p = ray.GetPoint(t);
-                hitInfo = new RaycastHit { collider = c, point = p, distance = t, normal = (p - centre).normalized };
+                hitInfo = new RaycastHit { collider = c };
             }
             return found;
         }

@@ -45,7 +45,6 @@ namespace UnityEngine
             set { Array.Resize(ref m_Positions, value); }
         }
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
         public float startWidth { get { return m_StartWidth; } set { m_StartWidth = value; } }
         public float endWidth { get { return m_EndWidth; } set { m_EndWidth = value; } }
         public Color startColor { get { return m_StartColor; } set { m_StartColor = value; } }
@@ -81,7 +80,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
         public Color GetColor(string name) { return m_Colors.TryGetValue(name, out var v) ? v : new Color(0f, 0f, 0f, 0f); }
         public void SetColor(string name, Color value) { m_Colors[name] = value; }
-        public bool HasProperty(string name) { return m_Floats.ContainsKey(name) || m_Colors.ContainsKey(name); }
     }
 
     public class Shader : Object
@@ -129,13 +127,11 @@ namespace UnityEngine
                 if (m_Mesh == null) m_Mesh = new Mesh();
                 return m_Mesh;
             }
-            set { m_Mesh = value; }
         }
-        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
     }
 
-    public enum TextAlignment { Left, Center, Right }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAlignment { Left, Center }
+    public enum TextAnchor { UpperLeft, MiddleCenter }
 
     public sealed class TextMesh : Component
     {

@@ -9,21 +9,15 @@ namespace UnityEngine
     public sealed class Canvas : Behaviour
     {
         bool m_OverrideSorting;
-        int m_SortingOrder;
 
         public bool overrideSorting { get { return m_OverrideSorting; } set { m_OverrideSorting = value; } }
-        public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
     }
 
     public sealed class CanvasGroup : Behaviour
     {
-        float m_Alpha = 1f;
         bool m_BlocksRaycasts = true;
-        bool m_Interactable = true;
 
-        public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
         public bool blocksRaycasts { get { return m_BlocksRaycasts; } set { m_BlocksRaycasts = value; } }
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
     }
 }
 
@@ -35,7 +29,7 @@ namespace UnityEngine.UI
         bool m_RaycastTarget = true;
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
+        public virtual bool raycastTarget { get { return m_RaycastTarget; } }
     }
 
     public abstract class MaskableGraphic : Graphic { }
@@ -59,9 +53,6 @@ namespace UnityEngine.UI
     public struct ColorBlock
     {
         public Color normalColor { get; set; }
-        public Color highlightedColor { get; set; }
-        public Color pressedColor { get; set; }
-        public Color disabledColor { get; set; }
 
         public static ColorBlock defaultColorBlock
         {
@@ -70,9 +61,6 @@ namespace UnityEngine.UI
                 return new ColorBlock
                 {
                     normalColor = new Color(1f, 1f, 1f, 1f),
-                    highlightedColor = new Color(245f / 255f, 245f / 255f, 245f / 255f, 1f),
-                    pressedColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 1f),
-                    disabledColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 128f / 255f),
                 };
             }
         }
@@ -97,7 +85,7 @@ namespace UnityEngine.UI
 
         ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+        public ButtonClickedEvent onClick { get { return m_OnClick; } }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
@@ -115,7 +103,7 @@ namespace UnityEngine.UI
         bool m_IsOn;
         ToggleEvent m_OnValueChanged = new ToggleEvent();
 
-        public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public ToggleEvent onValueChanged { get { return m_OnValueChanged; } }
 
         public bool isOn
         {
@@ -140,28 +128,18 @@ namespace UnityEngine.UI
     {
         [System.Serializable]
         public class SubmitEvent : UnityEvent<string> { }
-        [System.Serializable]
-        public class OnChangeEvent : UnityEvent<string> { }
 
         string m_Text = "";
         SubmitEvent m_OnEndEdit = new SubmitEvent();
-        OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [System.NonSerialized] bool m_Focused;
 
         public string text
         {
             get { return m_Text; }
-            set
-            {
-                value = value ?? "";
-                if (m_Text == value) return;
-                m_Text = value;
-                m_OnValueChanged.Invoke(value);
-            }
+            set { m_Text = value ?? ""; }
         }
 
-        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } }
         public bool isFocused { get { return m_Focused; } }
 
         /// <summary>The player starts editing the field.</summary>
@@ -201,8 +179,6 @@ namespace UnityEngine.UI
         float m_MaxValue = 1f;
         float m_Value;
 
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
         public float value { get { return m_Value; } set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); } }
     }
 }
