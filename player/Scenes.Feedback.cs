@@ -63,9 +63,9 @@ public static partial class Scenes
         var tooltip = Tip("GameToolTip", canvas);
         var objectives = Object.FindObjectOfType<ObjectiveButtonHandler>();
         foreach (var o in new[] { objectives.Objective1Button, objectives.Objective2Button, objectives.Objective3Button })
-            GameButton(o, tooltip, "YOUR OBJECTIVES: CLICK TO PAUSE");
-        GameButton(phase1.Find("Use"), tooltip, "USE THE SELECTED UTENSIL");
-        GameButton(back.transform, tooltip, null);
+            Feedback<MainGameButtonFeedback>(o, tooltip, "YOUR OBJECTIVES: CLICK TO PAUSE");
+        Feedback<MainGameButtonFeedback>(phase1.Find("Use"), tooltip, "USE THE SELECTED UTENSIL");
+        Feedback<MainGameButtonFeedback>(back.transform, tooltip, null);
         foreach (var page in new[] { objectives.PauseMenu, objectives.SettingsPanel, objectives.RecipeBook })
             foreach (Transform child in page.transform)
                 if (child.GetComponent<Button>() != null && child.GetComponent<ObjectiveButton>() == null)
@@ -78,20 +78,7 @@ public static partial class Scenes
         var book = objectives.RecipeBook.GetComponentInChildren<RecipeBookMenu>(true);
         string[] pages = { "Recipe", "Planet", "Objective", "Reward", "Decoration" };
         foreach (var tab in pages)
-        {
-            var button = ((Image)typeof(RecipeBookMenu).GetField(tab + "PageButton").GetValue(book)).gameObject.Add<RecipeBookUIButton>();
-            button.IconReference = Make.Image("Icon", button.transform);
-            button.IconNormalColor = Color.white;
-            button.IconHilightedColor = Color.yellow;
-            button.MainMenuToolTip = tooltip;
-            button.StringToShow = "YOUR " + tab.ToUpper() + "S";
-            button.OffSetY = 60;
-        }
-
-        // Turning the tutorial off hides the hints shown until then: their scripts stop updating them.
-        var tutorial = Object.FindObjectOfType<PauseMenuManager>().TutorialToggle;
-        foreach (var tip in new[] { utensilTip.Phase1ToolTip, blend.BlendToolTip, backTip.Phase2ToolTip, doughTip.Phase3ToolTip, destroy.MainMenuToolTip, tooltip })
-            Make.On(tutorial, tip.gameObject, "SetActive", false);
+            Feedback<RecipeBookUIButton>((Image)typeof(RecipeBookMenu).GetField(tab + "PageButton").GetValue(book), tooltip, "YOUR " + tab.ToUpper() + "S");
 
         // The hide-interface toggle: on (as saved in the scene) before its change is wired.
         var hide = Make.Toggle("HideInterfaceToggle", canvas);
@@ -99,7 +86,7 @@ public static partial class Scenes
         hide.isOn = true;
         var hider = hide.gameObject.Add<HideEveryUIElementToggle>();
         Make.On(hide, hider, "OnToggle");
-        GameButton(hide, tooltip, "HIDE OR SHOW THE INTERFACE");
+        Feedback<MainGameButtonFeedback>(hide, tooltip, "HIDE OR SHOW THE INTERFACE");
         foreach (var name in new[] { "Objectives", "RecipePanel", "CookingBoardPanel", "Phase1UI/UtensilBowls", "Phase1UI/Use", "Phase4UI/PlanetPanel" })
             hider.GameobjectsToHide.Add(canvas.Find(name).gameObject);
 
@@ -128,16 +115,21 @@ public static partial class Scenes
         return image;
     }
 
-    static void GameButton(Component button, Image tooltip, string text)
+    /// <summary>
+    /// Hover feedback of a button: its icon's highlight colour and its tooltip. The menu's, the
+    /// game's and the recipe book tabs' scripts hold the same fields under one or two names.
+    /// </summary>
+    static void Feedback<T>(Component button, Image tooltip, string text) where T : MonoBehaviour
     {
-        var feedback = button.gameObject.Add<MainGameButtonFeedback>();
-        feedback.IconReference = Make.Image("Icon", button.transform);
-        feedback.IconNormalColor = Color.white;
-        feedback.IconHilightedColor = Color.yellow;
-        feedback.OfficialGameSceneToolTip = tooltip;
-        feedback.StringToShow = text;
-        feedback.ButtonHasTooltip = text != null;
-        feedback.OffSetY = 60;
+        var feedback = button.gameObject.Add<T>();
+        void Set(string field, object value) { typeof(T).GetField(field).SetValue(feedback, value); }
+        Set("IconReference", Make.Image("Icon", button.transform));
+        Set("IconNormalColor", Color.white);
+        Set("IconHilightedColor", Color.yellow);
+        Set(typeof(T) == typeof(MainGameButtonFeedback) ? "OfficialGameSceneToolTip" : "MainMenuToolTip", tooltip);
+        Set("StringToShow", text);
+        Set("ButtonHasTooltip", text != null);
+        Set("OffSetY", 60f);
     }
 
     static void PlanetTip(GameObject button, Image tooltip, string text)

@@ -88,8 +88,7 @@ public static partial class Scenes
         MainCamera(0, 90, -110, 40);
         var canvas = Canvas();
 
-        tooltip = Make.Image("MainMenuToolTip", canvas, true);
-        tooltip.gameObject.SetActive(false);
+        tooltip = Tip("MainMenuToolTip", canvas);
         var manager = Make.Obj("MainMenuManager").Add<MainMenuManager>();
         manager.Menu = Make.UI("Menu", canvas);
         manager.PlayButton = Make.Button("PlayButton", manager.Menu.transform, manager, "OnPlayClick");
@@ -125,18 +124,7 @@ public static partial class Scenes
 
     static Image tooltip;
 
-    /// <summary>Hover feedback of a menu button: its icon's highlight colour and its tooltip.</summary>
-    static MenuButtonFeedback Feedback(Component button, string text)
-    {
-        var feedback = button.gameObject.Add<MenuButtonFeedback>();
-        feedback.IconReference = Make.Image("Icon", button.transform);
-        feedback.IconNormalColor = Color.white;
-        feedback.IconHilightedColor = Color.yellow;
-        feedback.MainMenuToolTip = tooltip;
-        feedback.StringToShow = text;
-        feedback.OffSetY = 60;
-        return feedback;
-    }
+    static void Feedback(Component button, string text) { Feedback<MenuButtonFeedback>(button, tooltip, text); }
 
     /// <summary>The cursor script with its four cursors.</summary>
     static void Cursor()

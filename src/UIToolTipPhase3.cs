@@ -6,8 +6,8 @@ public class UIToolTipPhase3 : MonoBehaviour
     public Image Phase3ToolTip;
     public float OffSet;
     /// <summary>
-    /// Counts FixedUpdate steps since the last left press while a dough exists and the tutorial is
-    /// on. 300 steps is 6 seconds at the default 0.02 s fixed timestep.
+    /// Counts FixedUpdate steps since the last left press while a dough exists. 300 steps is 6
+    /// seconds at the default 0.02 s fixed timestep.
     /// </summary>
     private float count;
 
@@ -37,7 +37,7 @@ public class UIToolTipPhase3 : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (Dough.SINGLETON != null && PlayerPrefs.GetInt("TutorialOn", 1) == 1)
+        if (Dough.SINGLETON != null)
         {
             count++;
             if(count >= 300f)

@@ -7,7 +7,6 @@ using Xunit;
 /// <summary>Tooltips, highlights, the hide-interface toggle and the cursor.</summary>
 public class FeedbackTests
 {
-    static readonly string[] TutorialOff = { "click Objective1", "click Settings", "click TutorialToggle", "click BackButton" };
 
     /// <summary>The text of the tooltip <paramref name="name"/>, or null when it is hidden.</summary>
     static string Tip(string name)
@@ -119,12 +118,9 @@ public class FeedbackTests
     }
 
     [Fact]
-    public void TutorialOffKeepsTheHintsHiddenButNotTheHighlights()
+    public void TutorialOffShowsNoHintsButTheHighlights()
     {
-        // The pause menu's buttons lie over the carousel: the hint shown through them goes with the tutorial.
-        using var game = new Game("load 2", "key Alpha1");
-        game.Run(TutorialOff);
-        Assert.Null(GameObject.Find("ToolTipPhase1"));
+        using var game = new Game("click Start", "click OptionButton", "click TutorialToggle", "click BackButton", "click PlayButton", "key Alpha1");
         game.Run("point Tajine");
         Assert.Null(GameObject.Find("ToolTipPhase1"));
         game.Run("hover Use");
@@ -132,9 +128,6 @@ public class FeedbackTests
         Assert.Equal(Color.yellow, Icon("Use"));
         game.Run("click Mixer", "wait 9", "hover BackToPhase1");
         Assert.Null(GameObject.Find("ToolTipPhase2"));
-        // Left alone in phase 3, the dough gets no hint either.
-        game.Run("click Water", "click CreateDoughButton", "wait 5", "mouse 5 5", "wait 6");
-        Assert.Null(GameObject.Find("ToolTipPhase3"));
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 // Stand-in for Unity's ParticleSystem (with its module structs), for the Cartoon FX package's
 // CFX_Demo_Translate and for the Post Processing Stack's PostProcessingBehaviour/Profile. Unity and
 // those packages are not here: no particles are simulated; the system keeps its settings and knows
-// whether it is playing (Play until main.duration seconds later, unless main.loop).
+// whether it is playing (Play until main.duration seconds later).
 
 namespace UnityEngine
 {
@@ -13,7 +13,6 @@ namespace UnityEngine
         internal MinMaxCurve m_StartSize = 1f;
         internal MinMaxCurve m_StartRotation = 0f;
         internal float m_Duration = 5f;
-        internal bool m_Loop;
         internal float m_ShapeRadius = 1f;
         internal MinMaxGradient m_ColorOverLifetime = Color.white;
         internal bool m_RotationOverLifetimeEnabled;
@@ -28,7 +27,7 @@ namespace UnityEngine
         public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(this); } }
         public RotationOverLifetimeModule rotationOverLifetime { get { return new RotationOverLifetimeModule(this); } }
 
-        public bool isPlaying { get { return m_Playing && (m_Loop || Time.time < m_PlayTime + m_Duration); } }
+        public bool isPlaying { get { return m_Playing && Time.time < m_PlayTime + m_Duration; } }
 
         // As in Unity, Play and Stop act on the child systems too unless told otherwise.
         public void Play() { Play(true); }
@@ -38,7 +37,7 @@ namespace UnityEngine
             {
                 ps.m_Playing = true;
                 ps.m_PlayTime = Time.time;
-                if (ps.m_StopAction == ParticleSystemStopAction.Destroy && !ps.m_Loop) Object.Destroy(ps.gameObject, ps.m_Duration);
+                if (ps.m_StopAction == ParticleSystemStopAction.Destroy) Object.Destroy(ps.gameObject, ps.m_Duration);
             }
         }
         public void Stop() { Stop(true); }
