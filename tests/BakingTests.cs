@@ -123,6 +123,8 @@ public class BakingTests
         game.Run("wait 5");
         Assert.True(Vector3.Distance(dough.transform.position, Game.Find("PlanetPositionPhase3").transform.position) < 0.5f);
         Assert.True(new Vector3(21, 180, 0) == Camera.main.transform.eulerAngles);
+        game.Run("point ConfirmButton", "press", "release");
+        Assert.Equal(TemperatureRange.Warm, dough.Temperature);
         game.Run(Drag(-1));
         Assert.Equal(TemperatureRange.Hot, dough.Temperature);
         Assert.Equal(Color.red, dough.GetComponent<Renderer>().material.color);
@@ -132,6 +134,11 @@ public class BakingTests
         Assert.Equal(TemperatureRange.Cold, dough.Temperature);
         Assert.Equal(Color.blue, dough.GetComponent<Renderer>().material.color);
         Assert.Equal(TrackAroundTheSun.COLDTRACK.OfficialPosition, dough.transform.position);
+        foreach (var (f, t) in new[] { (0.3f, TemperatureRange.Hot), (0.36f, TemperatureRange.Warm), (0.64f, TemperatureRange.Warm), (0.7f, TemperatureRange.Cold) })
+        {
+            game.Run(Drag(f));
+            Assert.Equal(t, dough.Temperature);
+        }
     }
 
     [Fact]
@@ -143,6 +150,9 @@ public class BakingTests
         foreach (var o in checkList.Descendants("Objective").Where(o => new[] { "1", "2", "3", "4", "5", "7", "8" }.Contains((string)o.Attribute("ID"))))
             o.Element("Done").Value = "true";
         game.WriteData("CheckList", checkList.ToString());
+        // Saved in the current system, the second of two unlocked, after three planets.
+        var data = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data/ThreePlanets.xml"));
+        game.WriteData("PlayerPlanet", data.Replace("<CurrentSystem>0</CurrentSystem>", "<CurrentSystem>1</CurrentSystem>").Replace("<Unlocked>false</Unlocked>", "<Unlocked>true</Unlocked>"));
         game.Run("load 2", "key I");
         game.Run(ToMixer);
         game.Run("click Water", "click Water", "click Mud");
@@ -159,8 +169,13 @@ public class BakingTests
         Assert.Equal(("Mud", 1, 0.05f, 0.15f), (mud.Name, mud.NumberOfReagents, mud.MinExtrude, mud.MaxExtrude));
         Assert.Equal(CookingDBLoader.SINGLETON.CookingIngredientCollection().First(r => r.Name == "Mud").Colour, mud.Colour);
         var planet = SavedPlanet(stats.DatabaseID, out int system);
-        Assert.Equal((1, 0, "Hot"), (stats.DatabaseID, system, planet.Temperature));
-        Assert.False(string.IsNullOrEmpty(planet.Name));
+        Assert.Equal((4, 1, "Hot"), (stats.DatabaseID, system, planet.Temperature));
+        Assert.Matches(new Regex("^(Ka|Zor|Ve|Ul|Mi|Tor|Xa|Bel)(wat|mud)(ia|on|us|ara|eth|ix|ora|une)$"), planet.Name);
+        var saved = planet.Solids.Single();
+        Assert.Equal(("Mud", 1, 0.05f, 0.15f, mud.Colour), (saved.Name, saved.NumberOfReagents, saved.MinExtrude, saved.MaxExtrude, saved.Colour));
+        Assert.Empty(planet.Liquids);
+        Assert.Equal(("Water", 2), (planet.Gases.Single().Name, planet.Gases[0].NumberOfReagents));
+        Assert.InRange(planet.StartY, -300, 99);
         var done = XDocument.Parse(game.DataFile("CheckList")).Descendants("Objective").Where(o => (string)o.Element("Done") == "true").Select(o => (string)o.Attribute("ID"));
         Assert.Contains("6", done);
         Assert.Contains("9", done);
@@ -185,22 +200,6 @@ public class BakingTests
     }
 
     [Fact]
-    public void ReleasedDoughIsHotInTheFirstThirdWarmInTheMiddleColdInTheLast()
-    {
-        using var game = new Game("load 2");
-        game.Run(ToMixer);
-        game.Run("click Air");
-        game.Run(MakeDough);
-        game.Run("point ConfirmButton", "press", "release");
-        Assert.Equal(TemperatureRange.Warm, Dough.SINGLETON.Temperature);
-        foreach (var (f, t) in new[] { (0.3f, TemperatureRange.Hot), (0.36f, TemperatureRange.Warm), (0.64f, TemperatureRange.Warm), (0.7f, TemperatureRange.Cold) })
-        {
-            game.Run(Drag(f));
-            Assert.Equal(t, Dough.SINGLETON.Temperature);
-        }
-    }
-
-    [Fact]
     public void LiquidsFreezeWhenColdAndStayLiquidWhenWarm()
     {
         using var game = new Game("load 2");
@@ -214,29 +213,5 @@ public class BakingTests
             Assert.Equal((solids, liquids, 0), (PlanetStats.SINGLETON.Solids.Count, PlanetStats.SINGLETON.Liquids.Count, PlanetStats.SINGLETON.Gases.Count));
             game.Run("key R");
         }
-    }
-
-    [Fact]
-    public void SavedPlanetGoesToTheCurrentSystemWithTheNextIDAGeneratedNameAndItsReagents()
-    {
-        using var game = new Game();
-        var data = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data/ThreePlanets.xml"));
-        game.WriteData("PlayerPlanet", data.Replace("<CurrentSystem>0</CurrentSystem>", "<CurrentSystem>1</CurrentSystem>").Replace("<Unlocked>false</Unlocked>", "<Unlocked>true</Unlocked>"));
-        game.Run("load 2");
-        game.Run(ToMixer);
-        game.Run("click Earth", "click Earth", "click Fire");
-        game.Run(MakeDough);
-        game.Run(Drag(1));
-        game.Run("click ConfirmButton");
-        var planet = SavedPlanet(4, out int system);
-        Assert.Equal(1, system);
-        Assert.Equal("Cold", planet.Temperature);
-        Assert.Matches(new Regex("^(Ka|Zor|Ve|Ul|Mi|Tor|Xa|Bel)(ear|fir)(ia|on|us|ara|eth|ix|ora|une)$"), planet.Name);
-        var earth = planet.Solids.Single();
-        Assert.Equal(("Earth", 2, 0.05f, 0.2f), (earth.Name, earth.NumberOfReagents, earth.MinExtrude, earth.MaxExtrude));
-        Assert.Equal(new Color(0.45f, 0.3f, 0.15f, 1), earth.Colour);
-        Assert.Empty(planet.Liquids);
-        Assert.Equal(("Fire", 1), (planet.Gases.Single().Name, planet.Gases[0].NumberOfReagents));
-        Assert.InRange(planet.StartY, -300, 99);
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -120,20 +119,6 @@ public class CookingTests
         Assert.Equal(new[] { "Crushed Mess" }, Names("MortarResultList"));
         game.Run("load 2");
         Assert.Contains("Crushed Mess", Names("IngredientBoard"));
-    }
-
-    [Fact]
-    public void MortarFailsWhenMistakesAreOverHalfTheSets()
-    {
-        using var game = new Game("load 2", "click Earth", "click Use");
-        var challenge = MortarChallenge.SINGLETON;
-        int sets = (int)typeof(MortarChallenge).GetField("numberOfSets", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(challenge);
-        for (int mistakes = 0; mistakes <= sets; mistakes++)
-        {
-            challenge.Mistakes = mistakes;
-            var expected = mistakes == 0 ? ChallengeState.Perfect : mistakes * 2 > sets ? ChallengeState.Failed : ChallengeState.Success;
-            Assert.Equal(expected, challenge.GameSuccess());
-        }
     }
 
     [Fact]

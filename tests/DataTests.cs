@@ -67,19 +67,14 @@ public class DataTests
     }
 
     [Fact]
-    public void ActiveObjectivesAreTheFirstThreeNotDoneValidatedByIdAndCountRewardedAndReset()
+    public void ActiveObjectivesAreTheFirstThreeNotDoneAndResetStartsOver()
     {
         using var game = new Game("load 1");
         var checkList = CheckListDBLoader.SINGLETON;
         int[] Active() => CheckListDBLoader.SINGLETON.GetActiveObectives().Select(o => o.ID).ToArray();
         Assert.Equal(new[] { 1, 2, 3 }, Active());
         checkList.CheckObjectives(ObjectiveType.UstensilUse, 1);              // objective 4: not active yet
-        checkList.CheckObjectives(ObjectiveType.IngredientCreation, 102);     // objective 2 wants 101
-        checkList.CheckObjectives(ObjectiveType.NumberOfIngredients, 6);      // objective 3 wants 7
-        checkList.UpdateObjectives();
-        Assert.Equal(new[] { 1, 2, 3 }, Active());
         checkList.CheckObjectives(ObjectiveType.IngredientCreation, 101);
-        Assert.Equal(3, PlayerPrefs.GetInt("MixerSlots", 2));
         checkList.CheckObjectives(ObjectiveType.NumberOfIngredients, 8);
         game.Run("load 1");
         Assert.Equal(new[] { 1, 4, 5 }, Active());

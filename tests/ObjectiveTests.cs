@@ -15,20 +15,6 @@ public class ObjectiveTests
     static List<string> Notes() { return Game.Find("Canvas").GetComponentsInChildren<NotificationText>().Select(n => n.text).ToList(); }
     static List<string> Names(string parent) { return Game.Find(parent).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToList(); }
 
-    /// <summary>Plays the mortar challenge, answering the first <paramref name="mistakes"/> sets wrong.</summary>
-    static void PlayMortar(Game game, int mistakes)
-    {
-        string[] zones = { "LeftZone", "MiddleZone", "RightZone" };
-        while (MortarChallenge.SINGLETON != null)
-        {
-            game.Run("wait 3.5");
-            var shown = Game.Find("Mortar").transform.Cast<Transform>().ToList();
-            var set = shown.Skip(shown.FindLastIndex(t => t.name == "Feedback(Clone)") + 1)
-                .Where(t => t.name == "Sparkle(Clone)" && t.GetComponent<ParticleSystem>().main.startColor.color == MortarChallenge.SINGLETON.GoodFXColor)
-                .Select(t => zones[t.localPosition.x > 0.1f ? 0 : t.localPosition.x < -0.1f ? 2 : 1]).ToList();
-            game.Run(mistakes-- > 0 ? new[] { "click " + zones.First(z => z != set[0]) } : set.Select(z => "click " + z).ToArray());
-        }
-    }
 
     [Fact]
     public void ActiveObjectivesShowInCapitalsAndEmptySlotsSaySoWithTheirToggleDisabled()
@@ -48,7 +34,7 @@ public class ObjectiveTests
     public void MeetingObjectivesInPlayTicksThemEverywhereRewardsAndTheNextTakesTheirPlace()
     {
         using var game = new Game("load 2", "click Stone", "click Use");
-        PlayMortar(game, 0);
+        CookingTests.PlayMortar(game, 0);
         var reward = Buttons.RewardPanel;
         foreach (var t in new[] { Buttons.Objective1Toggle, Buttons.Objective2Toggle, PauseMenuManager.SINGLETON.Objective1Toggle, PauseMenuManager.SINGLETON.Objective2Toggle, reward.Objective1Toggle, reward.Objective2Toggle })
             Assert.True(t.isOn);
@@ -143,7 +129,7 @@ public class ObjectiveTests
     public void MainMenuRecipeBookCountsTheRecipeOfANewResultAsFound()
     {
         using var game = new Game("load 2", "click Stone", "click Use");
-        PlayMortar(game, 0);
+        CookingTests.PlayMortar(game, 0);
         game.Run("load 1", "click RecipeBookButton", "hover RecipeBoardHandler/IngredientParent/Sand");
         var book = RecipeBoardHandler.SINGLETON;
         Assert.Equal("INGREDIENTS\n7 / 27", book.IngredientCountText.text);
@@ -155,7 +141,7 @@ public class ObjectiveTests
     public void ValidationByIdWantsThatResultAndByCountAtLeastTheTarget()
     {
         using var game = new Game("load 2", "click Earth", "click Use");
-        PlayMortar(game, 1);
+        CookingTests.PlayMortar(game, 1);
         Assert.Equal(new[] { "Dust" }, Names("MortarResultList"));
         Assert.True(Buttons.Objective1Toggle.isOn);
         Assert.False(Buttons.Objective2Toggle.isOn);

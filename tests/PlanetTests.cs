@@ -32,11 +32,12 @@ public class PlanetTests
 
     static Hexasphere Planet() { return Game.Find<Hexasphere>("Hexasphere"); }
     static List<string> Spawned() { return Planet().transform.Cast<Transform>().Skip(4).Select(t => t.name.Replace("(Clone)", "")).Distinct().ToList(); }
+    static Color Tint(Transform planet) { return planet.GetChild(0).GetComponent<MeshRenderer>().material.GetColor("_TintColor"); }
     static XElement SavedPlanet(Game game) { return XDocument.Parse(game.DataFile("PlayerPlanet")).Descendants("Planet").Single(); }
     static List<string> Saved(Game game, string kind) { return SavedPlanet(game).Element(kind).Elements().Select(e => e.Element("Name").Value).Distinct().ToList(); }
 
     [Fact]
-    public void BakedPlanetIsMadeFromItsReagentsWithLifeSavedAndNamedInCapitals()
+    public void BakedPlanetIsMadeFromItsReagentsWithLifeSavedOnItsTilesAndRenamedInCapitalsInBothScenes()
     {
         // Objectives 1 to 9 done, so the Discovery of grass (10) is active.
         using var game = new Game();
@@ -51,6 +52,9 @@ public class PlanetTests
         var atmosphere = Planet().transform.GetChild(0);
         Assert.True(atmosphere.gameObject.activeSelf);
         Assert.Equal(1.3f, atmosphere.localScale.x, 3);
+        // The tint is the gases' colour alone (air), in phase 4 as in the menu.
+        var air = new Color(0.8f, 0.9f, 1f, 1f / 255f);
+        Assert.Equal(air, Tint(Planet().transform));
         Assert.Equal(new[] { "Rain", "Grass", "WaterLily", "Rabbit", "Fish", "Hut", "Boat" }, Spawned());
         Assert.Equal("Rain", SavedPlanet(game).Element("Weather").Attribute("Name").Value);
         Assert.Equal(new[] { "Grass", "Water Lily" }, Saved(game, "Plants"));
@@ -58,17 +62,24 @@ public class PlanetTests
         Assert.Equal(new[] { "Hut", "Boat" }, Saved(game, "Technologies"));
         Assert.Contains("<Done>true</Done>", XDocument.Parse(game.DataFile("CheckList")).Descendants("Objective").ElementAt(9).ToString());
         Assert.Equal(SavedPlanet(game).Attribute("Name").Value.ToUpper(), Game.Find<OrbitingName>("PlanetName").text);
-    }
-
-    [Fact]
-    public void AtmosphereTintIsTheGasesAloneInPhaseFourAsInTheMenu()
-    {
-        using var game = Bake(TemperatureRange.Warm, "Water", "Air");
-        static Color Tint(Transform planet) { return planet.GetChild(0).GetComponent<MeshRenderer>().material.GetColor("_TintColor"); }
-        var baked = Tint(Planet().transform);
-        Assert.Equal(new Color(0.8f, 0.9f, 1f, 1f / 255f), baked);
+        var saved = new[] { "Plants", "Animals", "Technologies" }.SelectMany(k => SavedPlanet(game).Element(k).Elements()).ToList();
+        Assert.Equal(Planet().transform.Cast<Transform>().Count(t => t.GetComponent<Weather>() == null) - 4, saved.Count);
+        foreach (var d in saved)
+        {
+            var name = d.Element("Name").Value;
+            int tile = int.Parse(d.Element("PlanetTile")?.Value ?? "0");
+            var centre = Planet().GetTileCenter(tile, false, true);
+            Assert.Contains(Planet().transform.Cast<Transform>(), t => t.name == name.Replace(" ", "") + "(Clone)" && t.localPosition == centre);
+            Assert.Equal(name == "Water Lily" || name == "Fish" || name == "Boat" ? "LiquidMix" : "Earth", Planet().tiles[tile].Ingredient.Name);
+        }
+        game.Run("type PlanetName Gaia");
+        Assert.Equal("GAIA", Game.Find<OrbitingName>("PlanetName").text);
+        Assert.Equal("GAIA", SavedPlanet(game).Attribute("Name").Value);
         game.Run("load 1");
-        Assert.Equal(baked, Tint(Game.Find("Planets/" + SavedPlanet(game).Attribute("Name").Value).transform));
+        Assert.Equal(air, Tint(Game.Find("Planets/GAIA").transform));
+        game.Run("type GAIA new world");
+        Assert.Equal("NEW WORLD", Game.Find<OrbitingName>("PlanetNames/GAIA").text);
+        Assert.Equal("NEW WORLD", SavedPlanet(game).Attribute("Name").Value);
     }
 
     [Fact]
@@ -95,15 +106,6 @@ public class PlanetTests
         Assert.Equal(z + 21.5f, camera.position.z, 2);
         game.Run("scroll 1", "wait 1");
         Assert.Equal(z + 16.5f, camera.position.z, 1);
-    }
-
-    [Fact]
-    public void RenamingStoresTheNameInCapitals()
-    {
-        using var game = Bake(TemperatureRange.Warm, "Stone");
-        game.Run("type PlanetName Gaia");
-        Assert.Equal("GAIA", Game.Find<OrbitingName>("PlanetName").text);
-        Assert.Equal("GAIA", SavedPlanet(game).Attribute("Name").Value);
     }
 
     [Fact]
@@ -185,33 +187,15 @@ public class PlanetTests
     {
         using (var game = Bake(TemperatureRange.Warm, "Water", "Air")) Assert.Contains("WaterLily", Spawned());
         using (var game = Bake(TemperatureRange.Warm, "Water")) Assert.DoesNotContain("WaterLily", Spawned());
-        using (var game = Bake(TemperatureRange.Hot, "Sand")) Assert.Contains("Cactus", Spawned());
         using (var game = Bake(TemperatureRange.Warm, "Sand")) Assert.Empty(Spawned());
     }
 
     [Fact]
     public void AnimalsNeedTheirPlantsAndTechnologiesTheirAnimals()
     {
-        using (var game = Bake(TemperatureRange.Warm, "Earth", "Water", "Air")) Assert.Equal(new[] { "Grass", "Rabbit", "Hut" }, Spawned().Intersect(new[] { "Grass", "Rabbit", "Hut" }));
         // Without water no grass grows, so no rabbit comes and no hut is built.
         using (var game = Bake(TemperatureRange.Warm, "Earth", "Air")) Assert.Empty(Spawned());
         using (var game = Bake(TemperatureRange.Hot, "Sand")) Assert.Equal(new[] { "Cactus", "Lizard" }, Spawned());
         using (var game = Bake(TemperatureRange.Warm, "Water")) Assert.Equal(new[] { "Fish", "Boat" }, Spawned());
-    }
-
-    [Fact]
-    public void DecorationsAreSavedWithTheTilesTheyStandOn()
-    {
-        using var game = Bake(TemperatureRange.Warm, "Earth", "Water", "Air");
-        var saved = new[] { "Plants", "Animals", "Technologies" }.SelectMany(k => SavedPlanet(game).Element(k).Elements()).ToList();
-        Assert.Equal(Planet().transform.Cast<Transform>().Count(t => t.GetComponent<Weather>() == null) - 4, saved.Count);
-        foreach (var d in saved)
-        {
-            var name = d.Element("Name").Value;
-            int tile = int.Parse(d.Element("PlanetTile")?.Value ?? "0");
-            var centre = Planet().GetTileCenter(tile, false, true);
-            Assert.Contains(Planet().transform.Cast<Transform>(), t => t.name == name.Replace(" ", "") + "(Clone)" && t.localPosition == centre);
-            Assert.Equal(name == "Water Lily" || name == "Fish" || name == "Boat" ? "LiquidMix" : "Earth", Planet().tiles[tile].Ingredient.Name);
-        }
     }
 }

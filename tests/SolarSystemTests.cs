@@ -84,14 +84,6 @@ public class SolarSystemTests
     }
 
     [Fact]
-    public void RenameStoresTheNameInCapitals()
-    {
-        using var game = Menu("type ZORSTO new world");
-        Assert.Equal("NEW WORLD", Game.Find<OrbitingName>("PlanetNames/ZORSTO").text);
-        Assert.Contains("Name=\"NEW WORLD\"", game.DataFile("PlayerPlanet"));
-    }
-
-    [Fact]
     public void DestroyAsksFirstNoKeepsThePlanetYesRemovesIt()
     {
         using var game = Menu("click PauseButton");
