@@ -44,7 +44,7 @@ public class BakingTests
         Assert.True(Game.Find("Phase2UI").activeInHierarchy);
         // The camera looks at the mixer, tilted 15 degrees up.
         var toMixer = MixerMovement.SINGLETON.transform.position - Camera.main.transform.position;
-        float pitch = Mathf.Atan2(-toMixer.y, -toMixer.z) * Mathf.Rad2Deg - 15;
+        float pitch = Mathf.Atan2(-toMixer.y, -toMixer.z) * 180 / Mathf.PI - 15;
         Assert.True(new Vector3(pitch, 180, 0) == Camera.main.transform.eulerAngles);
     }
 

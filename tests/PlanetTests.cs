@@ -32,6 +32,7 @@ public class PlanetTests
 
     static Hexasphere Planet() { return Game.Find<Hexasphere>("Hexasphere"); }
     static List<string> Spawned() { return Planet().transform.Cast<Transform>().Skip(4).Select(t => t.name.Replace("(Clone)", "")).Distinct().ToList(); }
+    static double Angle(Quaternion a, Quaternion b) { return 2 * System.Math.Acos(System.Math.Min(1, System.Math.Abs(Quaternion.Dot(a, b)))) * 180 / System.Math.PI; }
     static Color Tint(Transform planet) { return planet.GetChild(0).GetComponent<MeshRenderer>().material.GetColor("_TintColor"); }
     static XElement SavedPlanet(Game game) { return XDocument.Parse(game.DataFile("PlayerPlanet")).Descendants("Planet").Single(); }
     static List<string> Saved(Game game, string kind) { return SavedPlanet(game).Element(kind).Elements().Select(e => e.Element("Name").Value).Distinct().ToList(); }
@@ -89,11 +90,11 @@ public class PlanetTests
         var planet = Planet().transform;
         game.Run("mouse 960 540", "press", "mouse 1200 540", "release");
         var released = planet.rotation;
-        Assert.True(Quaternion.Angle(Quaternion.identity, released) > 40, "an eighth of the screen turns it by more than an eighth of a turn");
+        Assert.True(Angle(Quaternion.identity, released) > 40, "an eighth of the screen turns it by more than an eighth of a turn");
         game.Run("wait 2");
         var later = planet.rotation;
         game.Run("wait 1");
-        Assert.InRange(Quaternion.Angle(later, planet.rotation), 1, 6.1f);
+        Assert.InRange(Angle(later, planet.rotation), 1, 6.1f);
         // The camera starts 16 from the planet's centre, 5 a notch; it stays 2 to 20 off its surface (radius 1.5).
         var camera = Camera.main.transform;
         float z = planet.position.z;

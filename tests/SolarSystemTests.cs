@@ -18,8 +18,8 @@ public class SolarSystemTests
     }
 
     static Transform Planet(string name) { return Game.Find("Planets/" + name).transform; }
-    static float Angle(Transform t) { return Mathf.Atan2(t.position.x, t.position.z) * Mathf.Rad2Deg; }
-    static float Distance(Transform t) { return new Vector2(t.position.x, t.position.z).magnitude; }
+    static float Angle(Transform t) { return Mathf.Atan2(t.position.x, t.position.z) * 180 / Mathf.PI; }
+    static float Distance(Transform t) { return Mathf.Sqrt(t.position.x * t.position.x + t.position.z * t.position.z); }
     static float Turned(float from, float to) { var d = Math.Abs(to - from) % 360; return d > 180 ? 360 - d : d; }
 
     [Fact]
