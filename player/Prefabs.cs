@@ -17,7 +17,6 @@ public static partial class Prefabs
         Planet();
         Game();
         Baking();
-        PlanetPhase();
     }
 
     public static GameObject Load(string path) { return (GameObject)Resources.Load(path); }
@@ -76,14 +75,19 @@ public static partial class Prefabs
         recipe.OrButton.GetComponentInChildren<Text>().text = "OR";
         Resources.Register("Prefabs/Menu/RecipeGO", recipe.gameObject);
 
-        // A planet's name in the menu: an OrbitingName whose end of edit stores the new name.
-        var name = Make.UI("PlanetName").Add<OrbitingName>();
+        Resources.Register("Prefabs/Menu/PlanetName", PlanetName(null).gameObject);
+    }
+
+    /// <summary>A planet's name (in the menu, in phase 4): an OrbitingName whose end of edit stores the new name.</summary>
+    public static OrbitingName PlanetName(Transform parent)
+    {
+        var name = Make.UI("PlanetName", parent).Add<OrbitingName>();
         name.tag = "NamePlanet";
         Make.Text("Text", name.transform);
         name.Image = Make.Image("Background", name.transform);
         name.Image.gameObject.SetActive(false);
         Make.On(name, name, "OnEndIt");
-        Resources.Register("Prefabs/Menu/PlanetName", name.gameObject);
+        return name;
     }
 
     /// <summary>
@@ -109,10 +113,17 @@ public static partial class Prefabs
     static void Planet()
     {
         Resources.Register("Prefabs/Planet/Planet", PlanetObject("Planet"));
+        // Snow whitens and an ash storm darkens the solid tiles they fall on; grass and moss take the
+        // colour of their tile, a shade darker.
         foreach (var weather in new[] { "Rain", "Snow", "AshStorm" })
         {
             var go = Make.Obj(weather);
-            go.Add<Weather>();
+            var w = go.Add<Weather>();
+            if (weather != "Rain")
+            {
+                w.ChangesGroundColor = true;
+                w.ColorGroundTakes = weather == "Snow" ? Color.white : new Color(0.3f, 0.3f, 0.3f, 1);
+            }
             Make.Obj("Visual", go.transform).Add<MeshRenderer>();
             Resources.Register("Prefabs/Planet/Weathers/" + weather, go);
         }
@@ -120,13 +131,17 @@ public static partial class Prefabs
         {
             var go = Make.Obj(deco);
             Make.Obj("Visual", go.transform).Add<MeshRenderer>();
-            if (deco == "Grass" || deco == "Moss") go.Add<Decoration>();
+            if (deco == "Grass" || deco == "Moss")
+            {
+                var decoration = go.Add<Decoration>();
+                decoration.TakeGroundColor = true;
+                decoration.ColorDifferenceToApply = new Color(0.1f, 0.1f, 0.1f, 0);
+            }
             Resources.Register("Prefabs/Planet/Decorations/" + deco, go);
         }
     }
 
-    /// <summary>The game scene's prefabs: phase 1 and shared (Prefabs.Game.cs), phases 2 and 3, phase 4.</summary>
+    /// <summary>The game scene's prefabs: phase 1 and shared (Prefabs.Game.cs), phases 2 and 3.</summary>
     static partial void Game();
     static partial void Baking();
-    static partial void PlanetPhase();
 }

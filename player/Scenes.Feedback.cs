@@ -69,12 +69,7 @@ public static partial class Scenes
         foreach (var page in new[] { objectives.PauseMenu, objectives.SettingsPanel, objectives.RecipeBook })
             foreach (Transform child in page.transform)
                 if (child.GetComponent<Button>() != null && child.GetComponent<ObjectiveButton>() == null)
-                {
-                    var text = child.gameObject.Add<UITextButton>();
-                    text.ButtonText = child.GetComponentInChildren<Text>(true);
-                    text.NormalColor = Color.white;
-                    text.HilightedColor = Color.yellow;
-                }
+                    TextButton(child);
         var book = objectives.RecipeBook.GetComponentInChildren<RecipeBookMenu>(true);
         string[] pages = { "Recipe", "Planet", "Objective", "Reward", "Decoration" };
         foreach (var tab in pages)
@@ -130,6 +125,15 @@ public static partial class Scenes
         Set("StringToShow", text);
         Set("ButtonHasTooltip", text != null);
         Set("OffSetY", 60f);
+    }
+
+    /// <summary>A text button: its text turns yellow while pointed at.</summary>
+    static void TextButton(Component button)
+    {
+        var text = button.gameObject.Add<UITextButton>();
+        text.ButtonText = button.GetComponentInChildren<Text>(true);
+        text.NormalColor = Color.white;
+        text.HilightedColor = Color.yellow;
     }
 
     static void PlanetTip(GameObject button, Image tooltip, string text)

@@ -49,12 +49,8 @@ public static partial class Scenes
         transitions.ButtonToDisable.transform.position = new Vector3(100, 1000, 0);
 
         // The planet's name, stored in capitals when the edit ends.
-        var name = Make.UI("PlanetName", panel.transform, 960, 950).Add<OrbitingName>();
-        name.tag = "NamePlanet";
-        Make.Text("Text", name.transform);
-        name.Image = Make.Image("Background", name.transform);
-        name.Image.gameObject.SetActive(false);
-        Make.On(name, name, "OnEndIt");
+        var name = Prefabs.PlanetName(panel.transform);
+        name.transform.position = new Vector3(960, 950, 0);
         generation.NameToChange = name;
 
         var destroy = Make.UI("DestroyPlanetPhase4", panel.transform, 1800, 100).Add<DestroyPlanetPhase4>();
@@ -63,8 +59,7 @@ public static partial class Scenes
         destroy.Vortex = Make.Obj("Vortex", group, 0, 0, -22).Add<ParticleSystem>();
         var main = destroy.Vortex.main;
         main.duration = 2f;
-        destroy.MainMenuToolTip = Make.Image("Phase4ToolTip", panel.transform, true);
-        destroy.MainMenuToolTip.gameObject.SetActive(false);
+        destroy.MainMenuToolTip = Tip("Phase4ToolTip", panel.transform);
         destroy.ConfirmationBox = Make.UI("ConfirmationBox", destroy.transform, 960, 540);
         Make.Text("Question", destroy.ConfirmationBox.transform, "DESTROY THIS PLANET?");
         Make.Button("Yes", destroy.ConfirmationBox.transform, destroy, "ConfirmationPressed", true);

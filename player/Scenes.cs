@@ -102,12 +102,7 @@ public static partial class Scenes
         Feedback(manager.OptionButton, "OPTIONS");
         Feedback(manager.QuitButton, "QUIT THE GAME");
         foreach (var page in new[] { manager.RecipeBook, manager.OptionsMenu })
-        {
-            var back = Make.Button("BackButton", page.transform, manager, "OnMenuButton").gameObject.Add<UITextButton>();
-            back.ButtonText = back.GetComponentInChildren<Text>();
-            back.NormalColor = Color.white;
-            back.HilightedColor = Color.yellow;
-        }
+            TextButton(Make.Button("BackButton", page.transform, manager, "OnMenuButton"));
         Settings(manager.OptionsMenu.transform, manager, out manager.TutorialToggle, out manager.StarsToggle, out manager.AlternativeFontToggle,
             out manager.ColorBlindnessButton, out manager.ColorBlindnessButtonText, out manager.NormalFont, out manager.AlternativeFont,
             out manager.PostProcessingProfileMenu, manager.PostProcessProfiles);
@@ -199,8 +194,7 @@ public static partial class Scenes
         vortex.Add<Animator>();
         manager.VortexButton = vortex.Add<DestroyPlanetButton>();
         manager.VortexButton.MainMenuToolTip = tooltip;
-        manager.PlanetTooltip = Make.Image("PlanetTooltip", canvas, true).transform;
-        manager.PlanetTooltip.gameObject.SetActive(false);
+        manager.PlanetTooltip = Tip("PlanetTooltip", canvas).transform;
         manager.ConfirmationPanel = Make.UI("ConfirmationPanel", canvas);
         Make.Button("Yes", manager.ConfirmationPanel.transform, manager, "ConfirmationPressed", true);
         Make.Button("No", manager.ConfirmationPanel.transform, manager, "ConfirmationPressed", false);

@@ -1,17 +1,16 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game;
 
 public class BakingTests
 {
     static readonly string[] ToMixer = { "click Mixer", "wait 9" };
     static readonly string[] MakeDough = { "click CreateDoughButton", "wait 5" };
 
-    static List<string> Names(string parent) { return Game.Find(parent).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToList(); }
     static string Count(string reagent) { return Game.Find<Text>("MixerIngredients/" + reagent + "/NumberOfItemsText").text; }
     static float Fill(string reagent) { return Game.Find<FluidControl>(reagent + " LiquidControl").MeshRenderer.material.GetFloat("_FillAmount"); }
     static float ScreenX(Vector3 p) { return Camera.main.WorldToScreenPoint(p).x; }
@@ -151,7 +150,7 @@ public class BakingTests
             o.Element("Done").Value = "true";
         game.WriteData("CheckList", checkList.ToString());
         // Saved in the current system, the second of two unlocked, after three planets.
-        var data = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data/ThreePlanets.xml"));
+        var data = Game.ThreePlanets();
         game.WriteData("PlayerPlanet", data.Replace("<CurrentSystem>0</CurrentSystem>", "<CurrentSystem>1</CurrentSystem>").Replace("<Unlocked>false</Unlocked>", "<Unlocked>true</Unlocked>"));
         game.Run("load 2", "key I");
         game.Run(ToMixer);

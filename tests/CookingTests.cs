@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class CookingTests
 {
@@ -10,7 +11,6 @@ public class CookingTests
 
     static string[] Select(string utensil) { return new[] { "point " + utensil, "press", "release", "wait 2" }; }
     static string[] Stir(int pixels, int times) { return new[] { "repeat " + times + " mouse 880 540; mouse " + (880 + pixels) + " 540" }; }
-    static List<string> Names(string parent) { return Game.Find(parent).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToList(); }
 
     /// <summary>The zones of the particles shown since the last answer, fakes left out.</summary>
     static List<string> MortarSet()

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -58,7 +56,7 @@ public class FeedbackTests
     public void CursorIsClickableOverButtonsAndClickableObjectsHeldWhileDownWritingOverAName()
     {
         using var game = new Game();
-        game.WriteData("PlayerPlanet", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data/ThreePlanets.xml")));
+        game.WriteData("PlayerPlanet", Game.ThreePlanets());
         game.Run("click Start", "hover PlanetNames/FROSTY");
         Assert.Equal("WritingCursor", Cursor());
         game.Run("click OptionButton", "hover BackButton");

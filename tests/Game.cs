@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -42,6 +44,10 @@ public sealed class Game : IDisposable
     public void Restart() { Player = new Player(dir, output, Path.Combine(dir, "PlayerPrefs.txt")); }
 
     public static GameObject Find(string name) { return Player.Find(name); }
+    /// <summary>The names of the active children of <paramref name="parent"/>, in order.</summary>
+    public static List<string> Names(string parent) { return Find(parent).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToList(); }
+    /// <summary>The saved planets of tests/Data/ThreePlanets.xml: hot ZORSTO, warm WATERIA, cold FROSTY.</summary>
+    public static string ThreePlanets() { return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data/ThreePlanets.xml")); }
     public static T Find<T>(string name) { return Player.Find(name).GetComponent<T>(); }
 
     public string DataFile(string database) { return File.ReadAllText(Path.Combine(dir, "Resources/XMLData", database + "Database", database + "Database.xml")); }

@@ -5,6 +5,7 @@ using UnityEngine.PostProcessing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game;
 
 public class ObjectiveTests
 {
@@ -13,7 +14,6 @@ public class ObjectiveTests
     static string[] ButtonTexts() { return Texts(Buttons.Objective1ButtonText, Buttons.Objective2ButtonText, Buttons.Objective3ButtonText); }
     static string[] PauseTexts() { var p = PauseMenuManager.SINGLETON; return Texts(p.Objective1ButtonText, p.Objective2ButtonText, p.Objective3ButtonText); }
     static List<string> Notes() { return Game.Find("Canvas").GetComponentsInChildren<NotificationText>().Select(n => n.text).ToList(); }
-    static List<string> Names(string parent) { return Game.Find(parent).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToList(); }
 
 
     [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +10,7 @@ public class SolarSystemTests
     static Game Menu(params string[] commands)
     {
         var game = new Game();
-        game.WriteData("PlayerPlanet", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data/ThreePlanets.xml")));
+        game.WriteData("PlayerPlanet", Game.ThreePlanets());
         game.Run("click Start");
         game.Run(commands);
         return game;
