@@ -42,6 +42,7 @@ public class MortarChallenge : Challenge
     /// Guards the pestle bounce so taps during a bounce keep the original downward target.
     /// </summary>
     private bool doAnim=false;
+    private bool reverse=false;
 
     private float startime;
     private float journeyLength;
@@ -56,18 +57,15 @@ public class MortarChallenge : Challenge
     {
         if (doAnim)
         {
-            // reverse is local, so it is false at the start of every frame.
-            bool reverse=false;
             float distCovered =(Time.time-startime)*10;
             float fractionOfJourney = distCovered / journeyLength;
 
 
-            if (fractionOfJourney<1)
+            if (!reverse)
             MortarAnim.transform.position = Vector3.Lerp(basePos, desiredPosition, fractionOfJourney);
 
-            // Exact vector equality; with fractionOfJourney below 1 the lerp does not reach
-            // desiredPosition.
-            if (MortarAnim.transform.position == desiredPosition)
+            // The lerp is clamped, so the way down ends on desiredPosition and the way back starts.
+            if (!reverse && MortarAnim.transform.position == desiredPosition)
             {
                 
                 reverse = true;
@@ -151,12 +149,11 @@ public class MortarChallenge : Challenge
 
     public void OnZoneClick(int zone)
     {
-        // basePos is captured on every tap, so a tap during a bounce starts from the current
-        // pestle position.
-        basePos = MortarAnim.transform.position;
+        // basePos is captured only when no bounce runs, so a tap during a bounce restarts the
+        // current leg between the same two positions.
         if (doAnim==false)
         {
-            
+        basePos = MortarAnim.transform.position;
         desiredPosition = basePos+new Vector3(0, -1, 0);
         }
         doAnim = true;

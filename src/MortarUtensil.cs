@@ -12,10 +12,10 @@ public class MortarUtensil : Utensil {
 	public Vector3 StraightPestleRotation;
 
 	/// <summary>
-	/// Integer division on the screen width at construction: at 1920 px the band is 822 to 1097 px.
+	/// Set in Start by integer division on the screen width: at 1920 px the band is 822 to 1097 px.
 	/// </summary>
-	public float LeftPestlePosition = Screen.width*3/7;
-	public float RightPestlePosition = Screen.width*4/7;
+	public float LeftPestlePosition;
+	public float RightPestlePosition;
 	
 	private bool pestleMoving;
 
@@ -28,6 +28,8 @@ public class MortarUtensil : Utensil {
 	/// Runs after every Awake. An object tagged "Pilon" must exist, or the next line throws.
 	/// </summary>
 	new protected void Start() {
+		LeftPestlePosition = Screen.width*3/7;
+		RightPestlePosition = Screen.width*4/7;
 		Pestle = GameObject.FindGameObjectWithTag("Pilon");
 		InitialPestlePosition = Pestle.transform.localPosition;
 		// Position is stored local and rotation world; EndPestleControl restores the same pair.
@@ -137,6 +139,7 @@ public class MortarUtensil : Utensil {
 		this.SetChallengeVisible(false);
 		this.Challenge.DisableChallenge();
 		pestleMoving = false;
+		Cursor.visible = true;
 	}
 
 	public override void OnSetActiveUtensil() {

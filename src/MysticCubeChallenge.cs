@@ -88,6 +88,7 @@ public class MysticCubeChallenge : Challenge
                 CubeUtensil.SINGLETON.EndUse(GameSuccess());
                 SpawnButon.SINGLETON.DestroyButton();
                 Destroy(gameObject);
+                return;
             }
         }
         // Not gated by CanCheck, so reaching the button count ends the game whenever it happens.

@@ -32,11 +32,11 @@ public class PotChallenge : Challenge
     #region Abstract
 
     /// <summary>
-    /// Sets the same flag as EnableChallenge, so disabling does not stop the Update loop.
+    /// Stops the Update loop, time included, until EnableChallenge.
     /// </summary>
     public override void DisableChallenge()
     {
-        challengeEnabled = true;
+        challengeEnabled = false;
     }
 
     public override void EnableChallenge()
@@ -85,6 +85,15 @@ public class PotChallenge : Challenge
         {
             timeCount += Time.deltaTime;
 
+            //end time
+            if (timeCount >= potDifficulty.TotalGameTime)
+            {
+                PotUtensil.SINGLETON.EndUse(GameSuccess());
+                PotUtensil.SINGLETON.EndSpoonControl();
+                Destroy(gameObject);
+                return;
+            }
+
             if (lastSpoonPosition == Vector3.zero)
             {
                 lastSpoonPosition = Spoon.position;
@@ -98,8 +107,7 @@ public class PotChallenge : Challenge
 
             PotMixingSpeed mixingSpeedEnum = PotMixingSpeed.Slow;
 
-            // Near-still frames return early, so they add neither good time nor the end-time
-            // check.
+            // Near-still frames return early, so they add no good time.
             if (mixingSpeed < 1)//pass frame without reading
             {
                 return;
@@ -120,9 +128,12 @@ public class PotChallenge : Challenge
             {
                 mixingSpeedEnum = PotMixingSpeed.VeryFast;
             }
-            else//just destroy this thing
+            else//too fast: the game ends at once, graded as it stands
             {
+                PotUtensil.SINGLETON.EndUse(GameSuccess());
+                PotUtensil.SINGLETON.EndSpoonControl();
                 Destroy(gameObject);
+                return;
             }
 
             // Relies on PotMixingSpeed being ordered from slow to very fast.
@@ -161,14 +172,6 @@ public class PotChallenge : Challenge
                 mainSlowParticles.startColor = SlowFXColor;
 
                 newSuccessParticles.transform.localPosition = new Vector3(0, 1.5f, 0);
-            }
-
-            //end time
-            if (timeCount >= potDifficulty.TotalGameTime)
-            {
-                PotUtensil.SINGLETON.EndUse(GameSuccess());
-                PotUtensil.SINGLETON.EndSpoonControl();
-                Destroy(gameObject);
             }
         }
     }

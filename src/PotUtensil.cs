@@ -12,10 +12,10 @@ public class PotUtensil : Utensil {
 	public Vector3 StraightSpoonRotation;
 
 	/// <summary>
-	/// Integer division on the screen width at construction: at 1920 px the band is 822 to 1097 px.
+	/// Set in Start by integer division on the screen width: at 1920 px the band is 822 to 1097 px.
 	/// </summary>
-	public float LeftSpoonPosition = Screen.width*3/7;
-	public float RightSpoonPosition = Screen.width*4/7;
+	public float LeftSpoonPosition;
+	public float RightSpoonPosition;
 	
 	private bool spoonMoving;
 
@@ -28,6 +28,8 @@ public class PotUtensil : Utensil {
 	/// Runs after every Awake. An object tagged "Spoon" must exist, or the next line throws.
 	/// </summary>
 	new protected void Start() {
+		LeftSpoonPosition = Screen.width*3/7;
+		RightSpoonPosition = Screen.width*4/7;
 		Spoon = GameObject.FindGameObjectWithTag("Spoon");
 		InitialSpoonPosition = Spoon.transform.localPosition;
 		// Local rotation is stored here and restored in EndSpoonControl. StartSpoonControl and
@@ -173,6 +175,7 @@ public class PotUtensil : Utensil {
 		this.SetChallengeVisible(false);
 		this.Challenge.DisableChallenge();
 		spoonMoving = false;
+		Cursor.visible = true;
 	}
 
 	private System.Collections.IEnumerator WaitUntilItStoppedMoving() {

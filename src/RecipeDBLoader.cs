@@ -62,12 +62,9 @@ public class RecipeDBLoader : MonoBehaviour
         unlockRecipePart(UtensilEnumElement.MysticCube.ToString(), reaction.ID, true, firstReagent, secondReagent, result, perfectResult);
     }
 
-    /// <summary>
-    /// The pressure cooker is no UtensilEnumElement, so its recipes are named "PressureCooker".
-    /// </summary>
     public void UnlockPressureCookerRecipePart(XMLPressureCookerReaction reaction)
     {
-        unlockRecipePart("PressureCooker", reaction.ID, true, true, true, true, true);
+        unlockRecipePart(UtensilEnumElement.PressureCooker.ToString(), reaction.ID, true, true, true, true, true);
     }
 
     /// <summary>

@@ -59,12 +59,13 @@ public class RecipePanelHandler : MonoBehaviour, IPointerClickHandler {
 				recipe.UtensilImage.sprite = s;
 				recipe.UtensilImage.color = Color.white;
 				recipe.UtensilImage.enabled = true;
+				recipe.UtensilButton.gameObject.SetActive(true);
 				recipe.Plus2Button.gameObject.SetActive(true);
 				recipe.UtensilText.gameObject.SetActive(false);
 			} else {
 				recipe.UtensilImage.sprite = BlankSprite;
 				recipe.UtensilImage.enabled = false;
-				recipe.UtensilButton.gameObject.SetActive(true);
+				recipe.UtensilButton.gameObject.SetActive(false);
 				recipe.Plus2Button.gameObject.SetActive(true);
 			}
 			// First Reagent

@@ -72,6 +72,7 @@ public class SpawnButon : MonoBehaviour
             // button.
             count = 0;
         }
+        SpawnedButton.Clear();
     }
 
     private void SetDirection(float x, float y, float z)
@@ -168,6 +169,7 @@ public class SpawnButon : MonoBehaviour
                 {
                     Destroy(item);
                 }
+                SpawnedButton.Clear();
             }
         }
 

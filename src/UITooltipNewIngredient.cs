@@ -30,8 +30,8 @@ public class UITooltipNewIngredient : MonoBehaviour
 
         if(raycastResults.Count > 0)
         {
-            // Every hit overwrites the text and colour set before it, so the last entry in the
-            // list decides what is shown.
+            // The first hit in a result list decides what is shown; a hit before it clears the
+            // text and colour.
             foreach(RaycastResult raycast in raycastResults)
             {
                 // Results are grouped by the name of each hit's parent.
@@ -42,6 +42,7 @@ public class UITooltipNewIngredient : MonoBehaviour
                     FrameHundler.GetComponent<Image>().color = new Color(0f, 0f, 0f, 120f / 255f);
                     // The reward name is the hovered object's own name, in upper case.
                     RewardText.text = " YOU CREATED : " + raycast.gameObject.name.ToUpper() + " !";
+                    break;
                 }
                 else
                 {

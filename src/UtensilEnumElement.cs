@@ -8,5 +8,6 @@ public enum UtensilEnumElement
     Mortar,
     Tajine,
     Pot,
-    MysticCube
+    MysticCube,
+    PressureCooker
 }

@@ -202,8 +202,8 @@ public class UtensilTransition : MonoBehaviour
             }
 
             // Handing off to the camera only when the scale and position have both reached their
-            // end; onceforTransi limits the call to once per trip.
-            if (transform.localScale.x == newScale && transform.position == endPoint.transform.position)
+            // end, within the lerp's rounding; onceforTransi limits the call to once per trip.
+            if (transform.localScale == new Vector3(newScale, newScale, newScale) && transform.position == endPoint.transform.position)
             {
                 if (onceforTransi)
                 {
@@ -247,7 +247,7 @@ public class UtensilTransition : MonoBehaviour
 
             // Only the scale is checked for the end, since it finishes at the same parameter as
             // the position.
-            if (transform.localScale.x == oldScale)
+            if (transform.localScale == new Vector3(oldScale, oldScale, oldScale))
             {
                 startTransiBack = false;
                 onceforTransi = true;
@@ -297,11 +297,11 @@ public class UtensilTransition : MonoBehaviour
                 CloudList[i].transform.localScale = Vector3.Lerp(
                     new Vector3(cloudNewScale, cloudNewScale, cloudNewScale), cloudScale[i], fracJourney1);
             }
-            // The level loads only when position and scale are both exactly back; onceForLevelLoad
+            // The level loads only when position and scale are both back; onceForLevelLoad
             // stops it from loading again on later frames.
             if (transform.position == basePlacement)
             {
-                if (transform.localScale.x == oldScale)
+                if (transform.localScale == new Vector3(oldScale, oldScale, oldScale))
                 {
                     if (onceForLevelLoad)
                     {

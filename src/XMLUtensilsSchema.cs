@@ -62,13 +62,12 @@ public class XMLPressureCooker : XMLUtensil
     public override Utensil Create()
     {
 
-        // The pressure cooker sets no UtensilElement here, so that field keeps whatever the prefab
-        // holds.
         GameObject PressureCookerGO = UnityEngine.Object.Instantiate(UtensilDBLoader.PressureCookerPrefab());
         Utensil u = PressureCookerGO.GetComponent<Utensil>();
         u.name = Name;
         u.Name = Name;
         u.DatabaseID = ID;
+        u.UtensilElement = UtensilEnumElement.PressureCooker; //set Utensil enum type
         u.CanUseSun = false;
         u.MaxIngredients = MaxIngredients;
         return u;

@@ -111,8 +111,21 @@ public class CookingTests
     [Fact]
     public void MortarWithSomeMistakesGivesTheNormalResultAndWithTooManyTheFailedMix()
     {
-        using var game = new Game("load 2", "click Earth", "click Use");
-        PlayMortar(game, 1);
+        using var game = new Game("load 2", "key Alpha2", "click Earth", "click Use", "wait 3.5", "mouse 960 540", "wait 0.1");
+        var shown = MortarSet();
+        // The pestle in the band hides the cursor; another utensil selected shows it again.
+        Assert.False(Cursor.visible);
+        game.Run(Select("Pot"));
+        Assert.True(Cursor.visible);
+        game.Run(Select("Mortar"));
+        // A tap (here the one mistake) bounces the pestle down and back to where it was.
+        var pestle = MortarUtensil.SINGLETON.Pestle.transform;
+        var top = pestle.position;
+        game.Run("click " + new[] { "LeftZone", "MiddleZone", "RightZone" }.First(z => z != shown[0]), "mouse 5 5", "wait 0.1");
+        Assert.True(pestle.position.y < top.y - 0.1f);
+        game.Run("wait 0.4");
+        Assert.Equal(top, pestle.position);
+        PlayMortar(game, 0);
         Assert.Equal(new[] { "Dust" }, Names("MortarResultList"));
         game.Run("click Earth", "click Use");
         PlayMortar(game, 3);
@@ -174,11 +187,20 @@ public class CookingTests
     {
         using var game = new Game("load 2", "key Alpha2");
         game.Run(Select("Pot"));
-        // A still spoon reads nothing, not even the end of the time; slow stirring fails.
+        // A still spoon reads nothing, yet the time runs out: no time in the band fails.
         game.Run("click Air", "click Use", "wait 7");
-        Assert.True(PotChallenge.SINGLETON != null);
-        game.Run(Stir(5, 2));
+        Assert.True(PotChallenge.SINGLETON == null);
         Assert.Equal(new[] { "Soggy Mess" }, Names("PotResultList"));
+        // Another utensil selected stops the clock and shows the cursor; back on the pot it goes on.
+        game.Run("click Air", "click Use", "mouse 900 540", "wait 0.1");
+        Assert.False(Cursor.visible);
+        game.Run(Select("Mortar"));
+        Assert.True(Cursor.visible);
+        game.Run("wait 7");
+        Assert.True(PotChallenge.SINGLETON != null);
+        game.Run(Select("Pot"));
+        game.Run("wait 7");
+        Assert.True(PotChallenge.SINGLETON == null);
         // Over NormalTime in the band but under SuperTime: success.
         game.Run("click Air", "click Use");
         game.Run(Stir(30, 75));
@@ -189,11 +211,13 @@ public class CookingTests
         game.Run(Stir(30, 150));
         game.Run(Stir(100, 40));
         Assert.Equal(new[] { "Mist" }, Names("PotResultList"));
-        // Past the top band the challenge is dropped: no result, the ingredient stays in the bowl.
+        // Past the top band the game ends at once, graded as it stands, and lets the spoon go.
         game.Run("click Air", "click Use", "mouse 700 540", "mouse 1200 540", "wait 0.1");
         Assert.True(PotChallenge.SINGLETON == null);
-        Assert.Equal(new[] { "Mist" }, PotUtensil.SINGLETON.ResultReagents.Select(r => r.Name));
-        Assert.Equal(new[] { "Air" }, PotUtensil.SINGLETON.SelectedReagents.Select(r => r.Name));
+        Assert.Equal(new[] { "Soggy Mess" }, Names("PotResultList"));
+        Assert.Empty(PotUtensil.SINGLETON.SelectedReagents);
+        Assert.Equal(PotUtensil.SINGLETON.InitialSpoonPosition, PotUtensil.SINGLETON.Spoon.transform.localPosition);
+        Assert.True(Cursor.visible);
     }
 
     [Fact]

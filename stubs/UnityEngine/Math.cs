@@ -146,8 +146,6 @@ namespace UnityEngine
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             t = Mathf.Clamp01(t);
-            // The end is exactly b, as the game's exact checks of a lerped scale expect (UtensilTransition).
-            if (t == 1f) return b;
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
