@@ -11,9 +11,7 @@ public static partial class Scenes
     {
         // The dough keeps Scene4GO 16 units behind it and the camera stops 10 units in front of it
         // (TransitionManager.PlacementForPhase4), looking down -Z. The planet sits 6 units beyond
-        // where the dough was baked, 16 from the camera: MovingPlanet reads the wheel only while the
-        // camera's z is at most MaxZoom, so the planet's near side must lie at z <= 0 for the camera
-        // to come back from its far limit (the tracks, hence the dough, are at z = 2).
+        // where the dough was baked, 16 from the camera.
         var group = Object.FindObjectOfType<SelectIngredientToBakeButtonHandler>().Scene4GO;
 
         // The Hexasphere appears (and generates itself in Start) only when the camera arrives.

@@ -117,9 +117,9 @@ public class ChangeScene : MonoBehaviour
 
         ShouldMove = true;
 
-        // Unlike MoveToNextScene, this hides the new scene's items, not the previous scene's,
-        // until arrival.
-        foreach (Transform item in Items[CurrentScene].ItemsToHide)
+        // As in MoveToNextScene, the previous scene's items are hidden; the new scene's appear on
+        // arrival.
+        foreach (Transform item in Items[PreviousScene].ItemsToHide)
         {
             item.gameObject.SetActive(false);
         }

@@ -31,7 +31,7 @@ public class LevelLoader : MonoBehaviour
         {
             // Unity reports loading progress only up to 0.9 before activation, so it is rescaled
             // to 0..1; the 0.01 keeps the display just below 100%.
-            float progress = Mathf.Clamp01(operation.progress / 0.9f) - 0.01f;
+            float progress = Mathf.Clamp01(operation.progress / 0.9f - 0.01f);
             Slider.value = progress;
             progressText.text = (progress * 100) + "%";
 

@@ -164,9 +164,9 @@ public class MovingPlanet : MonoBehaviour
 		{
 			IniPos();
 		}
-		// Scrolling is only read while the camera z lies within this band; the clamps below still
-		// bound the result.
-		if (self.position.z >= ActivePlanet.transform.position.z - ActivePlanet.transform.lossyScale.z / 2 - MinZoom && self.position.z <= MaxZoom)
+		// Scrolling is only read while the camera z lies within this band, whose far end is the far
+		// clamp below; the clamps still bound the result.
+		if (self.position.z >= ActivePlanet.transform.position.z - ActivePlanet.transform.lossyScale.z / 2 - MinZoom && self.position.z <= ActivePlanet.transform.position.z + ActivePlanet.transform.lossyScale.z / 2 + MaxZoom)
 		{
 			float newZoom = Input.GetAxis("Mouse ScrollWheel");
 			if(newZoom != 0)

@@ -72,9 +72,12 @@ public class OrbitPlanetManager : MonoBehaviour
 
     private void Awake()
     {
-        // A duplicate destroys only this component, yet SINGLETON is still reassigned to it below.
+        // A duplicate destroys only this component and leaves SINGLETON to the first.
         if (SINGLETON != null)
+        {
             Destroy(this);
+            return;
+        }
         SINGLETON = this;
         if (Vortex != null)
         Vortex.Stop();
@@ -268,8 +271,9 @@ public class OrbitPlanetManager : MonoBehaviour
 
     public IEnumerator PlanetBeingDestroyed()
     {
-        // Captured before the await so that draggedOP can be cleared.
+        // Captured before the await so that draggedOP can be cleared for the next drag.
         var planetToDestroy = draggedOP;
+        draggedOP = null;
         Vortex.Play();
         VortexButton.Animator.enabled = false;
         VortexButton.gameObject.transform.localRotation = Quaternion.Euler(0, 0, 0);
@@ -287,7 +291,8 @@ public class OrbitPlanetManager : MonoBehaviour
         } while (Vortex.isPlaying);
         Destroy(planetToDestroy.Planet.gameObject);
         VortexButton.gameObject.SetActive(true);
-        draggedOP = null;
+        if (draggedOP == planetToDestroy)
+            draggedOP = null;
     }
 
     IEnumerator ConfirmDelete()
@@ -301,11 +306,14 @@ public class OrbitPlanetManager : MonoBehaviour
         {
             int i = planets.IndexOf(draggedOP);
             PlayerPlanetDBLoader.SINGLETON.DestroyPlanet(draggedOP.DatabaseID);
-            // Index i assumes planetNames mirrors planets.
-            Destroy(planetNames[i].Caret.gameObject);
-            Destroy(planetNames[i].gameObject);
             planets.RemoveAt(i);
-            planetNames.RemoveAt(i);
+            // planetNames mirrors planets only when the name prefab is set.
+            if (PlanetTextPrefab != null)
+            {
+                Destroy(planetNames[i].Caret.gameObject);
+                Destroy(planetNames[i].gameObject);
+                planetNames.RemoveAt(i);
+            }
 
             FocusedOP = null;
             currentScaleTime = 0;

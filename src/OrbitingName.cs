@@ -32,6 +32,16 @@ public class OrbitingName : InputField, IPointerEnterHandler, IPointerExitHandle
         }
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        // A destroyed label leaves the toggle, which would otherwise still call it.
+        if (NameToggleScript.SINGLETON != null)
+        {
+            NameToggleScript.SINGLETON.OnNameToggle.RemoveListener(onNameToggle);
+        }
+    }
+
     void Update()
     {
         if (PlanetToFollow != null)

@@ -80,10 +80,7 @@ public class OrbitingPlanetSpawner : MonoBehaviour
                     rValue += Random.value * liquidReag.NumberOfReagents;
                     gValue += Random.value * liquidReag.NumberOfReagents;
                     bValue += Random.value * liquidReag.NumberOfReagents;
-                    // Unlike the channels above, alpha here is not multiplied by the count, so a
-                    // random-coloured liquid with 4 reagents adds 0.7, not 2.8, before the
-                    // division by the total.
-                    aValue += 0.7f;
+                    aValue += 0.7f * liquidReag.NumberOfReagents;
                 }
                 newLiquidType.Names.Add(liquidReag.Name);
             }

@@ -331,6 +331,11 @@ public class TransitionManager : MonoBehaviour
 
         oldRotation = transform.localEulerAngles;
         startTime = Time.time;
+        // Each trip starts its rotation and end flags afresh.
+        fracJourneyRotation = 0;
+        onceForPhase3 = false;
+        InPositionPlanetPhase3 = false;
+        RotationEndPhase3 = false;
         journeyLengthY = Vector3.Distance(transform.position, PlacementforPhase3.position);
         FollowMixeur = false;
         startPhase2To3Transi = true;

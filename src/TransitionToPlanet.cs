@@ -18,14 +18,13 @@ public class TransitionToPlanet : MonoBehaviour
 
         float ScrollAmount = Input.GetAxis("Mouse ScrollWheel");
 
-        // This tests the accumulated total, not ScrollAmount; GetAxis on the scroll wheel seldom
-        // goes below -10.
-        if(WheelTotalMovement > 10)
+        // Each frame's scroll, up or down, moves the total by one.
+        if(ScrollAmount > 0)
         {
             WheelTotalMovement += 1.0f;
             StartCoroutine(ResetWheel());
         }
-        if (ScrollAmount < -10)
+        if (ScrollAmount < 0)
         {
             WheelTotalMovement -= 1.0f;
             StartCoroutine(ResetWheel());

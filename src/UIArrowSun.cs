@@ -35,7 +35,9 @@ public class UIArrowSun : MonoBehaviour
                     }
                 }
             }
-            else if (!Physics.Raycast(ray, out objectHit))
+            // Hidden whenever the arrow's conditions above do not all hold.
+            if (!Physics.Raycast(ray, out objectHit) || (objectHit.collider.tag != "Sun" && objectHit.collider.GetComponentInParent<TajineUtensil>() == null)
+                || MovingSun.SINGLETON.Displacement >= 0.1f || TajineUtensil.SINGLETON == null)
             {
                 Arrow.gameObject.SetActive(false);
             }

@@ -85,6 +85,8 @@ public class FeedbackTests
         game.Run("point Tajine", "press", "release", "wait 2", "point Tajine");
         Assert.Equal("ADD AN INGREDIENT TO USE THE TAJINE", Tip("ToolTipPhase1"));
         Assert.True(Game.Find("SunArrow").activeSelf && Game.Find("SunFrame").activeSelf);
+        game.Run("point Mortar");
+        Assert.Null(GameObject.Find("SunArrow"));
         game.Run("click Water", "point Tajine");
         Assert.Equal("DRAG THE SUN TOWARDS THE MIDDLE TO HEAT UP THE TAJINE", Tip("ToolTipPhase1"));
         game.Run("mouse 5 5");

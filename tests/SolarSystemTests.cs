@@ -101,6 +101,12 @@ public class SolarSystemTests
         game.Run("point Planets/WATERIA", "press", "hover VortexButton", "release", "click Yes", "wait 0.5");
         Assert.DoesNotContain("WATERIA", game.DataFile("PlayerPlanet"));
         Assert.True(planet.localScale.x < scale.x);
+        // A planet dragged while the vortex runs stays in hand and goes back to its orbit when let go.
+        var other = Planet("ZORSTO");
+        var otherScale = other.localScale;
+        game.Run("point Planets/ZORSTO", "press", "mouse 900 300", "wait 6", "release", "wait 0.5");
+        Assert.Equal(30, Distance(other), 1);
+        Assert.Equal(otherScale, other.localScale);
         game.Run("wait 6");
         Assert.True(planet == null);
         var names = Game.Find("PlanetNames").GetComponentsInChildren<OrbitingName>();

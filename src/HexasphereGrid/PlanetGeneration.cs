@@ -102,9 +102,7 @@ namespace HexasphereGrid {
                     r += Random.value * reagent.NumberOfReagents;
                     g += Random.value * reagent.NumberOfReagents;
                     b += Random.value * reagent.NumberOfReagents;
-                    // Alpha adds a flat 0.7 here instead of weighting it by count, so random
-                    // liquids come out fainter when the counts are high.
-                    a += 0.7f;
+                    a += 0.7f * reagent.NumberOfReagents;
                 }
                 liquid.Names.Add(reagent.Name);
             }
