@@ -22,6 +22,9 @@ public class CookingTests
             .Select(t => t.localPosition.x > 0.1f ? "LeftZone" : t.localPosition.x < -0.1f ? "RightZone" : "MiddleZone").ToList();
     }
 
+    /// <summary>A zone other than the first of <paramref name="set"/>: a mistake.</summary>
+    static string WrongZone(List<string> set) { return new[] { "LeftZone", "MiddleZone", "RightZone" }.First(z => z != set[0]); }
+
     /// <summary>Answers each set as shown, the first <paramref name="mistakes"/> sets with a wrong zone.</summary>
     internal static void PlayMortar(Game game, int mistakes)
     {
@@ -29,7 +32,7 @@ public class CookingTests
         {
             game.Run("wait 3.5");
             var set = MortarSet();
-            if (mistakes-- > 0) game.Run("click " + new[] { "LeftZone", "MiddleZone", "RightZone" }.First(z => z != set[0]));
+            if (mistakes-- > 0) game.Run("click " + WrongZone(set));
             else game.Run(set.Select(z => "click " + z).ToArray());
         }
     }
@@ -121,7 +124,7 @@ public class CookingTests
         // A tap (here the one mistake) bounces the pestle down and back to where it was.
         var pestle = MortarUtensil.SINGLETON.Pestle.transform;
         var top = pestle.position;
-        game.Run("click " + new[] { "LeftZone", "MiddleZone", "RightZone" }.First(z => z != shown[0]), "mouse 5 5", "wait 0.1");
+        game.Run("click " + WrongZone(shown), "mouse 5 5", "wait 0.1");
         Assert.True(pestle.position.y < top.y - 0.1f);
         game.Run("wait 0.4");
         Assert.Equal(top, pestle.position);
