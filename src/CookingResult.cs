@@ -58,7 +58,7 @@ public class CookingResult : Reagent
         {
             // Scene 0 is the reacting screen, where a click either moves the item into the bowl or
             // sends it back to the board.
-            if (ChangeScene.SINGLETON.CurrentScene == 0)
+            if (ChangeScene.SINGLETON.CurrentScene == SceneMode.Cooking)
             {
                 if (InBowl)  //case it is inside the ingredient to react bowl
                 {
@@ -81,7 +81,7 @@ public class CookingResult : Reagent
         if (SelectIngredientToBakeButtonHandler.SINGLETON != null)
         {
             // In scene 1, a result that is already in the baking bowl ignores clicks.
-            if (ChangeScene.SINGLETON.CurrentScene == 1)
+            if (ChangeScene.SINGLETON.CurrentScene == SceneMode.Baking)
             {
                 if (InBowl)
                 {

@@ -15,7 +15,7 @@ public class CubeUtensil : Utensil {
     {
         // && binds tighter than ||, so the scene check applies even when the handler is null.
         // ChangeScene.SINGLETON must exist.
-        if(ChangeScene.SINGLETON.CurrentScene != 0 || ObjectiveButtonHandler.SINGLETON != null && (ObjectiveButtonHandler.SINGLETON.RecipeBook.activeSelf || ObjectiveButtonHandler.SINGLETON.PauseMenu.activeSelf || ObjectiveButtonHandler.SINGLETON.SettingsPanel.activeSelf))
+        if(ChangeScene.SINGLETON.CurrentScene != SceneMode.Cooking || ObjectiveButtonHandler.SINGLETON != null && (ObjectiveButtonHandler.SINGLETON.RecipeBook.activeSelf || ObjectiveButtonHandler.SINGLETON.PauseMenu.activeSelf || ObjectiveButtonHandler.SINGLETON.SettingsPanel.activeSelf))
         {
             return;
         }

@@ -64,7 +64,7 @@ public class MixerMovement : MonoBehaviour
 	void Update ()
     {
         // Hover scaling only in scene 0 and only while resting exactly at the phase 1 spot.
-        if(ChangeScene.SINGLETON.CurrentScene == 0 && this.transform.position == Phase1Placement.transform.position)
+        if(ChangeScene.SINGLETON.CurrentScene == SceneMode.Cooking && this.transform.position == Phase1Placement.transform.position)
         {
             scale();
         }

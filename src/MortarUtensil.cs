@@ -39,7 +39,7 @@ public class MortarUtensil : Utensil {
 	protected override void Update () {
 		// While another scene or an overlay panel is open, base.Update is skipped too, so there is
 		// no hover scaling or click selection.
-		if(ChangeScene.SINGLETON.CurrentScene != 0 || (ObjectiveButtonHandler.SINGLETON != null && (ObjectiveButtonHandler.SINGLETON.RecipeBook.activeSelf || ObjectiveButtonHandler.SINGLETON.PauseMenu.activeSelf || ObjectiveButtonHandler.SINGLETON.SettingsPanel.activeSelf)))
+		if(ChangeScene.SINGLETON.CurrentScene != SceneMode.Cooking || (ObjectiveButtonHandler.SINGLETON != null && (ObjectiveButtonHandler.SINGLETON.RecipeBook.activeSelf || ObjectiveButtonHandler.SINGLETON.PauseMenu.activeSelf || ObjectiveButtonHandler.SINGLETON.SettingsPanel.activeSelf)))
             return;
 		base.Update();
 		if(pestleMoving) {
