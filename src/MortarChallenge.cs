@@ -175,15 +175,15 @@ public class MortarChallenge : Challenge
                     //go to next set
                     GoToNextSet();
 
-                    var newSuccessParticles = Instantiate(SuccessFailureParticles);
-                    newSuccessParticles.transform.SetParent(MortarUtensil.SINGLETON.Self);
+                    var newFailureParticles = Instantiate(SuccessFailureParticles);
+                    newFailureParticles.transform.SetParent(MortarUtensil.SINGLETON.Self);
 
-                    var mainFailParticles = newSuccessParticles.main;
+                    var mainFailParticles = newFailureParticles.main;
                     mainFailParticles.startColor = FailureFXColor;
 
                     // Feedback positions match the zone x offsets used in ShowNextSet: left 0.5,
                     // middle 0, right -0.5.
-                    newSuccessParticles.transform.localPosition = new Vector3(0.5f, 1f, 0);
+                    newFailureParticles.transform.localPosition = new Vector3(0.5f, 1f, 0);
                 }
                 else
                 {
@@ -211,13 +211,13 @@ public class MortarChallenge : Challenge
                     //go to next set
                     GoToNextSet();
 
-                    var newSuccessParticles = Instantiate(SuccessFailureParticles);
-                    newSuccessParticles.transform.SetParent(MortarUtensil.SINGLETON.Self);
+                    var newFailureParticles = Instantiate(SuccessFailureParticles);
+                    newFailureParticles.transform.SetParent(MortarUtensil.SINGLETON.Self);
 
-                    var mainFailParticles = newSuccessParticles.main;
+                    var mainFailParticles = newFailureParticles.main;
                     mainFailParticles.startColor = FailureFXColor;
 
-                    newSuccessParticles.transform.localPosition = new Vector3(0f, 1f, 0);
+                    newFailureParticles.transform.localPosition = new Vector3(0f, 1f, 0);
                 }
                 else
                 {
@@ -246,13 +246,13 @@ public class MortarChallenge : Challenge
                     //go to next set
                     GoToNextSet();
 
-                    var newSuccessParticles = Instantiate(SuccessFailureParticles);
-                    newSuccessParticles.transform.SetParent(MortarUtensil.SINGLETON.Self);
+                    var newFailureParticles = Instantiate(SuccessFailureParticles);
+                    newFailureParticles.transform.SetParent(MortarUtensil.SINGLETON.Self);
 
-                    var mainFailParticles = newSuccessParticles.main;
+                    var mainFailParticles = newFailureParticles.main;
                     mainFailParticles.startColor = FailureFXColor;
 
-                    newSuccessParticles.transform.localPosition = new Vector3(-0.5f, 1f, 0);
+                    newFailureParticles.transform.localPosition = new Vector3(-0.5f, 1f, 0);
                 }
                 else
                 {
@@ -322,7 +322,7 @@ public class MortarChallenge : Challenge
 
         yield return new WaitForSeconds(timeBetweenFX);
 
-        foreach (int var in Sets[0].SpawnZones)
+        foreach (int spawnZone in Sets[0].SpawnZones)
         {
             //dificuldade determina a probabilidade de ocorrer fake spawn
             bool fakeParticle = Random.Range(0, 100) < ((MortarDifficulty)Difficulty).FakeParticleOccurrence;
@@ -333,7 +333,7 @@ public class MortarChallenge : Challenge
             var mainParticle = newParticleSys.main;
             mainParticle.startColor = GoodFXColor;
 
-            switch (var)
+            switch (spawnZone)
             {
                 case 0://instantiate in the left side
                 default:
