@@ -142,13 +142,13 @@ public class PotChallenge : Challenge
                 // Counted per frame, so a single second of overspeed adds many mistakes.
                 Mistakes++;
 
-                var newSuccessParticles = Instantiate(FastParticles);
-                newSuccessParticles.transform.SetParent(PotUtensil.SINGLETON.Self);
+                var newFastParticles = Instantiate(FastParticles);
+                newFastParticles.transform.SetParent(PotUtensil.SINGLETON.Self);
 
-                var mainSlowParticles = newSuccessParticles.main;
-                mainSlowParticles.startColor = FastFXColor;
+                var mainFastParticles = newFastParticles.main;
+                mainFastParticles.startColor = FastFXColor;
 
-                newSuccessParticles.transform.localPosition = new Vector3(0, 1.5f, 0);
+                newFastParticles.transform.localPosition = new Vector3(0, 1.5f, 0);
             }
             else if (mixingSpeedEnum >= potDifficulty.MinMixingSpeed)
             {
@@ -165,13 +165,13 @@ public class PotChallenge : Challenge
             }
             else
             {
-                var newSuccessParticles = Instantiate(SlowParticles);
-                newSuccessParticles.transform.SetParent(PotUtensil.SINGLETON.Self);
+                var newSlowParticles = Instantiate(SlowParticles);
+                newSlowParticles.transform.SetParent(PotUtensil.SINGLETON.Self);
 
-                var mainSlowParticles = newSuccessParticles.main;
+                var mainSlowParticles = newSlowParticles.main;
                 mainSlowParticles.startColor = SlowFXColor;
 
-                newSuccessParticles.transform.localPosition = new Vector3(0, 1.5f, 0);
+                newSlowParticles.transform.localPosition = new Vector3(0, 1.5f, 0);
             }
         }
     }
