@@ -31,11 +31,11 @@ public class MysticCubeChallenge : Challenge
 
     public override void EnableChallenge()
     {
-        var newDifficulty = Difficulty as MysticCubeDifficulty;
-        GameMaxTimer = newDifficulty.NormalTimer;
-        GamePerfectTimer = newDifficulty.SuperTimer;
+        var cubeDifficulty = Difficulty as MysticCubeDifficulty;
+        GameMaxTimer = cubeDifficulty.NormalTimer;
+        GamePerfectTimer = cubeDifficulty.SuperTimer;
         // The int overload excludes the max, so MaxDotsPerFaceNB itself is never chosen.
-        SpawnButon.SINGLETON.spawnAmount = Random.Range(newDifficulty.MinDotsPerFaceNB, newDifficulty.MaxDotsPerFaceNB);
+        SpawnButon.SINGLETON.spawnAmount = Random.Range(cubeDifficulty.MinDotsPerFaceNB, cubeDifficulty.MaxDotsPerFaceNB);
         CubeUtensil.SINGLETON.Collider.enabled = false;
     }
 
