@@ -95,21 +95,21 @@ public class CubeMoving : MonoBehaviour
         //for the respaw
         basePlacement = transform.position;
         DesiredPosition = transform.position;
-        var falls = UtensilTransition.SINGLETON.UtensilVisualElements;
+        var visualElements = UtensilTransition.SINGLETON.UtensilVisualElements;
 
-        for (int i = 0; i < falls.Count; i++)
+        for (int i = 0; i < visualElements.Count; i++)
         {
-            if (falls[i].name == "MysticCube(Clone)")
+            if (visualElements[i].name == "MysticCube(Clone)")
             {
-                MysticCube = falls[i];
+                MysticCube = visualElements[i];
                 foreach (Transform child in MysticCube.transform)
                 {
-                    foreach (Transform child2 in child)
+                    foreach (Transform grandchild in child)
                     {
 
-                        if (child2.name == "Cloud")
+                        if (grandchild.name == "Cloud")
                         {
-                            cloud = child2.gameObject;
+                            cloud = grandchild.gameObject;
                             // Detached from the cube so the cloud does not spin with it; Update
                             // moves it by hand instead.
                             cloud.transform.SetParent(null, true);
