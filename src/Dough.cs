@@ -97,18 +97,18 @@ public class Dough : MonoBehaviour
 	{
 		RaycastHit hitCasted;
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-		Vector3 clampingTransform;
+		Vector3 clampingPosition;
 
 		// While the dough is left of the cold track it may be pulled up to that track; once past
 		// it, its own position becomes the far end of the drag.
 		if (TrackAroundTheSun.COLDTRACK.OfficialPosition.x > Self.position.x)
         {
-			clampingTransform = TrackAroundTheSun.COLDTRACK.OfficialPosition;
+			clampingPosition = TrackAroundTheSun.COLDTRACK.OfficialPosition;
         }
 
 		else
         {
-			clampingTransform = Self.position;
+			clampingPosition = Self.position;
         }
 
 		// A miss resets the scale timer; a hit on the dough, or an active drag, starts movement
@@ -160,9 +160,9 @@ public class Dough : MonoBehaviour
 			// Fraction of the mouse's screen x between the hot track and the clamp point, e.g.
 			// mouse at 300, hot at 200, clamp at 600 gives 0.25; values outside 0..1 are not
 			// clamped here, border() limits the result.
-			displacement = (mousePosition - Camera.main.WorldToScreenPoint(TrackAroundTheSun.HOTTRACK.OfficialPosition).x) / (Camera.main.WorldToScreenPoint(clampingTransform).x - Camera.main.WorldToScreenPoint(TrackAroundTheSun.HOTTRACK.OfficialPosition).x);
+			displacement = (mousePosition - Camera.main.WorldToScreenPoint(TrackAroundTheSun.HOTTRACK.OfficialPosition).x) / (Camera.main.WorldToScreenPoint(clampingPosition).x - Camera.main.WorldToScreenPoint(TrackAroundTheSun.HOTTRACK.OfficialPosition).x);
 			SelectIngredientToBakeButtonHandler.SINGLETON.ConfirmButton.gameObject.SetActive(false);
-			Self.position = Vector3.Lerp(TrackAroundTheSun.HOTTRACK.OfficialPosition, clampingTransform, displacement);
+			Self.position = Vector3.Lerp(TrackAroundTheSun.HOTTRACK.OfficialPosition, clampingPosition, displacement);
 
 			//UI changement 
 			if (displacement < 0.5f)
