@@ -382,7 +382,7 @@ public class Dough : MonoBehaviour
 	private void savePlanet()
     {
 		// Collects every reagent name across all three states as input to the name generator.
-		List<string> planetName = new List<string>();
+		List<string> reagentNames = new List<string>();
 		XMLPlayerPlanet newPlanet = new XMLPlayerPlanet();
 		newPlanet.Temperature = Temperature.ToString();
 		// Random.Range with ints excludes the upper bound, so StartY lies in -300..99.
@@ -402,7 +402,7 @@ public class Dough : MonoBehaviour
 			newReagent.MinExtrude = reagent.MinExtrude;
 			newReagent.MaxExtrude = reagent.MaxExtrude;
 			XMLReagentList.Add(newReagent);
-			planetName.Add(reagent.Name);
+			reagentNames.Add(reagent.Name);
 		}
 		newPlanet.Solids = XMLReagentList.ToArray();
 
@@ -416,7 +416,7 @@ public class Dough : MonoBehaviour
 			newReagent.MinExtrude = reagent.MinExtrude;
 			newReagent.MaxExtrude = reagent.MaxExtrude;
 			XMLReagentList.Add(newReagent);
-			planetName.Add(reagent.Name);
+			reagentNames.Add(reagent.Name);
 		}
 		newPlanet.Liquids = XMLReagentList.ToArray();
 
@@ -430,12 +430,12 @@ public class Dough : MonoBehaviour
 			newReagent.MinExtrude = reagent.MinExtrude;
 			newReagent.MaxExtrude = reagent.MaxExtrude;
 			XMLReagentList.Add(newReagent);
-			planetName.Add(reagent.Name);
+			reagentNames.Add(reagent.Name);
 		}
 		newPlanet.Gases = XMLReagentList.ToArray();
 
 		// Generate a Planet Name.
-		newPlanet.Name = PlanetNameDBLoader.SINGLETON.GetGoodName(planetName);
+		newPlanet.Name = PlanetNameDBLoader.SINGLETON.GetGoodName(reagentNames);
 		newPlanet.Plants = new XMLPlanetDecoration[0];
 		newPlanet.Animals = new XMLPlanetDecoration[0];
 		newPlanet.Technologies = new XMLPlanetDecoration[0];
