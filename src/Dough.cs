@@ -36,10 +36,11 @@ public class Dough : MonoBehaviour
 
 	public bool CanSetP4Placement = false;
 	public List<BakingReagent> Reagents = new List<BakingReagent>();
+	public TemperatureRange Temperature = TemperatureRange.Warm;
 	/// <summary>
 	/// 0 means at the hot track, 1 at the clamp point; starts at 0.5, the warm value.
 	/// </summary>
-	public TemperatureRange Temperature = TemperatureRange.Warm;private float displacement = 0.5f;
+	private float displacement = 0.5f;
 
 	private void Awake()
 	{
