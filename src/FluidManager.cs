@@ -71,14 +71,14 @@ public class FluidManager : MonoBehaviour {
     {
         // Capacity is slots (default 2) × MAXITEMS. Fill is cumulative, so layers stack. With a
         // capacity of 20 and items 5 then 3, the fills are 0.25 and 0.4.
-        var sum = PlayerPrefs.GetInt("MixerSlots", 2) * BakingReagent.MAXITEMS;
+        var capacity = PlayerPrefs.GetInt("MixerSlots", 2) * BakingReagent.MAXITEMS;
         float percentSum = 0;
         float lastPercentSum = 0;
         for (int i = 0; i < FluidControls.Count; i++)
         {
             if (i < SelectedReagents.Count)
             {
-                percentSum += (float)SelectedReagents[i].NumberOfItems / sum;
+                percentSum += (float)SelectedReagents[i].NumberOfItems / capacity;
                 FluidControls[i].CorrespondingReagent = SelectedReagents[i];
                 FluidControls[i].ChangeColor();
             }
