@@ -29,9 +29,9 @@ public class FluidManager : MonoBehaviour {
 
     void Start() {
         // Layers already under this object are registered first and so take the lowest indices.
-        foreach (Transform reagent in transform) {
-            if(reagent.GetComponentInChildren<FluidControl>() != null) {
-                FluidControls.Add(reagent.GetComponentInChildren<FluidControl>());
+        foreach (Transform layer in transform) {
+            if(layer.GetComponentInChildren<FluidControl>() != null) {
+                FluidControls.Add(layer.GetComponentInChildren<FluidControl>());
             }
         }
     }
