@@ -66,15 +66,15 @@ public class CookingIngredientBoard : MonoBehaviour , IDropHandler
         UnlockedIngredient.Add(BoardButton);
         BoardButton.gameObject.transform.SetParent(gameObject.transform);
         BoardButton.InBowl = false;
-        List<string> tempList = new List<string>();
+        List<string> seenNames = new List<string>();
         Reagent cloneToDelete = null;
         // A name seen twice marks a duplicate. Only the copy just added, the last item in the
         // list, is removed, because the older button is kept.
         foreach (Reagent r in UnlockedIngredient)
         {
-            if (tempList.Contains(r.Name))
+            if (seenNames.Contains(r.Name))
                 cloneToDelete = r;
-            tempList.Add(r.Name);
+            seenNames.Add(r.Name);
         }
         if (cloneToDelete != null)
         {
