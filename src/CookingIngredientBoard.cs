@@ -58,7 +58,7 @@ public class CookingIngredientBoard : MonoBehaviour , IDropHandler
     {
 
         // The board always gets a new instance; the dropped object is left as it is.
-        Reagent BoardButton = (Instantiate(ingredient));
+        Reagent BoardButton = Instantiate(ingredient);
         BoardButton.name = BoardButton.Name;
         // The colour is forced to full alpha, so fading the bowl item does not carry over to the
         // copy.

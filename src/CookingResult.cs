@@ -21,7 +21,7 @@ public class CookingResult : Reagent
     protected override void Awake()
     {
         base.Awake();
-        Image = (GetComponent<Image>());
+        Image = GetComponent<Image>();
     }
 
     private void Update()
