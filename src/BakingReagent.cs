@@ -56,8 +56,7 @@ public class BakingReagent : Reagent {
 		MinExtrude = reagent.MinExtrude;
 		MaxExtrude = reagent.MaxExtrude;
 
-		Image reagentImage = GetComponent<Image>();
-		reagentImage.sprite = reagent.GetComponent<Image>().sprite;
+		GetComponent<Image>().sprite = reagent.GetComponent<Image>().sprite;
 		GetComponent<Image>().color = new Color(Colour.r, Colour.g, Colour.b, 1);
     }
 
