@@ -25,7 +25,7 @@ public class MixerMovement : MonoBehaviour
     private float journeyLength;
     private float newScale = 4f;
 
-    private Vector3 ScaleP1;
+    private Vector3 startScale;
     private Vector3 cloudScale;
 
     /**********************************************************************************/
@@ -84,7 +84,7 @@ public class MixerMovement : MonoBehaviour
         {
             // The Initialization flags snapshot the start scales and time once, then clear
             // themselves; the End flags carry the motion every frame after.
-            ScaleP1 = this.transform.localScale;
+            startScale = this.transform.localScale;
             cloudScale = cloud.transform.localScale;
             startTime = Time.time;
             journeyLength = Vector3.Distance(Phase1Placement.transform.position,
@@ -96,7 +96,7 @@ public class MixerMovement : MonoBehaviour
 
         if (InitializationPhase2 == true)
         {
-            ScaleP1 = this.transform.localScale;
+            startScale = this.transform.localScale;
             cloudScale = cloud.transform.localScale;
             startTime = Time.time;
             journeyLength = Vector3.Distance(Phase2Placement.transform.position,
@@ -121,7 +121,7 @@ public class MixerMovement : MonoBehaviour
                                                     Phase2Placement.transform.position,
                                                     fracJourney);
 
-            this.transform.localScale = Vector3.Lerp(ScaleP1,new Vector3(newScale, newScale, newScale), fracJourney);
+            this.transform.localScale = Vector3.Lerp(startScale,new Vector3(newScale, newScale, newScale), fracJourney);
 
             cloud.transform.localScale = Vector3.Lerp(cloudScale, new Vector3(2.771513f, 2.771513f, 2.771513f), fracJourney);
             // Exact equality holds once fracJourney reaches 1, since Slerp clamps t to 0..1.
@@ -143,7 +143,7 @@ public class MixerMovement : MonoBehaviour
             this.transform.position = Vector3.Slerp(Phase2Placement.transform.position,
                                                     Phase1Placement.transform.position,
                                                     fracJourney);
-            this.transform.localScale = Vector3.Lerp(ScaleP1, new Vector3(0.2039542f, 0.2039542f, 0.2039542f), fracJourney);
+            this.transform.localScale = Vector3.Lerp(startScale, new Vector3(0.2039542f, 0.2039542f, 0.2039542f), fracJourney);
             cloud.transform.localScale = Vector3.Lerp(cloudScale, new Vector3(0.2039542f, 0.2039542f, 0.2039542f), fracJourney);
 
             if (this.transform.position == Phase1Placement.transform.position)
