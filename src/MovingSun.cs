@@ -64,9 +64,8 @@ public class MovingSun : MonoBehaviour
             Particles = GetComponentInChildren<ParticleSystem>();
         }
 
-        ParticleSystem.ShapeModule shape = Particles.shape;
         // Stored so the emitter radius can scale in proportion to the sun's size.
-        initialParticleRadius = shape.radius;
+        initialParticleRadius = Particles.shape.radius;
     }
 
 	// Use this for initialization
