@@ -115,7 +115,7 @@ public class UtensilDBLoader : MonoBehaviour
     public CookingResult CreatePressureCookerReaction(Reagent reagent1, Reagent reagent2 = null)
     {
         // The pressure cooker reports utensil index 0, the same index the mortar uses.
-        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)0);
+        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)UtensilEnumElement.Mortar);
 
         foreach (XMLPressureCookerReaction reaction in utensilDBContainer.PressureCooker.Reactions)
         {
@@ -160,7 +160,7 @@ public class UtensilDBLoader : MonoBehaviour
     {
         // Objectives are counted as a utensil use before the lookup, so a combination that fails
         // still counts.
-        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)0);
+        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)UtensilEnumElement.Mortar);
 
         // Only the first reaction whose first reagent matches is used; later duplicates for the
         // same reagent are never reached.
@@ -207,7 +207,7 @@ public class UtensilDBLoader : MonoBehaviour
     /// </returns>
     public CookingResult GetFailedMortarReaction()
     {
-        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)0);
+        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)UtensilEnumElement.Mortar);
 
         // The flag is written to disk straight away, so the failed mix stays unlocked after a
         // restart.
@@ -294,7 +294,7 @@ public class UtensilDBLoader : MonoBehaviour
     /// </returns>
     public CookingResult GetTajineReaction(bool perfectReaction, Reagent reagent1, Reagent reagent2 = null)
     {
-        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)1);
+        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)UtensilEnumElement.Tajine);
 
         // Same three-way match as the pressure cooker: reagent1 alone against an empty second
         // slot, or both reagents in either order.
@@ -340,7 +340,7 @@ public class UtensilDBLoader : MonoBehaviour
     /// </returns>
     public CookingResult GetFailedTajineReaction()
     {
-        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)1);
+        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)UtensilEnumElement.Tajine);
 
         utensilDBContainer.Tajine.FailedResult.IsUnlocked = true;
         utensilDBContainer.Save(Application.dataPath + "//Resources/XMLData/UtensilDatabase/UtensilDatabase.xml");
@@ -433,7 +433,7 @@ public class UtensilDBLoader : MonoBehaviour
     /// </returns>
     public CookingResult GetPotReaction(bool perfectReaction, Reagent reagent1, Reagent reagent2 = null)
     {
-        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)2);
+        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)UtensilEnumElement.Pot);
 
         // Reactions are checked in file order and the first match returns, so an earlier entry
         // hides a later one with the same reagents.
@@ -476,7 +476,7 @@ public class UtensilDBLoader : MonoBehaviour
     /// </returns>
     public CookingResult GetFailedPotReaction()
     {
-        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)2);
+        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)UtensilEnumElement.Pot);
 
         utensilDBContainer.Pot.FailedResult.IsUnlocked = true;
         utensilDBContainer.Save(Application.dataPath + "//Resources/XMLData/UtensilDatabase/UtensilDatabase.xml");
@@ -567,7 +567,7 @@ public class UtensilDBLoader : MonoBehaviour
     public CookingResult GetMysticCubeReaction(bool perfectReaction, Reagent reagent1)
     {
         // The mystic cube reports utensil index 3 for objectives.
-        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)3);
+        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)UtensilEnumElement.MysticCube);
 
         foreach (XMLMysticCubeReaction reaction in utensilDBContainer.MysticCube.Reactions)
         {
@@ -607,7 +607,7 @@ public class UtensilDBLoader : MonoBehaviour
     /// </returns>
     public CookingResult GetFailedMysticCubeReaction()
     {
-        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)3);
+        CheckListDBLoader.SINGLETON.CheckObjectives(ObjectiveType.UstensilUse, (int)UtensilEnumElement.MysticCube);
 
         utensilDBContainer.MysticCube.FailedResult.IsUnlocked = true;
         utensilDBContainer.Save(Application.dataPath + "//Resources/XMLData/UtensilDatabase/UtensilDatabase.xml");
