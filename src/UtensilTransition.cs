@@ -78,9 +78,9 @@ public class UtensilTransition : MonoBehaviour
             UtensilVisualElement.transform.SetParent(this.transform);
             foreach (Transform child in UtensilVisualElement.transform)
             {
-                foreach (var childi in child.transform)
+                foreach (Transform childi in child.transform)
                 {
-                    ((Transform) childi).gameObject.SetActive(true);
+                    childi.gameObject.SetActive(true);
                 }
             }
         }
