@@ -109,9 +109,7 @@ public class RecipeBoardHandler : MonoBehaviour
                 // the text label is shown.
                 if (ingredientSprite == null)
                 {
-                    Sprite ingredientNotFoundSprite = getIngredientNotFoundSprite();
-
-                    ingredientSprite = ingredientNotFoundSprite;
+                    ingredientSprite = getIngredientNotFoundSprite();
                 }
 
                 if (ingredientSprite == null)
@@ -155,9 +153,7 @@ public class RecipeBoardHandler : MonoBehaviour
 
                     if (ingredientSprite == null)
                     {
-                        Sprite ingredientNotFoundSprite = getIngredientNotFoundSprite();
-
-                        ingredientSprite = ingredientNotFoundSprite;
+                        ingredientSprite = getIngredientNotFoundSprite();
                     }
 
                     if (ingredientSprite == null)
@@ -196,9 +192,7 @@ public class RecipeBoardHandler : MonoBehaviour
 
                 if (ingredientSprite == null)
                 {
-                    Sprite ingredientNotFoundSprite = getIngredientNotFoundSprite();
-
-                    ingredientSprite = ingredientNotFoundSprite;
+                    ingredientSprite = getIngredientNotFoundSprite();
                 }
 
                 if (ingredientSprite == null)
@@ -237,9 +231,7 @@ public class RecipeBoardHandler : MonoBehaviour
 
                 if (ingredientSprite == null)
                 {
-                    Sprite ingredientNotFoundSprite = getIngredientNotFoundSprite();
-
-                    ingredientSprite = ingredientNotFoundSprite;
+                    ingredientSprite = getIngredientNotFoundSprite();
                 }
 
                 if (ingredientSprite == null)
@@ -375,9 +367,7 @@ public class RecipeBoardHandler : MonoBehaviour
         Color originalColor = CookingDBLoader.SINGLETON.GetReagentColour(ingredientName);
 
         // Alpha is forced to 1 so the tint is always fully opaque, whatever alpha is stored.
-        Color newColor = new Color(originalColor.r, originalColor.g, originalColor.b, 1);
-
-        return newColor;
+        return new Color(originalColor.r, originalColor.g, originalColor.b, 1);
     }
 
     private Sprite getUtensilSprite(string utensilName)
