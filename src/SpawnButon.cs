@@ -52,13 +52,13 @@ public class SpawnButon : MonoBehaviour
 
             // The parent keeps the buttons moving with the cube, and the world position passed
             // here is kept.
-            GameObject temp = Instantiate(Prefab, spawnPos, Quaternion.identity, CubeMoving.SINGLETON.MysticCube.transform);
+            GameObject button = Instantiate(Prefab, spawnPos, Quaternion.identity, CubeMoving.SINGLETON.MysticCube.transform);
 
-            SetRotation(temp, direction.x, direction.y, direction.z);
+            SetRotation(button, direction.x, direction.y, direction.z);
 
-            SpawnedButton.Add(temp);
+            SpawnedButton.Add(button);
             // Runs after parenting and SetRotation, so it sees the final local transform.
-            temp.GetComponent<CorrectionButtonPlacement>().CheckPlacement();
+            button.GetComponent<CorrectionButtonPlacement>().CheckPlacement();
         }
         transform.localEulerAngles = rota;
     }
