@@ -163,7 +163,7 @@ public class SpawnButon : MonoBehaviour
         // Outside scene index 0, any buttons in the list are destroyed.
         if(ChangeScene.SINGLETON != null)
         {
-            if(ChangeScene.SINGLETON.CurrentScene != 0 && SpawnedButton.Count > 0)
+            if(ChangeScene.SINGLETON.CurrentScene != SceneMode.Cooking && SpawnedButton.Count > 0)
             {
                 foreach (var item in SpawnedButton)
                 {

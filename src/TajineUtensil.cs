@@ -10,7 +10,7 @@ public class TajineUtensil : Utensil {
 	protected override void Update () {
 		// While another scene or an overlay panel is open, base.Update is skipped too, so there is
 		// no hover scaling or click selection.
-		if(ChangeScene.SINGLETON.CurrentScene != 0 || (ObjectiveButtonHandler.SINGLETON != null && (ObjectiveButtonHandler.SINGLETON.RecipeBook.activeSelf || ObjectiveButtonHandler.SINGLETON.PauseMenu.activeSelf || ObjectiveButtonHandler.SINGLETON.SettingsPanel.activeSelf)))
+		if(ChangeScene.SINGLETON.CurrentScene != SceneMode.Cooking || (ObjectiveButtonHandler.SINGLETON != null && (ObjectiveButtonHandler.SINGLETON.RecipeBook.activeSelf || ObjectiveButtonHandler.SINGLETON.PauseMenu.activeSelf || ObjectiveButtonHandler.SINGLETON.SettingsPanel.activeSelf)))
             return;
 		base.Update();
 		// Keeps the reward effect 3 units above the tajine while the utensil moves.

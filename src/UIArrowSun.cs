@@ -15,7 +15,7 @@ public class UIArrowSun : MonoBehaviour
     void Update()
     {
         // Only runs while ChangeScene reports scene 0.
-        if (ChangeScene.SINGLETON.CurrentScene==0)
+        if (ChangeScene.SINGLETON.CurrentScene==SceneMode.Cooking)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 

@@ -11,7 +11,7 @@ public class UIToolTipBlendIngredient : MonoBehaviour
         // Runs only in scene 1 with the tutorial on. TutorialOn defaults to 1, so hints show until
         // it is set to something else. Outside these conditions the tooltip keeps whatever state
         // it last had.
-        if (ChangeScene.SINGLETON.CurrentScene == 1 && PlayerPrefs.GetInt("TutorialOn", 1) == 1)
+        if (ChangeScene.SINGLETON.CurrentScene == SceneMode.Baking && PlayerPrefs.GetInt("TutorialOn", 1) == 1)
         {
             Ray screenRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 

@@ -15,7 +15,7 @@ public class UITooltipSun : MonoBehaviour
     {
         // MovingSun.SINGLETON is read whenever a Tajine exists, so it must be set by then. The
         // hint shows only while displacement stays under 0.1.
-        if (ChangeScene.SINGLETON.CurrentScene == 0 && TajineUtensil.SINGLETON != null && MovingSun.SINGLETON.Displacement < 0.1f)
+        if (ChangeScene.SINGLETON.CurrentScene == SceneMode.Cooking && TajineUtensil.SINGLETON != null && MovingSun.SINGLETON.Displacement < 0.1f)
         {
             Ray screenRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 

@@ -12,7 +12,7 @@ public class UITooltipsMixer : MonoBehaviour
 
         // Unlike the tutorial scripts, this ignores TutorialOn. Any miss, or any scene other than
         // 0, hides the tooltip.
-        if (Physics.Raycast(screenRay, out RaycastHit info) && ChangeScene.SINGLETON.CurrentScene == 0)
+        if (Physics.Raycast(screenRay, out RaycastHit info) && ChangeScene.SINGLETON.CurrentScene == SceneMode.Cooking)
         {
             // Si c'est le mixer
             if (info.collider.tag == "Mixer")
