@@ -13,7 +13,7 @@ public class DebugForJury : MonoBehaviour
 	{
 		if(Input.GetKeyDown(KeyCode.Alpha1))
 		{
-			UtensilDBLoader.SINGLETON.UnlockUtensilFromID(1);
+			UtensilDBLoader.SINGLETON.UnlockUtensilFromID((int)UtensilEnumElement.Tajine);
 			// Reloading scene 2 recreates its objects, so they start from the changed unlock
 			// state.
 			SceneManager.LoadScene(2);
@@ -21,13 +21,13 @@ public class DebugForJury : MonoBehaviour
 
 		if(Input.GetKeyDown(KeyCode.Alpha2))
 		{
-			UtensilDBLoader.SINGLETON.UnlockUtensilFromID(2);
+			UtensilDBLoader.SINGLETON.UnlockUtensilFromID((int)UtensilEnumElement.Pot);
 			SceneManager.LoadScene(2);
 		}
 
 		if(Input.GetKeyDown(KeyCode.Alpha3))
 		{
-			UtensilDBLoader.SINGLETON.UnlockUtensilFromID(3);
+			UtensilDBLoader.SINGLETON.UnlockUtensilFromID((int)UtensilEnumElement.MysticCube);
 			SceneManager.LoadScene(2);
 		}
 
