@@ -137,7 +137,7 @@ public class ChangeScene : MonoBehaviour
     {
         PreviousScene = CurrentScene;
 
-        CurrentScene  = 0;
+        CurrentScene  = SceneMode.Cooking;
 
         ShouldMove = true;
 

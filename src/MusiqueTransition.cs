@@ -64,7 +64,7 @@ public class MusiqueTransition : MonoBehaviour
         {
             if (ChangeScene.SINGLETON != null)
             {
-                if (ChangeScene.SINGLETON.CurrentScene == 0)
+                if (ChangeScene.SINGLETON.CurrentScene == SceneMode.Cooking)
                 {
                     if (once)
                     {
@@ -82,7 +82,7 @@ public class MusiqueTransition : MonoBehaviour
         // These phase checks run in any scene, not only OfficialGameScene.
         if (ChangeScene.SINGLETON != null)
         {
-            if (ChangeScene.SINGLETON.CurrentScene == 1)
+            if (ChangeScene.SINGLETON.CurrentScene == SceneMode.Baking)
             {
 
                 if (once)
