@@ -61,8 +61,7 @@ public class MainMenuTracksAroundTheSun : MonoBehaviour
 
     public void OnToggleClick()
     {
-        int type = Toggle.isOn ? 1 : 0;
-        PlayerPrefs.SetInt("OrbitsOn", type);
+        PlayerPrefs.SetInt("OrbitsOn", Toggle.isOn ? 1 : 0);
         // Deactivating this object hides the whole orbit, including the line.
         gameObject.SetActive(Toggle.isOn);
     }

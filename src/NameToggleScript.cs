@@ -41,8 +41,7 @@ public class NameToggleScript : MonoBehaviour
 
     public void OnToggleClick()
     {
-        int type = Toggle.isOn ? 1 : 0;
-        PlayerPrefs.SetInt("OrbitNamesOn", type);
+        PlayerPrefs.SetInt("OrbitNamesOn", Toggle.isOn ? 1 : 0);
         OnNameToggle.Invoke();
     }
 
