@@ -51,7 +51,6 @@ public class DestroyPlanetPhase4 : MonoBehaviour
 
     IEnumerator ConfirmDelete()
     {
-        bool f = true;
         // This is cleared first so that an answer left over from an earlier prompt cannot end the
         // wait at once.
         Confirmed = null;
@@ -63,7 +62,7 @@ public class DestroyPlanetPhase4 : MonoBehaviour
         }
 
         // Only true continues to destruction. False just closes the box.
-        if (Confirmed == f)
+        if (Confirmed == true)
         {
             //Set database
             PlayerPlanetDBLoader.SINGLETON.DestroyPlanet(PlanetStats.SINGLETON.DatabaseID);
