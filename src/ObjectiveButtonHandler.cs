@@ -40,10 +40,10 @@ public class ObjectiveButtonHandler : MonoBehaviour
     {
         // Objectives are refreshed before they are read so the slots show the current active list.
         CheckListDBLoader.SINGLETON.UpdateObjectives();
-        List<XMLObjective> l = CheckListDBLoader.SINGLETON.GetActiveObectives();
+        List<XMLObjective> activeObjectives = CheckListDBLoader.SINGLETON.GetActiveObectives();
         // With fewer active objectives than slots, the empty slots say so and their toggles are
         // disabled; for example two objectives leave only slot 3 empty.
-        if (l.Count < 1)
+        if (activeObjectives.Count < 1)
         {
             Objective1ButtonText.text = "No objective yet".ToUpper();
             if (PauseMenuManager.SINGLETON != null)
@@ -54,24 +54,24 @@ public class ObjectiveButtonHandler : MonoBehaviour
         }
         else
         {
-            Objective1ButtonText.text = l[0].Description.ToUpper();
-            Objective1Button.correspondingID = l[0].ID;
+            Objective1ButtonText.text = activeObjectives[0].Description.ToUpper();
+            Objective1Button.correspondingID = activeObjectives[0].ID;
             if (PauseMenuManager.SINGLETON != null)
             {
-                PauseMenuManager.SINGLETON.Objective1ButtonText.text = l[0].Description.ToUpper();
-                PauseMenuManager.SINGLETON.Objective1Button.correspondingID = l[0].ID;
+                PauseMenuManager.SINGLETON.Objective1ButtonText.text = activeObjectives[0].Description.ToUpper();
+                PauseMenuManager.SINGLETON.Objective1Button.correspondingID = activeObjectives[0].ID;
             }
             if (RewardPanel != null)
             {
-                RewardPanel.Objective1ButtonText.text = l[0].Description.ToUpper();
-                RewardPanel.Objective1Button.correspondingID = l[0].ID;
+                RewardPanel.Objective1ButtonText.text = activeObjectives[0].Description.ToUpper();
+                RewardPanel.Objective1Button.correspondingID = activeObjectives[0].ID;
                 // The reward sprite and colour are looked up by the objective ID, not by slot
                 // index.
-                RewardPanel.Reward1Image.sprite = CheckListDBLoader.SINGLETON.GetRewardSprite(l[0].ID);
-                RewardPanel.Reward1Image.color = CheckListDBLoader.SINGLETON.GetRewardColor(l[0].ID);
+                RewardPanel.Reward1Image.sprite = CheckListDBLoader.SINGLETON.GetRewardSprite(activeObjectives[0].ID);
+                RewardPanel.Reward1Image.color = CheckListDBLoader.SINGLETON.GetRewardColor(activeObjectives[0].ID);
             }
         }
-        if (l.Count < 2)
+        if (activeObjectives.Count < 2)
         {
             Objective2ButtonText.text = "No objective yet".ToUpper();
             if (PauseMenuManager.SINGLETON != null)
@@ -80,22 +80,22 @@ public class ObjectiveButtonHandler : MonoBehaviour
         }
         else
         {
-            Objective2ButtonText.text = l[1].Description.ToUpper();
-            Objective2Button.correspondingID = l[1].ID;
+            Objective2ButtonText.text = activeObjectives[1].Description.ToUpper();
+            Objective2Button.correspondingID = activeObjectives[1].ID;
             if (PauseMenuManager.SINGLETON != null)
             {
-                PauseMenuManager.SINGLETON.Objective2ButtonText.text = l[1].Description.ToUpper();
-                PauseMenuManager.SINGLETON.Objective2Button.correspondingID = l[1].ID;
+                PauseMenuManager.SINGLETON.Objective2ButtonText.text = activeObjectives[1].Description.ToUpper();
+                PauseMenuManager.SINGLETON.Objective2Button.correspondingID = activeObjectives[1].ID;
             }
             if (RewardPanel != null)
             {
-                RewardPanel.Objective2ButtonText.text = l[1].Description.ToUpper();
-                RewardPanel.Objective2Button.correspondingID = l[1].ID;
-                RewardPanel.Reward2Image.sprite = CheckListDBLoader.SINGLETON.GetRewardSprite(l[1].ID);
-                RewardPanel.Reward2Image.color = CheckListDBLoader.SINGLETON.GetRewardColor(l[1].ID);
+                RewardPanel.Objective2ButtonText.text = activeObjectives[1].Description.ToUpper();
+                RewardPanel.Objective2Button.correspondingID = activeObjectives[1].ID;
+                RewardPanel.Reward2Image.sprite = CheckListDBLoader.SINGLETON.GetRewardSprite(activeObjectives[1].ID);
+                RewardPanel.Reward2Image.color = CheckListDBLoader.SINGLETON.GetRewardColor(activeObjectives[1].ID);
             }
         }
-        if (l.Count < 3)
+        if (activeObjectives.Count < 3)
         {
             Objective3ButtonText.text = "No objective yet".ToUpper();
             if (PauseMenuManager.SINGLETON != null)
@@ -104,19 +104,19 @@ public class ObjectiveButtonHandler : MonoBehaviour
         }
         else
         {
-            Objective3ButtonText.text = l[2].Description.ToUpper();
-            Objective3Button.correspondingID = l[2].ID;
+            Objective3ButtonText.text = activeObjectives[2].Description.ToUpper();
+            Objective3Button.correspondingID = activeObjectives[2].ID;
             if (PauseMenuManager.SINGLETON != null)
             {
-                PauseMenuManager.SINGLETON.Objective3ButtonText.text = l[2].Description.ToUpper();
-                PauseMenuManager.SINGLETON.Objective3Button.correspondingID = l[2].ID;
+                PauseMenuManager.SINGLETON.Objective3ButtonText.text = activeObjectives[2].Description.ToUpper();
+                PauseMenuManager.SINGLETON.Objective3Button.correspondingID = activeObjectives[2].ID;
             }
             if (RewardPanel != null)
             {
-                RewardPanel.Objective3ButtonText.text = l[2].Description.ToUpper();
-                RewardPanel.Objective3Button.correspondingID = l[2].ID;
-                RewardPanel.Reward3Image.sprite = CheckListDBLoader.SINGLETON.GetRewardSprite(l[2].ID);
-                RewardPanel.Reward3Image.color = CheckListDBLoader.SINGLETON.GetRewardColor(l[2].ID);
+                RewardPanel.Objective3ButtonText.text = activeObjectives[2].Description.ToUpper();
+                RewardPanel.Objective3Button.correspondingID = activeObjectives[2].ID;
+                RewardPanel.Reward3Image.sprite = CheckListDBLoader.SINGLETON.GetRewardSprite(activeObjectives[2].ID);
+                RewardPanel.Reward3Image.color = CheckListDBLoader.SINGLETON.GetRewardColor(activeObjectives[2].ID);
             }
         }
     }
