@@ -54,15 +54,15 @@ public class MouseCursor : MonoBehaviour
 		if (raycastResults.Count > 0 && Input.GetMouseButton(0) == false)
 		{
 			List<string> gameObjectTags = new List<string> ();
-			foreach (RaycastResult raye in raycastResults)
+			foreach (RaycastResult result in raycastResults)
 			{
-				gameObjectTags.Add (raye.gameObject.tag);
+				gameObjectTags.Add (result.gameObject.tag);
 
-				if (raye.gameObject.GetComponent<MenuButtonFeedback> () != null ||
-				    raye.gameObject.GetComponent<MainGameButtonFeedback> () != null ||
-				    raye.gameObject.GetComponent<UIToolTipPhase4> () != null ||
-				    raye.gameObject.tag == "CursorFinger" ||
-				    raye.gameObject.name == "BackgroundMenuUI")
+				if (result.gameObject.GetComponent<MenuButtonFeedback> () != null ||
+				    result.gameObject.GetComponent<MainGameButtonFeedback> () != null ||
+				    result.gameObject.GetComponent<UIToolTipPhase4> () != null ||
+				    result.gameObject.tag == "CursorFinger" ||
+				    result.gameObject.name == "BackgroundMenuUI")
 				{
 					Cursor.SetCursor(CanClicCursor, Vector2.zero, CursorMode.Auto);
 				}
