@@ -61,9 +61,9 @@ public class ObjectOnPlanet : MonoBehaviour
         {
             liquids += liquid.NumberOfReagents;
         }
-        foreach(StructBakingReagent gase in PlanetStats.SINGLETON.Gases)
+        foreach(StructBakingReagent gas in PlanetStats.SINGLETON.Gases)
         {
-            gases += gase.NumberOfReagents;
+            gases += gas.NumberOfReagents;
         }
     }
 
