@@ -36,9 +36,9 @@ public class HideEveryUIElementToggle : MonoBehaviour
     {
 		// The snapshot is taken once, so objects that were inactive at Start stay hidden when the
 		// toggle is turned back on.
-		foreach(GameObject gameObject in GameobjectsToHide)
+		foreach(GameObject objectToHide in GameobjectsToHide)
 		{
-			if(gameObject.activeSelf)
+			if(objectToHide.activeSelf)
 			{
 				GameobjectsToHideState.Add(true);
 			}
