@@ -24,8 +24,8 @@ public class CorrectionButtonPlacement : MonoBehaviour
                 if (c.tag == "CubeButton")
                     if (c.gameObject != gameObject)
                     {
-                        Vector3 targetDir = (c.transform.transform.position);
-                        Vector3 moveDir = ((transform.position) - targetDir).normalized;
+                        Vector3 otherPosition = (c.transform.position);
+                        Vector3 moveDir = ((transform.position) - otherPosition).normalized;
                         // The button is placed Radius*2 from the other one, on the line between
                         // them; for example with Radius 0.05 it ends up 0.1 away.
                         transform.position = (c.transform.position + Radius * 2 * (moveDir));
@@ -47,8 +47,8 @@ public class CorrectionButtonPlacement : MonoBehaviour
             if (c.tag == "CubeButton")
                 if (c.gameObject != gameObject)
                 {
-                    Vector3 targetDir = (c.transform.transform.position);
-                    Vector3 moveDir = ((transform.position) - targetDir).normalized;
+                    Vector3 otherPosition = (c.transform.position);
+                    Vector3 moveDir = ((transform.position) - otherPosition).normalized;
                     transform.position = (c.transform.position + Radius * 2 * (moveDir));
                 }
         }
