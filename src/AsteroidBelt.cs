@@ -51,11 +51,11 @@ public class AsteroidBelt : MonoBehaviour
         LineRenderer.startWidth = 10;
         LineRenderer.endWidth = 10;
 
-        for (int looped = 0; looped < Segments; looped++)
+        for (int point = 0; point < Segments; point++)
         {
             newx = Mathf.Sin(Mathf.Deg2Rad * Turn) * Radius * LargestParentChildScale;
             newz = Mathf.Cos(Mathf.Deg2Rad * Turn) * Radius * LargestParentChildScale;
-            LineRenderer.SetPosition(looped, new Vector3(newx, newy, newz));
+            LineRenderer.SetPosition(point, new Vector3(newx, newy, newz));
             Turn += 360f / Segments;
         }
         // The belt starts hidden until Show is called.
