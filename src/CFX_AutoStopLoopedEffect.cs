@@ -7,19 +7,19 @@ public class CFX_AutoStopLoopedEffect : MonoBehaviour {
     /// <summary>
     /// Time remaining; when it is 0 or less, nothing happens until the object is enabled again.
     /// </summary>
-    private float d;
+    private float timeLeft;
 
     /// <summary>
     /// Re-enabling restarts the countdown, so pooled effects stop again.
     /// </summary>
     void OnEnable() {
-        d = effectDuration;
+        timeLeft = effectDuration;
     }
 
     void Update() {        
-        if (d > 0) {
-            d -= Time.deltaTime;
-            if (d <= 0) {
+        if (timeLeft > 0) {
+            timeLeft -= Time.deltaTime;
+            if (timeLeft <= 0) {
                 GetComponent<ParticleSystem>()
                     .Stop(true);
                 var translationFX = gameObject.GetComponent<CFX_Demo_Translate>();
