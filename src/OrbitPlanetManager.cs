@@ -227,13 +227,13 @@ public class OrbitPlanetManager : MonoBehaviour
         {
             // planetNames is added in step with planets when the prefab is set, and ConfirmDelete
             // removes from both by the same index.
-            var text = Instantiate(PlanetTextPrefab).GetComponentInChildren<OrbitingName>();
-            text.name = newXMLPlanet.Name;
-            text.transform.SetParent(NameParent);
-            text.text = newXMLPlanet.Name.ToUpper().ToString();
-            text.PlanetToFollow = np.Planet;
-            text.ID = newXMLPlanet.ID;
-            planetNames.Add(text);
+            var planetName = Instantiate(PlanetTextPrefab).GetComponentInChildren<OrbitingName>();
+            planetName.name = newXMLPlanet.Name;
+            planetName.transform.SetParent(NameParent);
+            planetName.text = newXMLPlanet.Name.ToUpper();
+            planetName.PlanetToFollow = np.Planet;
+            planetName.ID = newXMLPlanet.ID;
+            planetNames.Add(planetName);
         }
 
         planets.Add(np);
