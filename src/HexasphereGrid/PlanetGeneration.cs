@@ -352,14 +352,14 @@ namespace HexasphereGrid {
                     continue;
                 }
 
-                foreach (Tile Tile in Hexa.tiles) {
+                foreach (Tile tile in Hexa.tiles) {
                     // Each tile rolls on its own, so SpawnPercentage is the chance per tile from 0
                     // to 100.
                     if (Random.Range(0, 100) < _weather.SpawnPercentage) {
                         GameObject go = Instantiate(FaunaFloraDBLoader.SINGLETON.WeatherPrefab(_weather.PrefabName));
                         Weather weather = go.GetComponent<Weather>();
                         weather.Name = _weather.Name;
-                        go.transform.position = Hexa.GetTileCenter(Tile.index);
+                        go.transform.position = Hexa.GetTileCenter(tile.index);
                         go.transform.SetParent(Hexa.transform);
                         go.transform.LookAt(Hexa.transform.position);
 
@@ -378,12 +378,12 @@ namespace HexasphereGrid {
 
                         if (material != null) {
                             if (weather.TakeGroundColor) {
-                                material.color = Hexa.GetTileColor(Tile.index);
+                                material.color = Hexa.GetTileColor(tile.index);
                             }
                             // Only solid tiles are recoloured; liquid tiles keep the liquid
                             // colour.
-                            if (weather.ChangesGroundColor && Tile.Ingredient.ReagentState == ReagentState.Solid) {
-                                Hexa.SetTileColor(Tile.index, weather.ColorGroundTakes);
+                            if (weather.ChangesGroundColor && tile.Ingredient.ReagentState == ReagentState.Solid) {
+                                Hexa.SetTileColor(tile.index, weather.ColorGroundTakes);
                             }                        
                         }
                         // Weather ends up holding the last spawned instance; the plant and animal
@@ -471,15 +471,15 @@ namespace HexasphereGrid {
                     continue;
                 }
 
-                foreach (Tile Tile in Hexa.tiles) {
+                foreach (Tile tile in Hexa.tiles) {
                     // Liquid spawners accept any liquid tile; solid spawners need the tile's exact
                     // ingredient name.
-                    if ((_plant.SpawnReagent.State == ReagentState.Liquid && Tile.Ingredient.Name == "LiquidMix") ||
-                        (_plant.SpawnReagent.State == ReagentState.Solid && Tile.Ingredient.Name == _plant.SpawnReagent.Name)) {
+                    if ((_plant.SpawnReagent.State == ReagentState.Liquid && tile.Ingredient.Name == "LiquidMix") ||
+                        (_plant.SpawnReagent.State == ReagentState.Solid && tile.Ingredient.Name == _plant.SpawnReagent.Name)) {
                         if (Random.Range(0, 100) < _plant.SpawnPercentage) {
                             GameObject go = Instantiate(FaunaFloraDBLoader.SINGLETON.PlantPrefab(_plant.PrefabName));
                             spawnedPlants.Add(_plant.Name); 
-                            go.transform.position = Hexa.GetTileCenter(Tile.index);
+                            go.transform.position = Hexa.GetTileCenter(tile.index);
                             go.transform.SetParent(Hexa.transform);
                             go.transform.LookAt(Hexa.transform.position);                                                      
 
@@ -494,7 +494,7 @@ namespace HexasphereGrid {
                             if (decoration != null && decoration.TakeGroundColor) {
                                 // Subtracting Color values can push channels below 0, which is not
                                 // clamped here.
-                                material.color = Hexa.GetTileColor(Tile.index) - decoration.ColorDifferenceToApply;
+                                material.color = Hexa.GetTileColor(tile.index) - decoration.ColorDifferenceToApply;
                             }
 
                             #region Discovery objectives
@@ -504,7 +504,7 @@ namespace HexasphereGrid {
                             XMLPlanetDecoration planetPlant = new XMLPlanetDecoration
                             {
                                 Name = _plant.Name,
-                                TileID = Tile.index
+                                TileID = tile.index
                             };
                             PlayerPlanetDBLoader.SINGLETON.AddPlantToPlanet(PlanetStats.SINGLETON.DatabaseID, planetPlant);
                         }                        
@@ -590,14 +590,14 @@ namespace HexasphereGrid {
                     continue;
                 }
 
-                foreach (Tile Tile in Hexa.tiles) {
-                    if ((_animal.SpawnReagent.State == ReagentState.Liquid && Tile.Ingredient.Name == "LiquidMix") ||
-                        (_animal.SpawnReagent.State == ReagentState.Solid && Tile.Ingredient.Name == _animal.SpawnReagent.Name)) {
+                foreach (Tile tile in Hexa.tiles) {
+                    if ((_animal.SpawnReagent.State == ReagentState.Liquid && tile.Ingredient.Name == "LiquidMix") ||
+                        (_animal.SpawnReagent.State == ReagentState.Solid && tile.Ingredient.Name == _animal.SpawnReagent.Name)) {
                         if (Random.Range(0, 100) < _animal.SpawnPercentage) {
                             print("Spawned a " + _animal.Name);
                             GameObject go = Instantiate(FaunaFloraDBLoader.SINGLETON.AnimalPrefab(_animal.Name));
                             spawnedAnimals.Add(_animal.Name);
-                            go.transform.position = Hexa.GetTileCenter(Tile.index);
+                            go.transform.position = Hexa.GetTileCenter(tile.index);
                             go.transform.SetParent(Hexa.transform);
                             go.transform.LookAt(Hexa.transform.position);
 
@@ -610,7 +610,7 @@ namespace HexasphereGrid {
                             XMLPlanetDecoration planetAnimal = new XMLPlanetDecoration
                             {
                                 Name = _animal.Name,
-                                TileID = Tile.index
+                                TileID = tile.index
                             };
                             PlayerPlanetDBLoader.SINGLETON.AddAnimalToPlanet(PlanetStats.SINGLETON.DatabaseID, planetAnimal);
                         }
@@ -659,16 +659,16 @@ namespace HexasphereGrid {
                     continue;
                 }
 
-                foreach (Tile Tile in Hexa.tiles) {
-                    if ((_tech.SpawnReagent.State == ReagentState.Liquid && Tile.Ingredient.Name == "LiquidMix") ||
-                        (_tech.SpawnReagent.State == ReagentState.Solid && Tile.Ingredient.Name == _tech.SpawnReagent.Name)) {
+                foreach (Tile tile in Hexa.tiles) {
+                    if ((_tech.SpawnReagent.State == ReagentState.Liquid && tile.Ingredient.Name == "LiquidMix") ||
+                        (_tech.SpawnReagent.State == ReagentState.Solid && tile.Ingredient.Name == _tech.SpawnReagent.Name)) {
                         if (Random.Range(0, 100) < _tech.SpawnPercentage) {
                             // Technology uses the animal prefab lookup and save call, keyed by
                             // name, and its names go into spawnedAnimals so later techs can
                             // require them.
                             GameObject go = Instantiate(FaunaFloraDBLoader.SINGLETON.AnimalPrefab(_tech.Name));
                             spawnedAnimals.Add(_tech.Name);
-                            go.transform.position = Hexa.GetTileCenter(Tile.index);
+                            go.transform.position = Hexa.GetTileCenter(tile.index);
                             go.transform.SetParent(Hexa.transform);
                             go.transform.LookAt(Hexa.transform.position);
 
@@ -681,7 +681,7 @@ namespace HexasphereGrid {
                             XMLPlanetDecoration planetTech = new XMLPlanetDecoration
                             {
                                 Name = _tech.Name,
-                                TileID = Tile.index
+                                TileID = tile.index
                             };
                             PlayerPlanetDBLoader.SINGLETON.AddAnimalToPlanet(PlanetStats.SINGLETON.DatabaseID, planetTech);
                         }
