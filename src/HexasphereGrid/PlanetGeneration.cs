@@ -212,7 +212,7 @@ namespace HexasphereGrid {
         public void ChangeTerrain() {
             Hexa.extruded = true;
             int totalNumber = Hexa.tiles.Length;
-            List<int> percentages = new List<int>();
+            List<int> tileCounts = new List<int>();
             int total = 0;
             int types = GroundTypes.Count;
             if (LiquidType.Names.Count > 0) {
@@ -222,12 +222,12 @@ namespace HexasphereGrid {
                 if (i < GroundTypes.Count) {
                     // Rounding down leaves tiles unassigned; the loop below hands them out.
                     int number = Mathf.FloorToInt((GroundTypes[i].Percentage * totalNumber) / 100f);
-                    percentages.Add(number);
+                    tileCounts.Add(number);
                     total += number;
                 }
                 else {
                     int number = Mathf.FloorToInt((LiquidType.Percentage * totalNumber) / 100f);
-                    percentages.Add(number);
+                    tileCounts.Add(number);
                     total += number;
                 }                
             }
@@ -241,7 +241,7 @@ namespace HexasphereGrid {
             // The leftover tiles after rounding go round-robin over the types, so the counts add
             // up to Hexa.tiles.Length.
             for (int i = total; i < totalNumber; i++) { // Fix the rounding down making us choose not matching the entire sphere
-                percentages[i % types]++;
+                tileCounts[i % types]++;
             }
 
             int tileId = 0;
@@ -250,14 +250,14 @@ namespace HexasphereGrid {
             // along the tile order instead of making solid blocks.
             do {
                 if (index < GroundTypes.Count) {
-                    for (int QuarterTile = 0; QuarterTile < 4; QuarterTile++) {
-                        if (percentages[index] > 0) {
+                    for (int tileInRun = 0; tileInRun < 4; tileInRun++) {
+                        if (tileCounts[index] > 0) {
                             Hexa.SetTileColor(tileId, GroundTypes[index].Color);
                             Hexa.SetTileExtrudeAmount(tileId, Random.Range(GroundTypes[index].MinExtrusion, GroundTypes[index].MaxExtrusion));
                             Hexa.tiles[tileId].Ingredient.Name = GroundTypes[index].Name; // Save which reagents was used here
                             Hexa.tiles[tileId].Ingredient.ReagentState = ReagentState.Solid;
                             tileId++;
-                            percentages[index]--;
+                            tileCounts[index]--;
                         }
                         else {
                             break;
@@ -265,8 +265,8 @@ namespace HexasphereGrid {
                     }
                 }
                 else if (index < types) {
-                    for (int QuarterTile = 0; QuarterTile < 4; QuarterTile++) {
-                        if (percentages[index] > 0) {
+                    for (int tileInRun = 0; tileInRun < 4; tileInRun++) {
+                        if (tileCounts[index] > 0) {
                             Hexa.SetTileColor(tileId, LiquidType.Color);
                             // Liquid tiles always get the same fixed extrusion of 2.
                             Hexa.SetTileExtrudeAmount(tileId, 2);
@@ -275,7 +275,7 @@ namespace HexasphereGrid {
                             Hexa.tiles[tileId].Ingredient.Name = "LiquidMix"; // Save which reagents was used here
                             Hexa.tiles[tileId].Ingredient.ReagentState = ReagentState.Liquid;
                             tileId++;
-                            percentages[index]--;
+                            tileCounts[index]--;
                         }
                         else {
                             break;
