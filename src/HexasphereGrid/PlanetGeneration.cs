@@ -117,15 +117,15 @@ namespace HexasphereGrid {
             }
           
             foreach (StructBakingReagent reagent in PlanetStats.SINGLETON.Solids) { /// Solids
-                PlanetComponentStat planet = new PlanetComponentStat();
-                planet.Name = reagent.Name;
-                planet.Color = reagent.Colour;
+                PlanetComponentStat solid = new PlanetComponentStat();
+                solid.Name = reagent.Name;
+                solid.Color = reagent.Colour;
                 // Solids and liquid share one 100% pie, so for example 2 of 3 gives 66. This is
                 // also an integer division by zero if there are no solids and no liquids.
-                planet.Percentage = (reagent.NumberOfReagents * 100) / (totalSolids + totalLiquid);
-                planet.MinExtrusion = reagent.MinExtrude;
-                planet.MaxExtrusion = reagent.MaxExtrude;
-                solids.Add(planet);
+                solid.Percentage = (reagent.NumberOfReagents * 100) / (totalSolids + totalLiquid);
+                solid.MinExtrusion = reagent.MinExtrude;
+                solid.MaxExtrusion = reagent.MaxExtrude;
+                solids.Add(solid);
             }
 
             gasColor = new Color();
