@@ -12,7 +12,7 @@ public class UIToolTipPhase1 : MonoBehaviour
 
     private void Update()
     {
-        if (ChangeScene.SINGLETON.CurrentScene == 0 && PlayerPrefs.GetInt("TutorialOn", 1) == 1)
+        if (ChangeScene.SINGLETON.CurrentScene == SceneMode.Cooking && PlayerPrefs.GetInt("TutorialOn", 1) == 1)
         {
             Ray screenRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 
