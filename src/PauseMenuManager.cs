@@ -114,19 +114,16 @@ public class PauseMenuManager : MonoBehaviour
 
     public void OnTutorialToggleClick()
     {
-        int type = TutorialToggle.isOn ? 1 : 0;
-        PlayerPrefs.SetInt("TutorialOn", type);
+        PlayerPrefs.SetInt("TutorialOn", TutorialToggle.isOn ? 1 : 0);
     }
 
     public void OnStarsToggleClick()
     {
-        int type = StarsToggle.isOn ? 1 : 0;
-        PlayerPrefs.SetInt("StarsOn", type);
+        PlayerPrefs.SetInt("StarsOn", StarsToggle.isOn ? 1 : 0);
     }
     public void OnAlternativeFontToggleClick()
     {
-        int type = AlternativeFontToggle.isOn ? 1 : 0;
-        PlayerPrefs.SetInt("AlternativeFontOn", type);
+        PlayerPrefs.SetInt("AlternativeFontOn", AlternativeFontToggle.isOn ? 1 : 0);
         FindAllTextsAndReplace();
     }
 
