@@ -119,13 +119,13 @@ public class SunCreator : MonoBehaviour
         int[] triangles = new int[nbIndexes];
 
         // Top Cap
-        int i2 = 0;
+        int index = 0;
         for (int j = 0; j < hori; j++)
         {
             // Top cap fans from the pole at index 0 to the first ring at indices 1 to 19.
-            triangles[i2++] = j + 2;
-            triangles[i2++] = j + 1;
-            triangles[i2++] = 0;
+            triangles[index++] = j + 2;
+            triangles[index++] = j + 1;
+            triangles[index++] = 0;
         }
 
         // middle
@@ -138,13 +138,13 @@ public class SunCreator : MonoBehaviour
                 int current = j + i * (hori + 1) + 1;
                 int next = current + hori + 1;
 
-                triangles[i2++] = current;
-                triangles[i2++] = current + 1;
-                triangles[i2++] = next + 1;
+                triangles[index++] = current;
+                triangles[index++] = current + 1;
+                triangles[index++] = next + 1;
 
-                triangles[i2++] = current;
-                triangles[i2++] = next + 1;
-                triangles[i2++] = next;
+                triangles[index++] = current;
+                triangles[index++] = next + 1;
+                triangles[index++] = next;
             }
         }
 
@@ -153,9 +153,9 @@ public class SunCreator : MonoBehaviour
         {
             // The last vertex is the bottom pole; Count - (j + 2) - 1 steps backwards through the
             // last ring.
-            triangles[i2++] = CurrentVertices.Count - 1;
-            triangles[i2++] = CurrentVertices.Count - (j + 2) - 1;
-            triangles[i2++] = CurrentVertices.Count - (j + 1) - 1;
+            triangles[index++] = CurrentVertices.Count - 1;
+            triangles[index++] = CurrentVertices.Count - (j + 2) - 1;
+            triangles[index++] = CurrentVertices.Count - (j + 1) - 1;
         }
 
         mesh.vertices = CurrentVertices.ToArray();
@@ -275,12 +275,12 @@ public class SunCreator : MonoBehaviour
             int[] triangles = new int[nbIndexes];
 
             // Top Cap
-            int i2 = 0;
+            int index = 0;
             for (int j = 0; j < hori; j++)
             {
-                triangles[i2++] = j + 2;
-                triangles[i2++] = j + 1;
-                triangles[i2++] = 0;
+                triangles[index++] = j + 2;
+                triangles[index++] = j + 1;
+                triangles[index++] = 0;
             }
 
             // middle
@@ -291,22 +291,22 @@ public class SunCreator : MonoBehaviour
                     int current = j + i * (hori + 1) + 1;
                     int next = current + hori + 1;
 
-                    triangles[i2++] = current;
-                    triangles[i2++] = current + 1;
-                    triangles[i2++] = next + 1;
+                    triangles[index++] = current;
+                    triangles[index++] = current + 1;
+                    triangles[index++] = next + 1;
 
-                    triangles[i2++] = current;
-                    triangles[i2++] = next + 1;
-                    triangles[i2++] = next;
+                    triangles[index++] = current;
+                    triangles[index++] = next + 1;
+                    triangles[index++] = next;
                 }
             }
 
             // bottom cap
             for (int j = 0; j < hori; j++)
             {
-                triangles[i2++] = CurrentVertices.Count - 1;
-                triangles[i2++] = CurrentVertices.Count - (j + 2) - 1;
-                triangles[i2++] = CurrentVertices.Count - (j + 1) - 1;
+                triangles[index++] = CurrentVertices.Count - 1;
+                triangles[index++] = CurrentVertices.Count - (j + 2) - 1;
+                triangles[index++] = CurrentVertices.Count - (j + 1) - 1;
             }
 
             mesh.vertices = CurrentVertices.ToArray();
