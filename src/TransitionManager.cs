@@ -213,12 +213,12 @@ public class TransitionManager : MonoBehaviour
             float distCover = (Time.time - startTime) * Speed;
             float fracJourney = distCover / journeyLength;
             // The rotation goes twice as fast as the position, so the angle usually settles first.
-            float distCover1 = (Time.time - startTime) * Speed * 2;
-            float fracJourney1 = distCover1 / journeyLength;
+            float distCoverAngle = (Time.time - startTime) * Speed * 2;
+            float fracJourneyAngle = distCoverAngle / journeyLength;
 
             transform.position = Vector3.Lerp(oldTransfrom.position, PlacementForPhase4, Mathf.SmoothStep(0f, 1f, fracJourney *  Time.deltaTime/0.0185f));
             transform.localEulerAngles =
-                Vector3.Lerp(oldRotation, new Vector3(0, 180, 0), Mathf.SmoothStep(0f, 1f, fracJourney1));
+                Vector3.Lerp(oldRotation, new Vector3(0, 180, 0), Mathf.SmoothStep(0f, 1f, fracJourneyAngle));
 
             // Exact equality needs both interpolations clamped at 1; until then the step runs
             // again every frame.
@@ -244,11 +244,11 @@ public class TransitionManager : MonoBehaviour
             float distCover = (Time.time - startTime) * SpeedPhase4To1;
             float fracJourney = distCover / journeyLength;
             // Here the rotation moves four times faster than the position.
-            float distCover1 = (Time.time - startTime) * SpeedPhase4To1 * 4;
-            float fracJourney1 = distCover1 / journeyLength;
+            float distCoverAngle = (Time.time - startTime) * SpeedPhase4To1 * 4;
+            float fracJourneyAngle = distCoverAngle / journeyLength;
 
             transform.position = Vector3.Lerp(oldTransfrom.position, startPlacement, fracJourney * Time.deltaTime/0.0185f);
-            transform.localEulerAngles = Vector3.Lerp(oldRotation, startEulerAngle, fracJourney1);
+            transform.localEulerAngles = Vector3.Lerp(oldRotation, startEulerAngle, fracJourneyAngle);
 
             if (transform.position == startPlacement && transform.localEulerAngles == startEulerAngle)
             {
