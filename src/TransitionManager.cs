@@ -297,15 +297,15 @@ public class TransitionManager : MonoBehaviour
             FindObjectOfType<AudioManager>().Play("Jingle3");
         }
 
-        GameObject[] sun = GameObject.FindGameObjectsWithTag("Sun");
-        foreach (GameObject Sun in sun)
+        GameObject[] suns = GameObject.FindGameObjectsWithTag("Sun");
+        foreach (GameObject sun in suns)
         {
             // The old scale is read before the sun is set to 2, because the particle radius is
             // rescaled from it: an old scale of 4 multiplies the radius by 3.
-            float oldScale = Sun.transform.localScale.x;
-            Sun.transform.localScale = new Vector3(2, 2, 2);
+            float oldScale = sun.transform.localScale.x;
+            sun.transform.localScale = new Vector3(2, 2, 2);
 
-            ParticleSystem particleForScale = Sun.GetComponentInChildren<ParticleSystem>();
+            ParticleSystem particleForScale = sun.GetComponentInChildren<ParticleSystem>();
             ParticleSystem.MainModule particleMainForScale = particleForScale.main;
             particleMainForScale.startSize = 6;
             ParticleSystem.ShapeModule particleShapeForScale = particleForScale.shape;
@@ -313,20 +313,20 @@ public class TransitionManager : MonoBehaviour
             particleShapeForScale.radius *= 12 / oldScale;
 
 
-            if (Sun.GetComponent<Animator>() != null)
+            if (sun.GetComponent<Animator>() != null)
             {
-                AnimatorSun = Sun;
-                Sun.GetComponent<Animator>().SetBool("TransiP3Sun", true);
+                AnimatorSun = sun;
+                sun.GetComponent<Animator>().SetBool("TransiP3Sun", true);
             }
         }
 
-        GameObject[] Radius = GameObject.FindGameObjectsWithTag("Radius");
-        for (int i = 0; i < Radius.Length; i++)
+        GameObject[] tracks = GameObject.FindGameObjectsWithTag("Radius");
+        for (int i = 0; i < tracks.Length; i++)
         {
             // Each orbit is widened by 2.8 and then rebuilt with Initialization so the new radius
             // takes effect.
-            Radius[i].GetComponent<TrackAroundTheSun>().Radius *= 2.8f;
-            Radius[i].GetComponent<TrackAroundTheSun>().Initialization();
+            tracks[i].GetComponent<TrackAroundTheSun>().Radius *= 2.8f;
+            tracks[i].GetComponent<TrackAroundTheSun>().Initialization();
         }
 
         oldRotation = transform.localEulerAngles;
