@@ -247,7 +247,7 @@ public class OrbitingPlanetSpawner : MonoBehaviour
         }
 
         //for each type of terrain with available tiles, grab up to 4 and change them
-        int ter = 0;
+        int tileIndex = 0;
         int currTileType = 0;
         // Tiles are dealt in runs of up to 4 per type in turn so the types interleave, not in
         // large blocks. The loop ends only once every tile is assigned, which relies on the counts
@@ -256,15 +256,15 @@ public class OrbitingPlanetSpawner : MonoBehaviour
         {
             if (currTileType < groundTypes.Count)
             {
-                for (int num = 0; num < 4; num++)
+                for (int taken = 0; taken < 4; taken++)
                 {
                     if (currentTiles[currTileType] > 0)
                     {
-                        newPlanet.SetTileColor(ter, groundTypes[currTileType].Color, false);
-                        newPlanet.SetTileExtrudeAmount(ter, Random.Range(groundTypes[currTileType].MinExtrusion, groundTypes[currTileType].MaxExtrusion));
-                        newPlanet.tiles[ter].Ingredient.Name = groundTypes[currTileType].Name;
-                        newPlanet.tiles[ter].Ingredient.ReagentState = ReagentState.Solid;
-                        ter++;
+                        newPlanet.SetTileColor(tileIndex, groundTypes[currTileType].Color, false);
+                        newPlanet.SetTileExtrudeAmount(tileIndex, Random.Range(groundTypes[currTileType].MinExtrusion, groundTypes[currTileType].MaxExtrusion));
+                        newPlanet.tiles[tileIndex].Ingredient.Name = groundTypes[currTileType].Name;
+                        newPlanet.tiles[tileIndex].Ingredient.ReagentState = ReagentState.Solid;
+                        tileIndex++;
                         currentTiles[currTileType]--;
                     }
                     else
@@ -276,15 +276,15 @@ public class OrbitingPlanetSpawner : MonoBehaviour
             //water
             else if(currTileType < groundCount)
             {
-                for (int num = 0; num < 4; num++)
+                for (int taken = 0; taken < 4; taken++)
                 {
                     if (currentTiles[currTileType] > 0)
                     {
-                        newPlanet.SetTileColor(ter, liquidType.Color, false);
-                        newPlanet.SetTileExtrudeAmount(ter, 2);
-                        newPlanet.tiles[ter].Ingredient.Name = "LiquidMix";
-                        newPlanet.tiles[ter].Ingredient.ReagentState = ReagentState.Liquid;
-                        ter++;
+                        newPlanet.SetTileColor(tileIndex, liquidType.Color, false);
+                        newPlanet.SetTileExtrudeAmount(tileIndex, 2);
+                        newPlanet.tiles[tileIndex].Ingredient.Name = "LiquidMix";
+                        newPlanet.tiles[tileIndex].Ingredient.ReagentState = ReagentState.Liquid;
+                        tileIndex++;
                         currentTiles[currTileType]--;
                     }
                     else
@@ -298,7 +298,7 @@ public class OrbitingPlanetSpawner : MonoBehaviour
             // on an index that matches neither branch and assigns nothing.
             if (currTileType > groundCount)
                 currTileType = 0;
-        } while (ter < numberOfTiles);
+        } while (tileIndex < numberOfTiles);
     }
 
     public void ChangeWeather(string weatherName)
