@@ -320,8 +320,8 @@ public class OrbitingPlanetSpawner : MonoBehaviour
                 thing.transform.LookAt(newPlanet.transform.position);
                 // The distance between vertex 0 and vertex 3 of tile 0 stands in for tile width,
                 // so props scale with planet size.
-                float l = Vector3.Distance(newPlanet.GetTileVertexPosition(0, 0, false, true), newPlanet.GetTileVertexPosition(0, 3, false, true));
-                Vector3 scale = new Vector3(l, l, l);
+                float tileWidth = Vector3.Distance(newPlanet.GetTileVertexPosition(0, 0, false, true), newPlanet.GetTileVertexPosition(0, 3, false, true));
+                Vector3 scale = new Vector3(tileWidth, tileWidth, tileWidth);
                 thing.transform.localScale = scale;
                 var mat = thing.GetComponentInChildren<Renderer>().material;
                 if (mat != null)
@@ -347,8 +347,8 @@ public class OrbitingPlanetSpawner : MonoBehaviour
 
     void spawnObjects(XMLPlayerPlanet xmlPlanet)
     {
-        float l = Vector3.Distance(newPlanet.GetTileVertexPosition(0, 0, false, true), newPlanet.GetTileVertexPosition(0, 3, false, true));
-        Vector3 scale = new Vector3(l, l, l);
+        float tileWidth = Vector3.Distance(newPlanet.GetTileVertexPosition(0, 0, false, true), newPlanet.GetTileVertexPosition(0, 3, false, true));
+        Vector3 scale = new Vector3(tileWidth, tileWidth, tileWidth);
         //0.5 for scaling 2 units to 1 units as hexa parent has 2x1
         scale *= 0.5f;
 
