@@ -58,7 +58,7 @@ public class OrbitingPlanetSpawner : MonoBehaviour
             var newLiquidType = new LiquidComponentStat();
             newLiquidType.Names = new System.Collections.Generic.List<string>();
             var newAtmosTypes = new System.Collections.Generic.List<AtmosphereComponentStat>();
-            Color tempColor = new Color();
+            Color atmosphereColor = new Color();
             float rValue = 0;
             float gValue = 0;
             float bValue = 0;
@@ -111,7 +111,7 @@ public class OrbitingPlanetSpawner : MonoBehaviour
             gValue = 0;
             bValue = 0;
             aValue = 0;
-            tempColor = new Color();
+            atmosphereColor = new Color();
             foreach (XMLPlanetReagent atmReag in thePlanet.Gases)
             {
                 var stat = new AtmosphereComponentStat();
@@ -136,7 +136,7 @@ public class OrbitingPlanetSpawner : MonoBehaviour
             }
             // Alpha 1/255 keeps the tint almost transparent. With no gases the channels become
             // NaN, but changeAtmosphere then hides the atmosphere because its size is 0.
-            tempColor = new Color(rValue / numberAtmoReagents, gValue / numberAtmoReagents, bValue / numberAtmoReagents, 1f / 255);
+            atmosphereColor = new Color(rValue / numberAtmoReagents, gValue / numberAtmoReagents, bValue / numberAtmoReagents, 1f / 255);
 
             groundTypes = newGroundTypes;
             liquidType = newLiquidType;
@@ -178,7 +178,7 @@ public class OrbitingPlanetSpawner : MonoBehaviour
             }
 
 
-            changeAtmosphere(numberAtmoReagents * AtmosphereSize, tempColor);
+            changeAtmosphere(numberAtmoReagents * AtmosphereSize, atmosphereColor);
 
             if (thePlanet.AsteroidBelt != null)
             {
