@@ -321,8 +321,7 @@ public class OrbitingPlanetSpawner : MonoBehaviour
                 // The distance between vertex 0 and vertex 3 of tile 0 stands in for tile width,
                 // so props scale with planet size.
                 float tileWidth = Vector3.Distance(newPlanet.GetTileVertexPosition(0, 0, false, true), newPlanet.GetTileVertexPosition(0, 3, false, true));
-                Vector3 scale = new Vector3(tileWidth, tileWidth, tileWidth);
-                thing.transform.localScale = scale;
+                thing.transform.localScale = new Vector3(tileWidth, tileWidth, tileWidth);
                 var mat = thing.GetComponentInChildren<Renderer>().material;
                 if (mat != null)
                 {
