@@ -17,9 +17,9 @@ public class UIObjectives : MonoBehaviour
 		// and it hides only when no UI is under the pointer.
 		if(raycastResults.Count > 0)
 		{
-			foreach (RaycastResult raye in raycastResults)
+			foreach (RaycastResult result in raycastResults)
 			{
-				if (raye.gameObject.name == "TextObjectif" )
+				if (result.gameObject.name == "TextObjectif" )
 				{
 					BlackSSprite.gameObject.SetActive(true);	
 				}
