@@ -287,15 +287,15 @@ public class UtensilTransition : MonoBehaviour
         {
             float distCover = (Time.time - startTimeLerp) * speedLerp;
             float fracJourney = distCover / journeyLengthLerp;
-            float distCover1 = (Time.time - startTimeLerp) * speedLerp / 20;
-            float fracJourney1 = distCover1 / journeyLengthScale;
+            float distCoverScale = (Time.time - startTimeLerp) * speedLerp / 20;
+            float fracJourneyScale = distCoverScale / journeyLengthScale;
             transform.localScale = Vector3.Lerp(new Vector3(newScale, newScale, newScale),
-                new Vector3(oldScale, oldScale, oldScale), fracJourney1);
+                new Vector3(oldScale, oldScale, oldScale), fracJourneyScale);
             transform.position = Vector3.Lerp(placementEndPhase2.position, basePlacement, fracJourney);
             for (int i = 0; i < CloudList.Count; i++)
             {
                 CloudList[i].transform.localScale = Vector3.Lerp(
-                    new Vector3(cloudNewScale, cloudNewScale, cloudNewScale), cloudScale[i], fracJourney1);
+                    new Vector3(cloudNewScale, cloudNewScale, cloudNewScale), cloudScale[i], fracJourneyScale);
             }
             // The level loads only when position and scale are both back; onceForLevelLoad
             // stops it from loading again on later frames.
